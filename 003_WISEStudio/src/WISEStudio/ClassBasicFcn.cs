@@ -9,7 +9,6 @@ using System.Runtime.InteropServices;
 using Microsoft.Win32;
 using System.Management;//for 64bit Os
 using System.Collections.Generic;//for 64bit Os
-using MegaCmdWrap;
 using System.Management.Instrumentation;
 using System.Net.Http;
 using MetroFramework;

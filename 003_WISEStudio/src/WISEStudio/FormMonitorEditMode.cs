@@ -9,8 +9,6 @@ using System.Windows.Forms;
 using Advantech.Adam;
 using Advantech.Common;
 using Advantech.Graph;
-using Advantech.WebServer;
-using WISEStudio.Util;
 
 using System.Net;
 using System.Threading;

@@ -19,8 +19,6 @@ using CefSharp;
 using CefSharp.WinForms;
 using MetroFramework;
 
-using System.Windows.Forms.DataVisualization.Charting;
-using Vibration;
 using System.Web.Script.Serialization;
 
 using System.Data;

@@ -5,7 +5,6 @@ using Advantech.Common;
 using MaterialSkin.Controls;
 using MaterialSkin;
 using Advantech.AdamForm;
-using Advantech.MenuExtension;
 
 namespace WISEStudio
 {

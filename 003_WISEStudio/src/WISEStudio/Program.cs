@@ -23,9 +23,9 @@ namespace WISEStudio
         [STAThread]
         static void Main(string[] args)
         {
-            // SetProcessDPIAware exists only from Windows Vista (major version 6) on. It must run
+            // SetProcessDPIAware exists only on Windows from Vista (major version 6) on. It must run
             // before any window is created so Windows does not bitmap-scale the forms.
-            if(Environment.OSVersion.Version.Major >= 6)
+            if(Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major >= 6)
                 SetProcessDPIAware();
 
             // Registered before any form runs. UnhandledException still ends the process after the

@@ -1,13 +1,11 @@
 using Advantech.Adam;
 using Advantech.AdamForm;
 using Advantech.Common;
-using GCL;
 using MaterialSkin.Controls;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using CefSharp;
-using Advantech.MenuExtension;
 
 namespace WISEStudio
 {

@@ -956,7 +956,7 @@ namespace WISEStudio
         ///	<returns>	A DialogResult. </returns>
         ///----------------------------------------------------------------------------
 
-        public static DialogResult ShowMessage(string title, string context, BtnType type, object BPage)
+        public static DialogResult ShowMessage(string title, string context, BtnType type, object BPage = null)
         {
             MsgBox msg = new MsgBox(title, context, type, null);
             msg.TopLevel = true;

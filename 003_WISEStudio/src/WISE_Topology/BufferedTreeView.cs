@@ -56,7 +56,9 @@ namespace WISE_Topology
         {
             // TVM_SETEXTENDEDSTYLE takes the style mask in wParam and the new bits in lParam, so
             // the same flag turns double buffering on.
-            SendMessage(this.Handle, TVM_SETEXTENDEDSTYLE, (nint)TVS_EX_DOUBLEBUFFER, (nint)TVS_EX_DOUBLEBUFFER);
+            // The message is user32's, so it is sent only on Windows.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                SendMessage(this.Handle, TVM_SETEXTENDEDSTYLE, (nint)TVS_EX_DOUBLEBUFFER, (nint)TVS_EX_DOUBLEBUFFER);
             base.OnHandleCreated(e);
         }
     }

@@ -877,7 +877,7 @@ namespace Advantech.AdamForm
 				isAllValid = false;
 				this.frmPwd = new FormPassword(newAdamInfo.Password.Trim());
 				this.frmPwd.ShowDialog();
-				if(this.frmPwd.LastResult == PasswordResult.OK)
+				if(this.frmPwd.LastResult == PasswordResult.PasswordOK)
 				{
 					System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 					isAllValid = Advantech.Adam.AdamSocket.SetAdamInformation(Advantech.Adam.AdamInfoType.NETWORK, 
@@ -1031,7 +1031,7 @@ namespace Advantech.AdamForm
 				isAllValid = false;
 				this.frmPwd = new FormPassword(newAdamInfo.Password.Trim());
 				this.frmPwd.ShowDialog();
-				if(this.frmPwd.LastResult == PasswordResult.OK)
+				if(this.frmPwd.LastResult == PasswordResult.PasswordOK)
 				{
 					System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 					

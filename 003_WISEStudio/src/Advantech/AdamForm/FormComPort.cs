@@ -82,8 +82,8 @@ namespace Advantech.AdamForm
             this.Font = new Font("Arial", 15, FontStyle.Regular, GraphicsUnit.Pixel);
             this.Dock = System.Windows.Forms.DockStyle.Fill;
             imageList1.ImageSize = new Size(16, 16);
-            imageList1.Images.Add("connect", Properties.Resources.Connect_256x256_32);
-            imageList1.Images.Add("search", Properties.Resources.search);
+            imageList1.Images.Add("connect", WISEStudio.Properties.Resources.Connect_256x256_32);
+            imageList1.Images.Add("search", WISEStudio.Properties.Resources.search);
 
             m_comSetting = new Adam.AdamCom(0);
             m_serialDeviceList = new ArrayList();

@@ -1,8 +1,6 @@
 using Advantech.Adam;
 using Advantech.Common;
 using System.Windows.Forms;
-using GCL;
-using Advantech.MenuExtension;
 
 namespace Advantech.AdamForm
 {
