@@ -22,7 +22,7 @@ namespace Tests
             return server;
         }
 
-        private static HttpStatusCode Http(string method, string url, string body, out JObject json)
+        internal static HttpStatusCode Http(string method, string url, string body, out JObject json)
         {
             var request = (HttpWebRequest)WebRequest.Create(url);
             request.Method = method;

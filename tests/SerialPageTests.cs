@@ -1,0 +1,179 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Windows.Forms;
+using Advantech.Adam;
+using Advantech.AdamForm;
+using Advantech.Common;
+using CefSharp.WinForms;
+using Newtonsoft.Json.Linq;
+using WebServer;
+using WISEStudio;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The serial page's jobs (the dialogs and views FormComPort opens) against the module
+    /// stand-in. Left out of the build until 003_WISEStudio compiles (see Tests.csproj).
+    /// </summary>
+    [Collection("Serial line")]
+    public class SerialPageTests
+    {
+        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        private static object Field(object o, Type type, string name)
+        {
+            return type.GetField(name, Private).GetValue(o);
+        }
+
+        private static void Call(object o, Type type, string name)
+        {
+            type.GetMethod(name, Private).Invoke(o, new object[] { null, EventArgs.Empty });
+        }
+
+        /// <summary>The search of the dialog at 115200 baud over addresses 1 to lastAddress.</summary>
+        private static void Search(FormCOMSearch frm, int lastAddress)
+        {
+            ((ComboBox)Field(frm, typeof(FormCOMSearch), "cbxBaudrate")).SelectedIndex = 7;
+            ((NumericUpDown)Field(frm, typeof(FormCOMSearch), "numEnd")).Value = lastAddress;
+            Call(frm, typeof(FormCOMSearch), "btnSearch_Click");
+        }
+
+        /// <summary>
+        /// Runs job while a timer answers the modal dialogs it opens: a file dialog gets fileName,
+        /// any other dialog (message) is noted in seen and closed.
+        /// </summary>
+        private static void AnswerDialogs(Action job, string fileName, List<string> seen)
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    Button ok = f.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Save" || b.Text == "Open");
+                    if (ok != null)
+                    {
+                        f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
+                        ok.PerformClick();
+                    }
+                    else
+                    {
+                        seen.Add(f.Text + ": " + string.Join(" ", Descendants(f).Select(c => c.Text)));
+                        f.Close();
+                    }
+                }
+            };
+            timer.Start();
+            try
+            {
+                job();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+        }
+
+        private static IEnumerable<Control> Descendants(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Descendants(k)));
+        }
+
+        [Fact]
+        public void ModbusSearchFindsTheModulesOnTheLine()
+        {
+            var com = new AdamCom(0);
+            var found = new ArrayList();
+            using (var frm = new FormCOMSearch(SerialLine.Com, ref com, ref found))
+                Search(frm, 3);
+
+            Assert.Equal(new[] { SerialLine.Unit, SerialLine.OtherUnit }, found.Cast<SerialDeviceInfom>().Select(d => d.address));
+            // the caller's link now holds the search's port settings, for FormS235Modbus
+            com.GetComPortState(out Baudrate baudrate, out _, out _, out _);
+            Assert.Equal(Baudrate.Baud_115200, baudrate);
+            Assert.False(com.IsOpen);
+        }
+
+        [Fact]
+        public void Rs485SearchFindsTheModulesByName()
+        {
+            var com = new AdamCom(0);
+            var found = new ArrayList();
+            using (var frm = new FormDeviceListSearch(SerialLine.Com, ref com, ref found))
+            {
+                Search(frm, 3);
+                Assert.Equal(Baudrate.Baud_115200, frm.m_baudrate);
+            }
+            Assert.Equal(new[] { SerialLine.Unit, SerialLine.OtherUnit }, found.Cast<SerialDeviceInfom>().Select(d => d.address));
+            Assert.All(found.Cast<SerialDeviceInfom>(), d => Assert.Equal("SL8-StandIn", d.moduleName));
+        }
+
+        [Fact]
+        public void WebUtilityServesTheModuleAtTheChosenAddress()
+        {
+            using (var frm = new FormLTEHtml(SerialLine.Com, new ComSetting()))
+            {
+                frm.SearchRestfulModbus(SerialLine.OtherUnit, Baudrate.Baud_115200);
+                string page = ((ChromiumWebBrowser)Field(frm, typeof(FormLTEHtml), "browser")).Address;
+                Assert.EndsWith("/profile", page);
+                Assert.Equal(HttpStatusCode.OK, SerialWebServerTests.Http("GET", page, null, out JObject profile));
+                Assert.Equal("SL8-StandIn", (string)profile["Id"]);
+                string server = page.Substring(0, page.Length - "profile".Length);
+                SerialWebServerTests.Http("GET", server + "serial_config/slot_0", null, out JObject serial);
+                Assert.Equal(SerialLine.OtherUnit, (int)serial["Id"]);
+
+                frm.CloseVComPort();
+                Assert.Throws<WebException>(() => SerialWebServerTests.Http("GET", page, null, out _));
+            }
+        }
+
+        [Fact]
+        public void S235ViewReadsTheChannelsAndExportsAndImportsTheCfg()
+        {
+            var com = new AdamCom(0);
+            com.SetComPortState(Baudrate.Baud_115200, Databits.Eight, Parity.None, Stopbits.One);
+            string[] files = { "s235-a.cfg", "s235-b.cfg", "s235-c.cfg" };
+            Array.ForEach(files, File.Delete);
+            var seen = new List<string>();
+            using (var frm = new FormS235Modbus(SerialLine.Com, com))
+            {
+                try
+                {
+                    Assert.True(frm.StartModbusQuery(SerialLine.Unit));
+                    Call(frm, typeof(FormS235Modbus), "timerQuery_Tick");
+                    var grid = (DataGridView)Field(frm, typeof(FormS235Modbus), "dataGridView");
+                    Assert.Equal(8, grid.Rows.Count);
+                    Assert.Equal("0x000001F4", grid.Rows[3].Cells[2].Value); // 500 lx
+
+                    AnswerDialogs(() => Call(frm, typeof(FormS235Modbus), "button_export_cfg_Click"), Path.GetFullPath(files[0]), seen);
+                    // change the config through the module's REST side; the next export differs
+                    frm.CloseComPort();
+                    var web = new WISEWebServer(SerialLine.Com, new ComSetting { Baudrate = Baudrate.Baud_115200 }) { Address = SerialLine.Unit };
+                    Assert.True(web.Start());
+                    SerialWebServerTests.Http("GET", web.Url + "profile", null, out _);
+                    Assert.Equal(HttpStatusCode.OK, SerialWebServerTests.Http("PATCH", web.Url + "slsensor_config/slot_0/ch_0", "{\"Ch\":0,\"HiA\":700}", out _));
+                    web.Stop();
+                    Assert.True(frm.StartModbusQuery(SerialLine.Unit));
+                    AnswerDialogs(() => Call(frm, typeof(FormS235Modbus), "button_export_cfg_Click"), Path.GetFullPath(files[1]), seen);
+                    Assert.NotEqual(File.ReadAllBytes(files[0]), File.ReadAllBytes(files[1]));
+
+                    // importing the first file brings its config back
+                    AnswerDialogs(() => Call(frm, typeof(FormS235Modbus), "button_import_fig_Click"), Path.GetFullPath(files[0]), seen);
+                    AnswerDialogs(() => Call(frm, typeof(FormS235Modbus), "button_export_cfg_Click"), Path.GetFullPath(files[2]), seen);
+                    Assert.Equal(File.ReadAllBytes(files[0]), File.ReadAllBytes(files[2]));
+                    Assert.Equal(4, seen.Count);
+                    Assert.DoesNotContain(seen, s => s.Contains("FAILED"));
+                }
+                finally
+                {
+                    frm.CloseComPort();
+                }
+            }
+        }
+    }
+}
