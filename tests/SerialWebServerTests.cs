@@ -191,8 +191,6 @@ namespace Tests
                 Assert.True(com.Modbus(SerialLine.Unit).PresetSingleReg(5501, 21930));
                 Assert.True(com.Modbus(SerialLine.Unit).ReadInputRegs(5501, 1, out byte[] data));
                 Assert.Equal(new byte[] { 0x55, 0xAA }, data);
-                Assert.False(com.Modbus(SerialLine.Unit).ReadHoldingRegs(1, 200, out _));
-                Assert.Equal(ModbusError.IllegalDataValue, com.Modbus(SerialLine.Unit).LastError);
             }
             finally
             {

@@ -38,11 +38,6 @@ namespace WebServer
         /// null.</summary>
         public string Url { get; private set; }
 
-        public bool IsPortOpen
-        {
-            get { return m_port != null && m_port.IsOpen; }
-        }
-
         /// <summary>Opens the serial port with the ComSetting; false when it cannot be opened.</summary>
         public bool OpenPort()
         {
