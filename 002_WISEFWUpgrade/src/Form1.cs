@@ -1266,7 +1266,11 @@ namespace WISE_FW_Upgrade
 
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)
         {
+            // Application.Exit in ExitProgram raises FormClosing again, with ApplicationExitCall.
+            if (e.CloseReason == CloseReason.ApplicationExitCall) return;
             ExitProgram();
+            // Reached with the window still open only when the user chose to keep the tasks running.
+            e.Cancel = true;
         }
 
         private void dispatchType_SelectedIndexChanged(object sender, EventArgs e)

@@ -1,0 +1,47 @@
+// Stand-in for the field devices that the programs of this tree talk to: each device answers on
+// its own loopback address, HTTP on port 80 (HttpApi.cs) and Modbus/TCP on port 502
+// (ModbusServer.cs). It prints one line per request it handles.
+//   dotnet DeviceStandIn.dll ADDRESS[,key=value...] ...
+//   keys: model (WISE-4012), fw (A1.00), profile (dev | flat | slot), sensor (input register 0xFFE1,
+//   0 = none), account (root), password (00000000)
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using Microsoft.Extensions.Hosting;
+
+namespace DeviceStandIn
+{
+    static class Program
+    {
+        static int Main(string[] args)
+        {
+            var devices = new Dictionary<IPAddress, Device>();
+            try
+            {
+                foreach (string arg in args)
+                {
+                    Device device = Device.Parse(arg);
+                    devices[device.Address] = device;
+                }
+            }
+            catch (Exception ex) when (ex is ArgumentException || ex is FormatException || ex is OverflowException)
+            {
+                Console.Error.WriteLine(ex.Message);
+                devices.Clear();
+            }
+            if (devices.Count == 0)
+            {
+                Console.Error.WriteLine("usage: DeviceStandIn ADDRESS[,model=M][,fw=V][,profile=dev|flat|slot][,sensor=N][,account=A][,password=P] ...");
+                return 2;
+            }
+            foreach (Device device in devices.Values)
+                ModbusServer.Start(device);
+            var app = HttpApi.Build(devices);
+            app.Start();
+            Console.WriteLine("ready: " + string.Join(" ", devices.Values.Select(d => d.Address + " " + d.Model)));
+            app.WaitForShutdown();
+            return 0;
+        }
+    }
+}
