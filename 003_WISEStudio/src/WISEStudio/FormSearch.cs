@@ -401,7 +401,7 @@ namespace WISEStudio
             SendBuf[53] = (byte)i_iCmd;
 
             Socket socketSearchUDP = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-            IPEndPoint BroadCast = new IPEndPoint(IPAddress.Parse("255.255.255.255"), ADAMCONFIG_PORT);
+            IPEndPoint BroadCast = new IPEndPoint(IPAddress.Parse(Properties.Settings.Default.SearchBroadcast), ADAMCONFIG_PORT);
             try
             {
                 // Binding to the chosen adapter with port 0 makes the broadcast leave through that

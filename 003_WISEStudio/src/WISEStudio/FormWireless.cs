@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Net;
 using System.Windows.Forms;
-using FormGroupConfig = WISE_Scanner.FormGroupConfig;
+using FormGroupConfig = WISE_FW_Upgrade.Form1;
 
 namespace WISEStudio
 {

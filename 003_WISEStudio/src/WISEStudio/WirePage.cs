@@ -40,6 +40,16 @@ namespace WISEStudio
             this.Controls.Add(WireBtn);
         }
 
+        /// <summary>Shows the adapter's name, address and MAC on the tile.</summary>
+        public void SetAdapter(string name, IPAddress ip, string mac)
+        {
+            IPaddress = ip;
+            MACAddress = mac;
+            WireInfo.Text = name;
+            IPAddr.Text = "IP Address: " + ip;
+            MACAddr.Text = "MAC Address: " + mac;
+        }
+
         /// <summary>
         /// True marks the tile as selected: button hidden, white text on the pressed colour.
         /// </summary>

@@ -50,6 +50,16 @@ namespace WISEStudio
             this.Controls.Add(WirelessBtn);
         }
 
+        /// <summary>Shows the adapter's name, address and MAC on the tile.</summary>
+        public void SetAdapter(string name, IPAddress ip, string mac)
+        {
+            IPaddress = ip;
+            MACAddress = mac;
+            WirelessInfo.Text = name;
+            IPAddr.Text = "IP Address: " + ip;
+            MACAddr.Text = "MAC Address: " + mac;
+        }
+
         /// <summary>
         /// True gives the selected look: button hidden, white text on the skin's pressed-button
         /// color. False restores black and green text on white with the button shown.

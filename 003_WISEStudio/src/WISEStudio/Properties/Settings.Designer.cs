@@ -12,5 +12,16 @@ namespace WISEStudio.Properties {
                 return defaultInstance;
             }
         }
+        
+        /// <summary>Where the device search sends its broadcast; WISEStudio.exe.config can point it
+        /// elsewhere, e.g. 127.255.255.255 for modules on the loopback adapter.</summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("255.255.255.255")]
+        public string SearchBroadcast {
+            get {
+                return ((string)(this["SearchBroadcast"]));
+            }
+        }
     }
 }
