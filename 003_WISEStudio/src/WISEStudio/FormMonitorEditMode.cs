@@ -506,6 +506,8 @@ namespace WISEStudio
                         GNetwork.GObjects[i + Obj.Total] = newScenario.GObjects[i];
                     }
                     stream.Close();
+                    Obj.Total += newScenario.GObjects.Length;
+                    this.Refresh();
 
                     System.Xml.XmlDocument xmldoc = new System.Xml.XmlDocument();
                     xmldoc.XmlResolver = null;
@@ -517,8 +519,6 @@ namespace WISEStudio
                     FileInfo file = new FileInfo(openFileDialog1.FileName);
                     SetxmlFileInitialPath(file.DirectoryName);
                 }
-                Obj.Total += newScenario.GObjects.Length;
-                this.Refresh();
             }
             catch (Exception ex)
             {
