@@ -1,7 +1,8 @@
 // Stand-in for the folder input of the Lollipop UI controls, which the tree holds in its own
 // namespace Advantech.IOUserCtl: a text box for a path with a browse button beside it. The button
-// picks a folder, or a file when PointToDocument is set, and puts its path in Text; the line under
-// the box takes FocusedColor while the box has the focus, FontColor otherwise.
+// raises the control's Click, where the form picks the path (PointToDocument only says whether a
+// file or a folder is meant); the line under the box takes FocusedColor while the box has the
+// focus, FontColor otherwise.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -24,7 +25,7 @@ namespace Advantech.IOUserCtl
             browse.Dock = DockStyle.Right;
             browse.FlatStyle = FlatStyle.Flat;
             browse.FlatAppearance.BorderSize = 0;
-            browse.Click += Browse_Click;
+            browse.Click += (s, e) => OnClick(e);
             box.GotFocus += (s, e) => Invalidate();
             box.LostFocus += (s, e) => Invalidate();
             Padding = new Padding(0, 0, 0, 2);
@@ -99,22 +100,6 @@ namespace Advantech.IOUserCtl
             base.OnPaint(e);
             using (var pen = new Pen(ColorTranslator.FromHtml(box.Focused ? focusedColor : fontColor), 2))
                 e.Graphics.DrawLine(pen, 0, Height - 1, Width, Height - 1);
-        }
-
-        private void Browse_Click(object sender, EventArgs e)
-        {
-            if (PointToDocument)
-            {
-                using (var dlg = new OpenFileDialog { CheckFileExists = false, FileName = box.Text })
-                    if (dlg.ShowDialog(this) == DialogResult.OK)
-                        box.Text = dlg.FileName;
-            }
-            else
-            {
-                using (var dlg = new FolderBrowserDialog { SelectedPath = box.Text })
-                    if (dlg.ShowDialog(this) == DialogResult.OK)
-                        box.Text = dlg.SelectedPath;
-            }
         }
     }
 }

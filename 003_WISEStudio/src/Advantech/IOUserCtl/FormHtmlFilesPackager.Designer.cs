@@ -308,6 +308,7 @@ namespace Advantech.IOUserCtl
             this.txtSourceFolder.TextAlignment = System.Windows.Forms.HorizontalAlignment.Left;
             this.txtSourceFolder.TextFont = new System.Drawing.Font("Microsoft Sans Serif", 10F);
             this.txtSourceFolder.UseSystemPasswordChar = false;
+            this.txtSourceFolder.Click += new System.EventHandler(this.btnBrowse_Click);
             // 
             // cbxGzipCompression
             // 
@@ -344,6 +345,7 @@ namespace Advantech.IOUserCtl
             this.txtSavePath.TextAlignment = System.Windows.Forms.HorizontalAlignment.Left;
             this.txtSavePath.TextFont = new System.Drawing.Font("Microsoft Sans Serif", 10F);
             this.txtSavePath.UseSystemPasswordChar = false;
+            this.txtSavePath.Click += new System.EventHandler(this.btnSaveAs_Click);
             // 
             // btnApply
             // 
