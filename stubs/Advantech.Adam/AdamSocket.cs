@@ -1,6 +1,6 @@
 // Stand-in for the device library's network socket (namespace Advantech.Adam): a TCP connection to
 // a module that carries Modbus/TCP (MBAP header: transaction id, protocol 0, length, unit id).
-// UDP is not written here yet: Connect with it returns false.
+// The UDP side is in AdamSocket.Udp.cs.
 using System;
 using System.IO;
 using System.Net.Sockets;
@@ -24,11 +24,13 @@ namespace Advantech.Adam
 
         public AdamType AdamSeriesType { get; private set; }
 
-        public bool Connected { get { return m_tcp != null && m_tcp.Connected; } }
+        public bool Connected { get { return m_tcp != null && m_tcp.Connected || m_udp != null; } }
 
         public bool Connect(string ip, ProtocolType protocol, int port)
         {
             Disconnect();
+            if (protocol == ProtocolType.Udp)
+                return ConnectUdp(ip, port);
             if (protocol != ProtocolType.Tcp)
                 return false;
             var tcp = new TcpClient { ReceiveTimeout = Timeout, SendTimeout = Timeout };
@@ -52,6 +54,7 @@ namespace Advantech.Adam
             if (m_tcp != null)
                 m_tcp.Close();
             m_tcp = null;
+            CloseUdp();
         }
 
         public AdamModbus Modbus(int unitId)

@@ -1,9 +1,12 @@
 // Stand-in for the field devices that the programs of this tree talk to: each device answers on
-// its own loopback address, HTTP on port 80 (HttpApi.cs) and Modbus/TCP on port 502
-// (ModbusServer.cs). It prints one line per request it handles.
+// its own loopback address, HTTP on port 80 (HttpApi.cs), Modbus/TCP on port 502
+// (ModbusServer.cs) and the UDP configuration port 5048 (UdpConfig.cs). It prints one line per
+// request it handles.
 //   dotnet DeviceStandIn.dll ADDRESS[,key=value...] ...
 //   keys: model (WISE-4012), fw (A1.00), profile (dev | flat | slot), sensor (input register 0xFFE1,
-//   0 = none), account (root), password (00000000)
+//   0 = none), account (root), password (00000000), id (search device id, hex: 6A12), status
+//   (module status: 0, 1 = init, 2 = security), hw (hardware type: 0, 2 = Wi-Fi), web (http | https
+//   | both | none), ssid (the Wi-Fi network it joins)
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,11 +35,12 @@ namespace DeviceStandIn
             }
             if (devices.Count == 0)
             {
-                Console.Error.WriteLine("usage: DeviceStandIn ADDRESS[,model=M][,fw=V][,profile=dev|flat|slot][,sensor=N][,account=A][,password=P] ...");
+                Console.Error.WriteLine("usage: DeviceStandIn ADDRESS[,model=M][,fw=V][,profile=dev|flat|slot][,sensor=N][,account=A][,password=P][,id=HEX][,status=N][,hw=N][,web=W][,ssid=S] ...");
                 return 2;
             }
             foreach (Device device in devices.Values)
                 ModbusServer.Start(device);
+            UdpConfig.Start(devices.Values);
             var app = HttpApi.Build(devices);
             app.Start();
             Console.WriteLine("ready: " + string.Join(" ", devices.Values.Select(d => d.Address + " " + d.Model)));
