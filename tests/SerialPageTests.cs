@@ -59,7 +59,8 @@ namespace Tests
                     if (ok != null)
                     {
                         f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
-                        ok.PerformClick();
+                        // Clicked after this tick returns, so a message the dialog raises meets the next tick.
+                        f.BeginInvoke(new Action(ok.PerformClick));
                     }
                     else
                     {

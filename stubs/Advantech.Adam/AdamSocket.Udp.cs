@@ -27,8 +27,9 @@
 // Addressing: search, set and control packets leave from the given local address to that adapter's
 // directed broadcast (its address with the host bits set: 127.255.255.255 for 127.0.0.1/8), and the
 // module whose MAC is in the packet answers; this reaches a module whatever IP it holds (init mode,
-// just changed). GetAdamDeviceList(ip, ...) asks the one module at ip by unicast. Replies come back
-// to the sending socket.
+// just changed). The environment variable ADAM_BROADCAST, when set, names the broadcast address to
+// use instead (127.255.255.255 keeps every packet on this machine). GetAdamDeviceList(ip, ...) asks
+// the one module at ip by unicast. Replies come back to the sending socket.
 // SetTimeout takes connect, send and receive timeouts in milliseconds (the tree passes 2000, 2000,
 // 1000); the three-argument Connect uses port 502 for TCP and 5048 for UDP. Nothing in the tree
 // fixes those.
@@ -274,12 +275,15 @@ namespace Advantech.Adam
                 packet[offset + i] = (byte)value;
         }
 
-        /// <summary>The directed broadcast of the adapter that holds localIP on port 5048; null when no
-        /// adapter holds it.</summary>
+        /// <summary>The directed broadcast of the adapter that holds localIP on port 5048 (or the
+        /// ADAM_BROADCAST address); null when no adapter holds it.</summary>
         private static IPEndPoint Broadcast(string localIP)
         {
             if (!IPAddress.TryParse(localIP, out IPAddress local))
                 return null;
+            string setting = Environment.GetEnvironmentVariable("ADAM_BROADCAST");
+            if (!string.IsNullOrEmpty(setting))
+                return new IPEndPoint(IPAddress.Parse(setting), ConfigPort);
             foreach (UnicastIPAddressInformation a in NetworkInterface.GetAllNetworkInterfaces().SelectMany(n => n.GetIPProperties().UnicastAddresses))
             {
                 if (a.Address.Equals(local) && a.IPv4Mask != null)

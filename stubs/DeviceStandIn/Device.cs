@@ -51,12 +51,14 @@ namespace DeviceStandIn
         public int Baudrate = 9600;
         public readonly byte[] Wifi = new byte[0xEC];
         public bool Locate, DownloadMode;
+        /// <summary>The Wi-Fi signal level GET /wlan_value reports, 0 (very poor) to 4 (very good).</summary>
+        public int Rssi = 4;
         public int FlashWrites, AccountChecks, SurveyPort, SurveyLength;
 
         public const string DefaultPassword = "00000000";
 
         /// <summary>ADDRESS[,key=value...] with keys model, fw, profile, sensor, account, password, id,
-        /// status, hw, web, ssid.</summary>
+        /// status, hw, web, ssid, rssi.</summary>
         public static Device Parse(string arg)
         {
             string[] parts = arg.Split(',');
@@ -87,6 +89,7 @@ namespace DeviceStandIn
                     case "status": device.Status = byte.Parse(value); break;
                     case "hw": device.Hardware = byte.Parse(value); break;
                     case "web": device.Web = (byte)Array.IndexOf(new[] { "none", "http", "https", "both" }, value); break;
+                    case "rssi": device.Rssi = int.Parse(value); break;
                     case "ssid": device.Wifi[0x05 - 4] = (byte)Encoding.ASCII.GetBytes(value, 0, Math.Min(value.Length, 32), device.Wifi, 0x06 - 4); break;
                     default: throw new ArgumentException("unknown key " + kv[0]);
                 }

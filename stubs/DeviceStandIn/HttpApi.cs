@@ -1,5 +1,6 @@
-// Stand-in for the devices' HTTP interface on port 80: profile, file upload, restart and serial
-// settings, all behind HTTP Basic auth (a wrong account or password gets 401).
+// Stand-in for the devices' HTTP interface on port 80: profile, file upload, restart, serial
+// settings, Wi-Fi signal and network settings, all behind HTTP Basic auth (a wrong account or
+// password gets 401).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -111,6 +112,25 @@ namespace DeviceStandIn
                 lock (device.Lock)
                     return device.SerialBaudrate.TryGetValue((string)ctx.Request.RouteValues["port"], out int br)
                         ? Json(ctx, new { BR = br }) : NotFound(ctx);
+            });
+            app.MapGet("/wlan_value", ctx =>
+            {
+                Device device = Of(ctx);
+                lock (device.Lock)
+                    return Json(ctx, new { device.Rssi, ISSID = Encoding.ASCII.GetString(device.Wifi, 0x06 - 4, device.Wifi[0x05 - 4]) });
+            });
+            app.MapGet("/net_basic", ctx =>
+            {
+                Device device = Of(ctx);
+                lock (device.Lock)
+                    return Json(ctx, new
+                    {
+                        MAC = BitConverter.ToString(device.Mac),
+                        DHCP = device.EthernetMode == 1 ? 1 : 0,
+                        IP = new IPAddress(device.Ip).ToString(),
+                        Msk = new IPAddress(device.Mask).ToString(),
+                        GW = new IPAddress(device.Gateway).ToString()
+                    });
             });
             return app;
         }

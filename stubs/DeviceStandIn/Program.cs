@@ -35,7 +35,7 @@ namespace DeviceStandIn
             }
             if (devices.Count == 0)
             {
-                Console.Error.WriteLine("usage: DeviceStandIn ADDRESS[,model=M][,fw=V][,profile=dev|flat|slot][,sensor=N][,account=A][,password=P][,id=HEX][,status=N][,hw=N][,web=W][,ssid=S] ...");
+                Console.Error.WriteLine("usage: DeviceStandIn ADDRESS[,model=M][,fw=V][,profile=dev|flat|slot][,sensor=N][,account=A][,password=P][,id=HEX][,status=N][,hw=N][,web=W][,ssid=S][,rssi=N] ...");
                 return 2;
             }
             foreach (Device device in devices.Values)
