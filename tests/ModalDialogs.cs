@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -10,13 +11,15 @@ namespace Tests
 {
     /// <summary>
     /// Runs a test's window work on an STA thread of its own, with a time limit, and answers the
-    /// modal windows it opens there: Mono's file dialogs get the next path and are confirmed,
-    /// forms the test names are handed to it, any other modal form (a message) is noted and closed.
+    /// modal windows it opens there: Mono's file dialogs get the next path and are confirmed (one that
+    /// refuses it is noted and cancelled), forms the test names are handed to it, any other modal
+    /// form (a message) is noted with its text and closed.
     /// </summary>
     sealed class ModalDialogs
     {
         private readonly Queue<string> m_paths = new Queue<string>();
         private readonly Func<Form, bool> m_custom;
+        private bool m_clicking;
         public readonly List<string> Closed = new List<string>();
 
         public ModalDialogs(Func<Form, bool> custom = null, params string[] paths)
@@ -59,15 +62,23 @@ namespace Tests
             {
                 if (m_custom != null && m_custom(form))
                     continue;
-                if (form.GetType().Name == "DialogForm" && m_paths.Count > 0)
+                if (form.GetType().Name == "DialogForm" && m_paths.Count > 0 && !m_clicking)
                 {
                     foreach (ComboBox box in form.Controls.OfType<ComboBox>().Where(c => c.DropDownStyle == ComboBoxStyle.DropDown))
                         box.Text = m_paths.Dequeue();
-                    form.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+                    Button ok = form.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open");
+                    // Clicked after this tick, so that a message the dialog raises meets the next tick.
+                    form.BeginInvoke(new Action(() =>
+                    {
+                        m_clicking = true;
+                        try { ok.PerformClick(); }
+                        finally { m_clicking = false; }
+                    }));
                 }
                 else
                 {
-                    Closed.Add(form.Text);
+                    // Mono's message box keeps its text in a field.
+                    Closed.Add((form.Text + " " + form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(form)).Trim());
                     form.Close();
                 }
             }

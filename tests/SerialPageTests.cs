@@ -44,47 +44,6 @@ namespace Tests
             Call(frm, typeof(FormCOMSearch), "btnSearch_Click");
         }
 
-        /// <summary>
-        /// Runs job while a timer answers the modal dialogs it opens: a file dialog gets fileName,
-        /// any other dialog (message) is noted in seen and closed.
-        /// </summary>
-        private static void AnswerDialogs(Action job, string fileName, List<string> seen)
-        {
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                {
-                    Button ok = f.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Save" || b.Text == "Open");
-                    if (ok != null)
-                    {
-                        f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
-                        // Clicked after this tick returns, so a message the dialog raises meets the next tick.
-                        f.BeginInvoke(new Action(ok.PerformClick));
-                    }
-                    else
-                    {
-                        seen.Add(f.Text + ": " + string.Join(" ", Descendants(f).Select(c => c.Text)));
-                        f.Close();
-                    }
-                }
-            };
-            timer.Start();
-            try
-            {
-                job();
-            }
-            finally
-            {
-                timer.Dispose();
-            }
-        }
-
-        private static IEnumerable<Control> Descendants(Control c)
-        {
-            return c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Descendants(k)));
-        }
-
         [Fact]
         public void ModbusSearchFindsTheModulesOnTheLine()
         {
@@ -138,42 +97,56 @@ namespace Tests
         {
             var com = new AdamCom(0);
             com.SetComPortState(Baudrate.Baud_115200, Databits.Eight, Parity.None, Stopbits.One);
-            string[] files = { "s235-a.cfg", "s235-b.cfg", "s235-c.cfg" };
-            Array.ForEach(files, File.Delete);
-            var seen = new List<string>();
-            using (var frm = new FormS235Modbus(SerialLine.Com, com))
+            string dir = Path.Combine(Path.GetTempPath(), "s235-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Func<string, byte[]> read = name => File.ReadAllBytes(Path.Combine(dir, name));
+            var dialogs = new ModalDialogs(null, "a.cfg", "b.cfg", "a.cfg", "c.cfg");
+            try
             {
-                try
+                ModalDialogs.Run(() =>
                 {
-                    Assert.True(frm.StartModbusQuery(SerialLine.Unit));
-                    Call(frm, typeof(FormS235Modbus), "timerQuery_Tick");
-                    var grid = (DataGridView)Field(frm, typeof(FormS235Modbus), "dataGridView");
-                    Assert.Equal(8, grid.Rows.Count);
-                    Assert.Equal("0x000001F4", grid.Rows[3].Cells[2].Value); // 500 lx
+                    using (var frm = new FormS235Modbus(SerialLine.Com, com))
+                    {
+                        Action<string> click = handler => dialogs.During(() => Call(frm, typeof(FormS235Modbus), handler));
+                        try
+                        {
+                            // The user picks the folder; Mono's dialog otherwise opens in the one it last used.
+                            foreach (string dialog in new[] { "saveFileDialog", "openFileDialog" })
+                                ((FileDialog)Field(frm, typeof(FormS235Modbus), dialog)).InitialDirectory = dir;
+                            Assert.True(frm.StartModbusQuery(SerialLine.Unit));
+                            Call(frm, typeof(FormS235Modbus), "timerQuery_Tick");
+                            var grid = (DataGridView)Field(frm, typeof(FormS235Modbus), "dataGridView");
+                            Assert.Equal(8, grid.Rows.Count);
+                            Assert.Equal("0x000001F4", grid.Rows[3].Cells[2].Value); // 500 lx
 
-                    AnswerDialogs(() => Call(frm, typeof(FormS235Modbus), "button_export_cfg_Click"), Path.GetFullPath(files[0]), seen);
-                    // change the config through the module's REST side; the next export differs
-                    frm.CloseComPort();
-                    var web = new WISEWebServer(SerialLine.Com, new ComSetting { Baudrate = Baudrate.Baud_115200 }) { Address = SerialLine.Unit };
-                    Assert.True(web.Start());
-                    SerialWebServerTests.Http("GET", web.Url + "profile", null, out _);
-                    Assert.Equal(HttpStatusCode.OK, SerialWebServerTests.Http("PATCH", web.Url + "slsensor_config/slot_0/ch_0", "{\"Ch\":0,\"HiA\":700}", out _));
-                    web.Stop();
-                    Assert.True(frm.StartModbusQuery(SerialLine.Unit));
-                    AnswerDialogs(() => Call(frm, typeof(FormS235Modbus), "button_export_cfg_Click"), Path.GetFullPath(files[1]), seen);
-                    Assert.NotEqual(File.ReadAllBytes(files[0]), File.ReadAllBytes(files[1]));
+                            click("button_export_cfg_Click");
+                            // change the config through the module's REST side; the next export differs
+                            frm.CloseComPort();
+                            var web = new WISEWebServer(SerialLine.Com, new ComSetting { Baudrate = Baudrate.Baud_115200 }) { Address = SerialLine.Unit };
+                            Assert.True(web.Start());
+                            SerialWebServerTests.Http("GET", web.Url + "profile", null, out _);
+                            Assert.Equal(HttpStatusCode.OK, SerialWebServerTests.Http("PATCH", web.Url + "slsensor_config/slot_0/ch_0", "{\"Ch\":0,\"HiA\":700}", out _));
+                            web.Stop();
+                            Assert.True(frm.StartModbusQuery(SerialLine.Unit));
+                            click("button_export_cfg_Click");
 
-                    // importing the first file brings its config back
-                    AnswerDialogs(() => Call(frm, typeof(FormS235Modbus), "button_import_fig_Click"), Path.GetFullPath(files[0]), seen);
-                    AnswerDialogs(() => Call(frm, typeof(FormS235Modbus), "button_export_cfg_Click"), Path.GetFullPath(files[2]), seen);
-                    Assert.Equal(File.ReadAllBytes(files[0]), File.ReadAllBytes(files[2]));
-                    Assert.Equal(4, seen.Count);
-                    Assert.DoesNotContain(seen, s => s.Contains("FAILED"));
-                }
-                finally
-                {
-                    frm.CloseComPort();
-                }
+                            // importing the first file brings its config back
+                            click("button_import_fig_Click");
+                            click("button_export_cfg_Click");
+                        }
+                        finally
+                        {
+                            frm.CloseComPort();
+                        }
+                    }
+                });
+                Assert.Equal(new[] { "EXPORT CFG FILE DONE", "EXPORT CFG FILE DONE", "IMPORT CFG FILE DONE", "EXPORT CFG FILE DONE" }, dialogs.Closed);
+                Assert.NotEqual(read("a.cfg"), read("b.cfg"));
+                Assert.Equal(read("a.cfg"), read("c.cfg"));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
             }
         }
     }
