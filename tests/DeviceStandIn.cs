@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using Xunit;
 
 namespace Tests
 {
@@ -40,7 +41,10 @@ namespace Tests
                     return;
                 }
                 lock (m_lines)
+                {
                     m_lines.Add(e.Data);
+                    Monitor.PulseAll(m_lines);
+                }
                 if (e.Data.StartsWith("ready:"))
                     m_ready.Set();
             };
@@ -67,6 +71,19 @@ namespace Tests
         {
             lock (m_lines)
                 return m_lines.Skip(mark).ToArray();
+        }
+
+        /// <summary>
+        /// Asserts that a line since mark matches, waiting up to 10 s for it: the stand-in's lines come
+        /// through its output pipe in their own time, so one may trail the answer it tells of.
+        /// </summary>
+        public void Logged(int mark, Func<string, bool> match)
+        {
+            DateTime until = DateTime.Now.AddSeconds(10);
+            lock (m_lines)
+                for (TimeSpan left; !m_lines.Skip(mark).Any(match) && (left = until - DateTime.Now) > TimeSpan.Zero; )
+                    Monitor.Wait(m_lines, left);
+            Assert.Contains(Since(mark), l => match(l));
         }
 
         public void Dispose()

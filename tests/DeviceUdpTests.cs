@@ -92,7 +92,7 @@ namespace Tests
             Assert.True(AdamSocket.GetAdamDeviceList("127.0.0.22", 1000, out ArrayList list));
             AdamInformation now = (AdamInformation)list[0];
             Assert.Equal("127.1.2.3|255.255.0.0|127.1.0.1|1|8080", string.Join("|", string.Join(".", now.IP), string.Join(".", now.Subnet), string.Join(".", now.Gateway), now.EthernetMode, now.PortNumber));
-            Assert.Contains("127.0.0.22:5048 write to flash (1) -> 0", m_devices.Since(mark));
+            m_devices.Logged(mark, l => l == "127.0.0.22:5048 write to flash (1) -> 0");
 
             changed.Password = "wrong";
             Assert.False(AdamSocket.SetAdamInformation(AdamInfoType.NETWORK, 1000, changed, UdpDevices.Local));
@@ -129,7 +129,7 @@ namespace Tests
             info.SetModuleControlCmd(new byte[] { 90, 90 });
             Assert.True(AdamSocket.SendModuleControlCmd(ModuleControlCmdType.DownloadMode, 1000, info, UdpDevices.Local));
             Assert.Equal(2, UdpDevices.Find(24).ModuleStatus[1]);
-            Assert.Contains("127.0.0.24:5048 locate on -> 0", m_devices.Since(mark));
+            m_devices.Logged(mark, l => l == "127.0.0.24:5048 locate on -> 0");
             info.SetModuleControlCmd(new byte[] { 165, 165 });
             Assert.True(AdamSocket.SendModuleControlCmd(ModuleControlCmdType.DownloadMode, 1000, info, UdpDevices.Local));
             Assert.Equal(0, UdpDevices.Find(24).ModuleStatus[1]);

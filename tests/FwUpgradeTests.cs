@@ -174,8 +174,8 @@ namespace Tests
                 host.Click("btnScan_Click");
                 Assert.Equal("WISE-4012|B1.01|Success", host.Cell(0, 5) + "|" + host.Cell(0, 6) + "|" + host.Cell(0, 7));
                 Assert.Equal("WISE-4051 (sensor : WISE2460)|A2.03|Success", host.Cell(1, 5) + "|" + host.Cell(1, 6) + "|" + host.Cell(1, 7));
-                Assert.Contains(m_devices.Since(mark), l => l.StartsWith("127.0.0.3:80 PATCH /serial_config/com_1 -> 200 BR=3"));
-                Assert.Contains(m_devices.Since(mark), l => l.StartsWith("127.0.0.3:502 unit 1 fc 4 read input registers FFE1h count 1"));
+                m_devices.Logged(mark, l => l.StartsWith("127.0.0.3:80 PATCH /serial_config/com_1 -> 200 BR=3"));
+                m_devices.Logged(mark, l => l.StartsWith("127.0.0.3:502 unit 1 fc 4 read input registers FFE1h count 1"));
                 Assert.True(host.Field<Button>("btnExportCsv").Enabled);
             }
         }
@@ -193,7 +193,7 @@ namespace Tests
                     host.Click("btnStart_Click");
                     Assert.Equal("Upload Finish|Upload Finish", host.Cell(0, 7) + "|" + host.Cell(1, 7));
                     foreach (string ip in new[] { "127.0.0.2", "127.0.0.3" })
-                        Assert.Contains(ip + ":80 POST /file_xfer -> 200 " + mode.Type + " length=3000 received=3000", m_devices.Since(mark));
+                        m_devices.Logged(mark, l => l == ip + ":80 POST /file_xfer -> 200 " + mode.Type + " length=3000 received=3000");
                 }
             }
         }
@@ -237,8 +237,8 @@ namespace Tests
                 host.LoadCsv(Dev2, Dev3);
                 host.Click("btnRestart_Click");
                 Assert.Equal("Restart Finish|Restart Finish", host.Cell(0, 7) + "|" + host.Cell(1, 7));
-                Assert.Contains(m_devices.Since(mark), l => l.StartsWith("127.0.0.2:80 PATCH /control -> 200 Rst=1"));
-                Assert.Contains(m_devices.Since(mark), l => l.StartsWith("127.0.0.3:80 PATCH /control -> 200 Rst=1"));
+                m_devices.Logged(mark, l => l.StartsWith("127.0.0.2:80 PATCH /control -> 200 Rst=1"));
+                m_devices.Logged(mark, l => l.StartsWith("127.0.0.3:80 PATCH /control -> 200 Rst=1"));
             }
         }
 

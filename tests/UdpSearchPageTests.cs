@@ -76,7 +76,7 @@ namespace Tests
                         Call(form, "enterDownloadModeToolStripMenuItem_Click", form, EventArgs.Empty);
                         Assert.Equal("OK", dialogs.Closed.Last());
                         Assert.Contains(Search(form), r => r.StartsWith("WISE-4012 (*Security)|127.0.0.24|"));
-                        Assert.Contains("127.0.0.24:5048 download mode on -> 0", m_devices.Since(mark));
+                        m_devices.Logged(mark, l => l == "127.0.0.24:5048 download mode on -> 0");
 
                         view.Items.Cast<ListViewItem>().Single(i => i.SubItems[4].Text == "02-00-7F-00-00-18").Selected = true;
                         Call(form, "leaveDownloadModeToolStripMenuItem_Click", form, EventArgs.Empty);
