@@ -58,7 +58,7 @@ namespace DeviceStandIn
         public const string DefaultPassword = "00000000";
 
         /// <summary>ADDRESS[,key=value...] with keys model, fw, profile, sensor, account, password, id,
-        /// status, hw, web, ssid, rssi.</summary>
+        /// status, hw, web, ssid, rssi, port.</summary>
         public static Device Parse(string arg)
         {
             string[] parts = arg.Split(',');
@@ -90,6 +90,7 @@ namespace DeviceStandIn
                     case "hw": device.Hardware = byte.Parse(value); break;
                     case "web": device.Web = (byte)Array.IndexOf(new[] { "none", "http", "https", "both" }, value); break;
                     case "rssi": device.Rssi = int.Parse(value); break;
+                    case "port": device.WebPort = ushort.Parse(value); break;
                     case "ssid": device.Wifi[0x05 - 4] = (byte)Encoding.ASCII.GetBytes(value, 0, Math.Min(value.Length, 32), device.Wifi, 0x06 - 4); break;
                     default: throw new ArgumentException("unknown key " + kv[0]);
                 }

@@ -1,6 +1,7 @@
 // Stand-in for the devices' HTTP interface on port 80: profile, file upload, restart, serial
 // settings, Wi-Fi signal and network settings, all behind HTTP Basic auth (a wrong account or
-// password gets 401).
+// password gets 401); and the device's web page /config, its login form, which a browser loads
+// without credentials.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,22 +26,33 @@ namespace DeviceStandIn
             {
                 foreach (IPAddress address in devices.Keys)
                     kestrel.Listen(address, 80);
+                foreach (Device device in devices.Values)
+                    if (device.WebPort != 80)
+                        kestrel.Listen(device.Address, device.WebPort);
             });
             var app = builder.Build();
             app.Use(async (ctx, next) =>
             {
                 Device device = devices[ctx.Connection.LocalIpAddress.MapToIPv4()];
                 ctx.Items[typeof(Device)] = device;
-                if (Authorized(device, ctx.Request.Headers.Authorization))
+                if (ctx.Request.Path == "/config" || Authorized(device, ctx.Request.Headers.Authorization))
                     await next(ctx);
                 else
                 {
                     ctx.Response.StatusCode = 401;
                     ctx.Response.Headers.WWWAuthenticate = "Basic realm=\"" + device.Model + "\"";
                 }
-                Console.WriteLine($"{device.Address}:80 {ctx.Request.Method} {ctx.Request.Path} -> {ctx.Response.StatusCode} {ctx.Items["note"]}".TrimEnd());
+                Console.WriteLine($"{device.Address}:{ctx.Connection.LocalPort} {ctx.Request.Method} {ctx.Request.Path} -> {ctx.Response.StatusCode} {ctx.Items["note"]}".TrimEnd());
             });
 
+            app.MapGet("/config", ctx =>
+            {
+                Device device = Of(ctx);
+                string model = WebUtility.HtmlEncode(device.Model);
+                ctx.Response.ContentType = "text/html";
+                return ctx.Response.WriteAsync($"<!DOCTYPE html><html><head><title>{model}</title></head><body><h1>{model}</h1>"
+                    + "<p>Account <input id=\"ACT0\"></p><p>Password <input id=\"PWD0\" type=\"password\"></p><button id=\"APY0\">Login</button></body></html>");
+            });
             app.MapGet("/profile", ctx =>
             {
                 Device device = Of(ctx);

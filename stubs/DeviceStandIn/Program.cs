@@ -6,7 +6,8 @@
 //   keys: model (WISE-4012), fw (A1.00), profile (dev | flat | slot), sensor (input register 0xFFE1,
 //   0 = none), account (root), password (00000000), id (search device id, hex: 6A12), status
 //   (module status: 0, 1 = init, 2 = security), hw (hardware type: 0, 2 = Wi-Fi), web (http | https
-//   | both | none), ssid (the Wi-Fi network it joins)
+//   | both | none), ssid (the Wi-Fi network it joins), port (the web port it reports; HTTP is
+//   served there as well as on 80)
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,7 +36,7 @@ namespace DeviceStandIn
             }
             if (devices.Count == 0)
             {
-                Console.Error.WriteLine("usage: DeviceStandIn ADDRESS[,model=M][,fw=V][,profile=dev|flat|slot][,sensor=N][,account=A][,password=P][,id=HEX][,status=N][,hw=N][,web=W][,ssid=S][,rssi=N] ...");
+                Console.Error.WriteLine("usage: DeviceStandIn ADDRESS[,model=M][,fw=V][,profile=dev|flat|slot][,sensor=N][,account=A][,password=P][,id=HEX][,status=N][,hw=N][,web=W][,ssid=S][,rssi=N][,port=N] ...");
                 return 2;
             }
             foreach (Device device in devices.Values)

@@ -946,10 +946,11 @@ namespace Advantech.AdamForm
                 // item's Tag; a failed read leaves that COM entry with no sub-items.
                 if (client.Modbus(com_index).ReadInputRegs(0xFFE1, 1, out rd))
                 {
-                    // The register holds the sensor type big-endian in two bytes; a value with no
-                    // matching AdvSensorType case makes CreatSensorItem return null.
+                    // The register holds the sensor type big-endian in two bytes; only a value that
+                    // names an AdvSensorType gets a sub-item (CreatSensorItem returns null for any
+                    // other), so no sensor (0) and unknown types leave that COM entry empty.
                     AdvSensorType card_type = (AdvSensorType)((rd[0] << 8) | rd[1]);
-                    if (card_type != 0)
+                    if (Enum.IsDefined(typeof(AdvSensorType), card_type))
                     {
                         com_sub_item.DropDownItems.Add(CreatSensorItem(card_type, com_index));
                     }
