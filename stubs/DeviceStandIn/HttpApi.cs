@@ -140,7 +140,7 @@ namespace DeviceStandIn
             return (Device)ctx.Items[typeof(Device)];
         }
 
-        private static bool Authorized(Device device, string header)
+        internal static bool Authorized(Device device, string header)
         {
             const string Basic = "Basic ";
             if (header == null || !header.StartsWith(Basic, StringComparison.OrdinalIgnoreCase))

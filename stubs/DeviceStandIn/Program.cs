@@ -1,7 +1,7 @@
 // Stand-in for the field devices that the programs of this tree talk to: each device answers on
-// its own loopback address, HTTP on port 80 (HttpApi.cs), Modbus/TCP on port 502
-// (ModbusServer.cs) and the UDP configuration port 5048 (UdpConfig.cs). It prints one line per
-// request it handles.
+// its own loopback address, HTTP on port 80 (HttpApi.cs), HTTPS on port 443 (HttpsApi.cs), Modbus/TCP
+// on port 502 (ModbusServer.cs), the UDP configuration port 5048 (UdpConfig.cs) and the site survey's
+// UDP port 5050 (SiteSurvey.cs). It prints one line per request it handles.
 //   dotnet DeviceStandIn.dll ADDRESS[,key=value...] ...
 //   keys: model (WISE-4012), fw (A1.00), profile (dev | flat | slot), sensor (input register 0xFFE1,
 //   0 = none), account (root), password (00000000), id (search device id, hex: 6A12), status
@@ -43,6 +43,7 @@ namespace DeviceStandIn
             UdpConfig.Start(devices.Values);
             var app = HttpApi.Build(devices);
             app.Start();
+            HttpsApi.Build(devices).Start();
             Console.WriteLine("ready: " + string.Join(" ", devices.Values.Select(d => d.Address + " " + d.Model)));
             app.WaitForShutdown();
             return 0;

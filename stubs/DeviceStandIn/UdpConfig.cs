@@ -8,6 +8,8 @@
 // Set and control packets are for the device whose MAC is in bytes 12-17, or, sent to its own
 // address, carry zeros there. They are answered with 60 bytes: the request's bytes 0-19, byte 52
 // with 0x80 added, byte 53, and in 56-59 a status: 0 done, 1 unknown, 2 wrong password, 3 bad data.
+// In DHCP mode (Ethernet mode 1) a set leaves the module with its own address, mask 255.0.0.0 and
+// no gateway, as leased. A site survey start that is done starts the echo packets (SiteSurvey.cs).
 // Every reply leaves from the device's own address. Each device has a socket on ADDRESS:5048 for
 // its unicasts; one socket on 0.0.0.0:5048 takes the broadcasts (to 127.255.255.255 or
 // 255.255.255.255), which every device answers. Sockets share the port (SO_REUSEADDR), so several
@@ -83,6 +85,8 @@ namespace DeviceStandIn
                 return;
             Console.WriteLine($"{device.Address}:{Port} {note}");
             socket.SendTo(reply, from);
+            if (packet[52] == '@' && packet[56] == 0 && packet[57] == 5 && reply[59] == Done)
+                SiteSurvey.Start(device, ((IPEndPoint)from).Address);
         }
 
         private static byte[] Answer(Device device, byte[] p, bool unicast, out string note)
@@ -169,10 +173,14 @@ namespace DeviceStandIn
                     d.Ip = p[0x50..0x54];
                     d.Mask = p[0x54..0x58];
                     d.Gateway = p[0x58..0x5C];
+                    if (d.EthernetMode == 1)
+                        Lease(d);
                     note = $"set network mode={d.EthernetMode} ip={new IPAddress(d.Ip)} mask={new IPAddress(d.Mask)} gateway={new IPAddress(d.Gateway)} port={d.WebPort}";
                     return Done;
                 case 0x41 when p.Length >= WifiEnd && d.Hardware == WifiHardware:
                     Array.Copy(p, WifiStart, d.Wifi, 0, d.Wifi.Length);
+                    if (d.EthernetMode == 1)
+                        Lease(d);
                     note = $"set wireless mode={p[0x38]} ssid={Encoding.ASCII.GetString(p, 0x3A, Math.Min((int)p[0x39], 32))}";
                     return Done;
                 case 0x01:
@@ -184,6 +192,17 @@ namespace DeviceStandIn
                 default:
                     return Unknown;
             }
+        }
+
+        /// <summary>In DHCP mode the module holds the address the network leases it: its own.</summary>
+        private static void Lease(Device d)
+        {
+            d.Ip = d.Address.GetAddressBytes();
+            d.Mask = new byte[] { 255, 0, 0, 0 };
+            d.Gateway = new byte[4];
+            d.PutWifi(0x68, d.Ip);
+            d.PutWifi(0x6C, d.Mask);
+            d.PutWifi(0x70, d.Gateway);
         }
 
         private static int Control(Device d, byte[] p, out string note)

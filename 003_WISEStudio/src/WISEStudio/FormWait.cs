@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 using System.Windows.Forms;
 using MaterialSkin;
 using MaterialSkin.Controls;
@@ -9,8 +8,10 @@ namespace WISEStudio
     /// <summary>
     /// A wait dialog with a message and a progress bar. Made with a message only, its caller
     /// closes it when its own work is done (FormSearch). Made with an Action, it runs the Action
-    /// on a worker thread once shown and then raises EvtWaitingCompelted there, true when the
-    /// Action returned, false when it threw; the handler closes it with CloseForm.
+    /// once shown and then raises EvtWaitingCompelted, true when the Action returned, false when it
+    /// threw; the handler closes it with CloseForm. The Action runs on the dialog's own thread, so
+    /// that the messages it shows are modal windows of that thread: under Mono a second thread's
+    /// message loop shares the window system's timer list and breaks it.
     /// </summary>
     public class FormWait : MaterialForm
     {
@@ -42,8 +43,9 @@ namespace WISEStudio
             base.OnShown(e);
             if (m_work == null)
                 return;
-            Thread worker = new Thread(() =>
+            BeginInvoke(new MethodInvoker(() =>
             {
+                Update();
                 bool success = true;
                 try
                 {
@@ -55,11 +57,7 @@ namespace WISEStudio
                 }
                 if (EvtWaitingCompelted != null)
                     EvtWaitingCompelted(success);
-            });
-            // The Action may show message dialogs of its own.
-            worker.SetApartmentState(ApartmentState.STA);
-            worker.IsBackground = true;
-            worker.Start();
+            }));
         }
 
         /// <summary>Closes the dialog from any thread.</summary>

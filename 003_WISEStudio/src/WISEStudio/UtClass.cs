@@ -1074,7 +1074,7 @@ namespace WISEStudio
                 }
             }
 
-            string publicKeyPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar) + "\\DigitSigning.cer";
+            string publicKeyPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DigitSigning.cer");
             X509Certificate2 x509 = new X509Certificate2(publicKeyPath);
             ECDsa publicKey = x509.GetECDsaPublicKey();
             bool result = publicKey.VerifyData(fw_payload, signature, HashAlgorithmName.SHA256);
