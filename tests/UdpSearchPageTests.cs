@@ -35,7 +35,7 @@ namespace Tests
             return typeof(FormSearch).GetMethod(method, Private).Invoke(form, args.Length == 0 ? null : args);
         }
 
-        private static string[] Search(FormSearch form)
+        internal static string[] Search(FormSearch form)
         {
             // What RefreshWise clears before its search.
             foreach (string list in new[] { "m_WiseNetList", "m_WiseList" })

@@ -660,6 +660,7 @@ namespace Advantech.AdamForm
                     }
                     else
                     {
+                        m_udpServer.Terminate();
                         UtClass.ShowMessage("SEND FAILED", "Failed to send starting command.", BtnType.BtnOk);
                     }
                 }

@@ -1,0 +1,403 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Advantech.Adam;
+using Advantech.AdamForm;
+using WISEStudio;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Devices for the setting dialogs: .1 wired, .2 Wi-Fi, .3 wired in init mode, .4 Wi-Fi in
+    /// init mode (the last two with a password of their own, for the reset).</summary>
+    public class SettingDevices : DeviceStandIn
+    {
+        public SettingDevices() : base("127.0.1.1,model=WISE-4060LAN", "127.0.1.2,hw=2,id=6B12,ssid=LabAP",
+            "127.0.1.3,status=1,password=secret03", "127.0.1.4,hw=2,id=6B12,status=1,ssid=LabAP,password=secret04")
+        {
+        }
+    }
+
+    [CollectionDefinition("Setting devices")]
+    public class SettingDevicesCollection : ICollectionFixture<SettingDevices>
+    {
+    }
+
+    /// <summary>
+    /// A user's run of the search page's SETTING dialogs and "≡" tools and of the site survey against
+    /// the device stand-in, through the forms' own handlers. Dialogs are answered by a script of
+    /// steps, one per dialog shown (on top), in order; every message is noted ("title: text") and closed.
+    /// </summary>
+    [Collection("Setting devices")]
+    public class DeviceSettingTests
+    {
+        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+        private static readonly string[] Dialogs = { "FormAdamTCPOther2", "FormWiseUDPOther", "FormPassword", "FormWait" };
+        private readonly SettingDevices m_devices;
+
+        public DeviceSettingTests(SettingDevices devices)
+        {
+            m_devices = devices;
+            var settings = (System.Configuration.ApplicationSettingsBase)typeof(FormSearch).Assembly.GetType("WISEStudio.Properties.Settings").GetProperty("Default").GetValue(null);
+            settings["SearchBroadcast"] = "127.255.255.255";
+        }
+
+        private sealed class Script
+        {
+            private readonly Queue<KeyValuePair<string, Action<Form>>> m_steps = new Queue<KeyValuePair<string, Action<Form>>>();
+            public readonly List<string> Messages = new List<string>();
+            public Exception Error;
+
+            public Script Then(string dialog, Action<Form> step)
+            {
+                m_steps.Enqueue(new KeyValuePair<string, Action<Form>>(dialog, step));
+                return this;
+            }
+
+            public bool Answer(Form form)
+            {
+                string type = form.GetType().Name;
+                if (type == "MsgBox")
+                {
+                    Messages.Add(form.Text + ": " + Get<Label>(form, "lblText").Text);
+                    return false;
+                }
+                if (!Dialogs.Contains(type))
+                    return false;
+                Form top = Application.OpenForms.Cast<Form>().Last(f => !f.InvokeRequired && f.Modal);
+                if (form == top && m_steps.Count > 0 && m_steps.Peek().Key == type)
+                {
+                    Action<Form> step = m_steps.Dequeue().Value;
+                    form.BeginInvoke(new MethodInvoker(() =>
+                    {
+                        try { step(form); }
+                        catch (Exception ex) { Error = Error ?? ex; form.Close(); }
+                    }));
+                }
+                return true;
+            }
+        }
+
+        private static T Get<T>(object form, string name)
+        {
+            return (T)form.GetType().GetField(name, Private).GetValue(form);
+        }
+
+        private static void Call(object form, string method, params object[] args)
+        {
+            form.GetType().GetMethod(method, Private).Invoke(form, args.Length == 0 ? new object[] { form, EventArgs.Empty } : args);
+        }
+
+        private static void Type(Form form, string box, string text)
+        {
+            Get<TextBox>(form, box).Text = text;
+        }
+
+        private static void Password(Form form, string password)
+        {
+            Type(form, "txtPassword", password);
+            Get<Button>(form, "btnOK").PerformClick();
+        }
+
+        /// <summary>Runs body with a search page of the loopback adapter while script answers the dialogs.</summary>
+        private static void WithSearchPage(Script script, Action<FormSearch> body, params string[] paths)
+        {
+            ModalDialogs.Run(() =>
+            {
+                var adapters = new ArrayList { new CommonControl.EthInfo { MACAddress = "00-00-00-00-00-00", IPAddress = "127.0.0.1" } };
+                using (var form = new FormSearch("00-00-00-00-00-00", adapters))
+                {
+                    typeof(FormSearch).GetField("m_iRecvTimeout", Private).SetValue(form, 300);
+                    new ModalDialogs(script.Answer, paths).During(() => body(form));
+                }
+            }, 90000);
+            if (script.Error != null)
+                throw new Xunit.Sdk.XunitException("in a dialog: " + script.Error);
+        }
+
+        /// <summary>Searches and selects the row of the module whose MAC ends in last; returns its row.</summary>
+        private static string Select(FormSearch form, int last)
+        {
+            UdpSearchPageTests.Search(form);
+            return Pick(form, last);
+        }
+
+        private static string Pick(FormSearch form, int last)
+        {
+            string mac = "02-00-7F-00-01-0" + last;
+            ListView view = Get<ListView>(form, "listView1");
+            IntPtr handle = view.Handle; // Mono's ListView keeps a selection only with a window
+            ListViewItem item = view.Items.Cast<ListViewItem>().Single(i => i.SubItems[4].Text == mac);
+            item.Selected = true;
+            return string.Join("|", item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(i => i.Text));
+        }
+
+        /// <summary>A dialog's OK makes the page search again (RefreshWise, by its timer): that search,
+        /// run here without the timer's wait dialog and worker.</summary>
+        private static void AwaitRefresh(FormSearch form)
+        {
+            var timer = Get<System.Windows.Forms.Timer>(form, "timer1");
+            Assert.True(timer.Enabled, "no new search after the dialog");
+            timer.Enabled = false;
+            UdpSearchPageTests.Search(form);
+        }
+
+        private static AdamInformation Module(FormSearch form, int last)
+        {
+            return Get<ArrayList>(form, "m_WiseList").Cast<AdamInformation>().Single(i => i.Mac[5] == last && i.Mac[4] == 1);
+        }
+
+        [Fact]
+        public void WiredModuleSettingAppliesStaticThenDhcpLocatesAndResetsThePassword()
+        {
+            int mark = m_devices.Mark;
+            var script = new Script()
+                .Then("FormAdamTCPOther2", f =>
+                {
+                    Assert.Equal("127.0.1.1|255.0.0.0|0.0.0.0|80", string.Join("|", new[] { "txtIPAddress", "txtSubnetAddress", "txtDefaultGateway", "numPortNumber" }.Select(b => Get<TextBox>(f, b).Text)));
+                    Button locate = Get<Button>(f, "btnLocateFun");
+                    locate.PerformClick();
+                    Assert.Equal("Locate Disable", locate.Text);
+                    locate.PerformClick();
+                    Assert.Equal("Locate Enable", locate.Text);
+                    // 127.x is refused as an address a module may take, so the module gets one
+                    // outside it; nothing is sent to that address (sets go by MAC to the broadcast).
+                    Type(f, "txtIPAddress", "10.0.0.50");
+                    Type(f, "txtDefaultGateway", "10.0.0.1");
+                    Type(f, "numPortNumber", "8080");
+                    Get<Button>(f, "btnApplyNetwork").PerformClick();
+                })
+                .Then("FormPassword", f => Password(f, "00000000"))
+                .Then("FormAdamTCPOther2", f =>
+                {
+                    Get<RadioButton>(f, "rdobtDhcp").Checked = true;
+                    Get<Button>(f, "btnApplyNetwork").PerformClick();
+                })
+                .Then("FormPassword", f => Password(f, "00000000"))
+                .Then("FormAdamTCPOther2", f => Get<Button>(f, "btnResetPasswordFun").PerformClick());
+            WithSearchPage(script, form =>
+            {
+                Select(form, 1);
+                Call(form, "SettingBtn_Click");
+                AwaitRefresh(form);
+                Assert.Equal("WISE-4060LAN|10.0.0.50|10.0.0.1|255.0.0.0|02-00-7F-00-01-01|A1.00 B00|≡", Pick(form, 1));
+                Call(form, "SettingBtn_Click");
+                AwaitRefresh(form);
+                Assert.Equal("WISE-4060LAN|127.0.1.1|0.0.0.0|255.0.0.0|02-00-7F-00-01-01|A1.00 B00|≡", Pick(form, 1));
+                Assert.Equal("1|8080", Module(form, 1).EthernetMode + "|" + Module(form, 1).PortNumber);
+
+                Assert.StartsWith("WISE-4012 (*Init)|127.0.1.3|", Pick(form, 3));
+                Assert.Equal("secret03", Module(form, 3).Password);
+                Call(form, "SettingBtn_Click");
+                AwaitRefresh(form);
+                Assert.Equal("00000000", Module(form, 3).Password);
+            });
+            Assert.Equal(new[] { "NETWORK SETTING DONE: Please wait for a while, then press OK.", "NETWORK SETTING DONE: Please wait for a while, then press OK.",
+                "RESET PASSWORD: Please power-off the module within 10 seconds..." }, script.Messages);
+            string[] log = m_devices.Since(mark);
+            Assert.Contains("127.0.1.1:5048 locate on -> 0", log);
+            Assert.Contains("127.0.1.1:5048 locate off -> 0", log);
+            Assert.Contains("127.0.1.3:5048 restore defaults -> 0", log);
+        }
+
+        [Fact]
+        public void WirelessModuleSettingAppliesItsNetworkLocatesAndResetsThePassword()
+        {
+            int mark = m_devices.Mark;
+            var script = new Script()
+                .Then("FormWiseUDPOther", f =>
+                {
+                    Assert.Equal("Infrastructure Mode|LabAP|127.0.1.2", Get<ComboBox>(f, "comboBoxOpMode").Text + "|" + Get<TextBox>(f, "txtSsidOfAp").Text + "|" + Get<TextBox>(f, "txtIPAddress").Text);
+                    Button locate = Get<Button>(f, "btnLocateFun");
+                    locate.PerformClick();
+                    Assert.Equal("Locate Disable", locate.Text);
+                    Type(f, "txtSsidOfAp", "FieldNet");
+                    Get<ComboBox>(f, "comboBoxSecureType").SelectedIndex = 1;
+                    Type(f, "txtSecureKey", "key12345");
+                    Get<RadioButton>(f, "rdobtDhcp").Checked = true;
+                    Get<Button>(f, "btnApplyNetwork").PerformClick();
+                })
+                .Then("FormPassword", f => Password(f, "00000000"))
+                .Then("FormWiseUDPOther", f => Get<Button>(f, "btnResetPasswordFun").PerformClick());
+            WithSearchPage(script, form =>
+            {
+                Select(form, 2);
+                Call(form, "SettingBtn_Click");
+                AwaitRefresh(form);
+                Pick(form, 4);
+                Call(form, "SettingBtn_Click");
+                AwaitRefresh(form);
+                WiseWirelessInformation wifi = Module(form, 2).WiseWirelessInformation;
+                Assert.Equal("FieldNet|2|key12345|1", wifi.InfrastructureModeSSID + "|" + wifi.InfrastructureModeSecurityType + "|" + wifi.InfrastructureModeSecurityKey + "|" + Module(form, 2).EthernetMode);
+                Assert.Equal(new byte[] { 127, 0, 1, 2 }, Module(form, 2).IP);
+                Assert.Equal("00000000", Module(form, 4).Password);
+            });
+            Assert.Equal(new[] { "NETWORK SETTING DONE: Please wait for a while, then press OK.", "RESET PASSWORD: Please power-off the module within 10 seconds..." }, script.Messages);
+            string[] log = m_devices.Since(mark);
+            Assert.Contains("127.0.1.2:5048 locate on -> 0", log);
+            Assert.Contains("127.0.1.2:5048 set wireless mode=0 ssid=FieldNet -> 0", log);
+            Assert.Contains("127.0.1.4:5048 reset password -> 0", log);
+        }
+
+        [Fact]
+        public void ConfigurationIsExportedAndImportedInDownloadMode()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "cfg-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string exported = Path.Combine(dir, "export.cfg"), imported = Path.Combine(dir, "import.cfg"), again = Path.Combine(dir, "again.cfg");
+            File.WriteAllText(imported, "Name=Field 7\n");
+            int mark = m_devices.Mark;
+            var script = new Script()
+                .Then("FormPassword", f => Password(f, "00000000"))
+                .Then("FormPassword", f => Password(f, "00000000"))
+                .Then("FormPassword", f => Password(f, "00000000"));
+            try
+            {
+                WithSearchPage(script, form =>
+                {
+                    Select(form, 2);
+                    Call(form, "enterDownloadModeToolStripMenuItem_Click");
+                    Assert.StartsWith("WISE-4012 (*Security)|127.0.1.2|", Select(form, 2));
+                    Call(form, "configurationExportToolStripMenuItem_Click");
+                    Call(form, "withIPSettingsToolStripMenuItem_Click");
+                    Call(form, "configurationExportToolStripMenuItem_Click");
+                    Assert.StartsWith("WISE-4012|127.0.1.2|", Select(form, 2));
+                }, exported, imported, again);
+                Assert.Contains("MAC=02-00-7F-00-01-02\n", File.ReadAllText(exported));
+                Assert.Equal("Name=Field 7\n", File.ReadAllText(again));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+            Assert.Equal(new[] { "OK: Enter Download Mode.", "FINISHED: Configuration File Exported.", "FISISHED.: Device will take some time to upgrade and reboot.",
+                "FINISHED: Configuration File Exported." }, script.Messages);
+            Assert.Contains(m_devices.Since(mark), l => l.StartsWith("127.0.1.2:443 POST /file_xfer -> 200 type=4 name=import.cfg"));
+        }
+
+        [Fact]
+        public void SiteSurveyCountsTheEchoesRestartsAndStops()
+        {
+            int mark = m_devices.Mark;
+            var script = new Script();
+            WithSearchPage(script, form =>
+            {
+                Select(form, 2);
+                using (var survey = new FormWiseSiteSurvey(Module(form, 2)))
+                {
+                    survey.Show();
+                    Call(survey, "btnStart_Click");
+                    Assert.Equal("Stop", Get<Button>(survey, "btnStart").Text);
+                    DataGridView grid = Get<DataGridView>(survey, "dgViewWifiActivityInfo");
+                    Func<string, string> value = item => grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == item).Cells[1].Value?.ToString();
+                    Func<bool> counted = () => int.TryParse(value("Pass Packets"), out int n) && n >= 2 && Get<Advantech.Graph.AdamSignalIndicator>(survey, "adamCtrlWifiSignalIndicator").Value > 0;
+                    for (var watch = System.Diagnostics.Stopwatch.StartNew(); !counted() && watch.ElapsedMilliseconds < 10000;)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(20);
+                    }
+                    Assert.True(counted(), "echo counters: " + value("Total Packets") + " / " + value("Pass Packets"));
+                    Assert.Equal("02-0A-7F-00-01-02|-50|0", value("BSSID") + "|" + value("Signal Strength (dBm)") + "|" + value("Wrong Packets"));
+                    // -50 dBm on the meter's scale (181 + 2 x dBm)
+                    Assert.Equal(81, Get<Advantech.Graph.AdamSignalIndicator>(survey, "adamCtrlWifiSignalIndicator").Value, 3);
+                    Call(survey, "btnAgain_Click");
+                    Call(survey, "btnStart_Click");
+                    Assert.Equal("Start", Get<Button>(survey, "btnStart").Text);
+                }
+            });
+            Assert.Empty(script.Messages);
+            string[] log = m_devices.Since(mark);
+            Assert.Contains("127.0.1.2:5048 site survey start port=8000 length=112 -> 0", log);
+            Assert.Contains("127.0.1.2:5050 site survey again", log);
+            Assert.Contains("127.0.1.2:5050 site survey stop", log);
+        }
+
+        [Fact]
+        public void WrongPasswordIsRefusedByThePromptAndByTheModule()
+        {
+            int mark = m_devices.Mark;
+            string file = Path.Combine(Path.GetTempPath(), "cfg-" + Guid.NewGuid().ToString("N") + ".cfg");
+            var script = new Script()
+                .Then("FormAdamTCPOther2", f =>
+                {
+                    Type(f, "txtIPAddress", "10.0.0.51");
+                    Get<Button>(f, "btnApplyNetwork").PerformClick();
+                    f.Close();
+                })
+                .Then("FormPassword", f => Password(f, "00000001"))
+                .Then("FormPassword", f => Password(f, "wrong"));
+            WithSearchPage(script, form =>
+            {
+                Select(form, 1);
+                Call(form, "SettingBtn_Click");
+                Select(form, 2);
+                Call(form, "configurationExportToolStripMenuItem_Click");
+            }, file);
+            Assert.Equal(new[] { "INVALID PASSWORD: Please try again.", "FAILED: Invalid Password." }, script.Messages);
+            string[] log = m_devices.Since(mark);
+            Assert.DoesNotContain(log, l => l.StartsWith("127.0.1.1:5048 set"));
+            Assert.Contains("127.0.1.2:443 GET /config_file.cfg -> 401", log);
+            Assert.Contains("127.0.1.2:5048 download mode off -> 0", log);
+            Assert.False(File.Exists(file));
+        }
+
+        [Fact]
+        public void InvalidAddressesAreRefusedBeforeAnythingIsSent()
+        {
+            int mark = m_devices.Mark;
+            var script = new Script()
+                .Then("FormAdamTCPOther2", f =>
+                {
+                    foreach (string ip in new[] { "127.0.1.1", "10.0.0", "10.0.300.1" })
+                    {
+                        Type(f, "txtIPAddress", ip);
+                        Get<Button>(f, "btnApplyNetwork").PerformClick();
+                    }
+                    Type(f, "txtIPAddress", "10.0.0.52");
+                    Type(f, "txtSubnetAddress", "255.0.255.0");
+                    Get<Button>(f, "btnApplyNetwork").PerformClick();
+                    f.Close();
+                });
+            WithSearchPage(script, form =>
+            {
+                Select(form, 1);
+                Call(form, "SettingBtn_Click");
+            });
+            Assert.Equal(new[] { "INVALID IP ADDRESS: IP Address : 127.X.X.X reserved for loopback.", "INVALID IP ADDRESS: Please check the IP Address format.",
+                "INVALID IP ADDRESS: Please check the IP Address format.", "INVALID SUBNET MASK: Please check the Subnet Mask format." }, script.Messages);
+            Assert.DoesNotContain(m_devices.Since(mark), l => l.StartsWith("127.0.1.1:5048 set"));
+        }
+
+        [Fact]
+        public void ModuleThatDoesNotAnswerFailsWithTheConnectionMessage()
+        {
+            var script = new Script();
+            WithSearchPage(script, form =>
+            {
+                // A module that answered a search and has gone since.
+                var gone = new ArrayList { new AdamInformation { IP = new byte[] { 127, 0, 1, 9 }, Mac = new byte[] { 2, 0, 127, 0, 1, 9 } } };
+                ((AdamInformation)gone[0]).HardwareType[1] = 2;
+                using (var setting = new FormWiseUDPOther())
+                {
+                    AdamSocket none = null;
+                    setting.ReInitialize(0, ref gone, ref none, new[] { 2000, 500, 500, 500 }, "127.0.0.1");
+                    Call(setting, "btnLocateFun_Click");
+                    Call(setting, "btnResetPasswordFun_Click");
+                    Call(setting, "ConfigFileExport", gone[0], "127.0.1.9", Path.Combine(Path.GetTempPath(), "none.cfg"), "root:00000000");
+                }
+                using (var survey = new FormWiseSiteSurvey((AdamInformation)gone[0]))
+                {
+                    Call(survey, "btnStart_Click");
+                    Assert.Equal("Start", Get<Button>(survey, "btnStart").Text);
+                }
+            });
+            Assert.Equal(new[] { "LOCATE FAILED: Please check the connection and try again.", "RESET PASSWORD FAILED: Please check the connection and try again.",
+                "FAILED: Please check the connection and try again.", "SEND FAILED: Failed to send starting command." }, script.Messages);
+        }
+    }
+}
