@@ -8,6 +8,16 @@ using System.Threading;
 using System.Windows.Forms;
 using Advantech.Adam;
 using Advantech.AdamForm;
+using Org.BouncyCastle.Asn1.X509;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Generators;
+using Org.BouncyCastle.Crypto.Operators;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Crypto.Signers;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.Security;
+using Org.BouncyCastle.Utilities;
+using Org.BouncyCastle.X509;
 using WISEStudio;
 using Xunit;
 
@@ -398,6 +408,132 @@ namespace Tests
             });
             Assert.Equal(new[] { "LOCATE FAILED: Please check the connection and try again.", "RESET PASSWORD FAILED: Please check the connection and try again.",
                 "FAILED: Please check the connection and try again.", "SEND FAILED: Failed to send starting command." }, script.Messages);
+        }
+
+        /// <summary>A firmware file as VerifyFirmwareSignature reads it: a header (signature flag 0x04),
+        /// the file table, 8 bytes of checksum, the payload, then the signature (r and s) made with key.</summary>
+        private static byte[] Firmware(byte[] payload, ECPrivateKeyParameters key, bool flag = true)
+        {
+            var file = new MemoryStream();
+            var writer = new BinaryWriter(file);
+            writer.Write(new byte[] { (byte)'W', (byte)'F', (byte)'W', (byte)'1' });
+            writer.Write((short)16);
+            writer.Write((byte)(flag ? 0x04 : 0));
+            writer.Write(new byte[3]);
+            writer.Write((short)2);
+            foreach (var entry in new[] { Tuple.Create("FW.bin", payload.Length), Tuple.Create("DS.bin", 64) })
+            {
+                writer.Write(System.Text.Encoding.ASCII.GetBytes(entry.Item1.PadRight(16, '\0')));
+                writer.Write(entry.Item2);
+            }
+            writer.Write(new byte[8]);
+            writer.Write(payload);
+            var signer = new ECDsaSigner();
+            signer.Init(true, key);
+            BigInteger[] rs = signer.GenerateSignature(System.Security.Cryptography.SHA256.Create().ComputeHash(payload));
+            writer.Write(BigIntegers.AsUnsignedByteArray(32, rs[0]));
+            writer.Write(BigIntegers.AsUnsignedByteArray(32, rs[1]));
+            return file.ToArray();
+        }
+
+        /// <summary>A P-256 key pair of the test's own and, for the duration of body, its self-signed
+        /// certificate as DigitSigning.cer beside the program (the test host's folder).</summary>
+        private static void WithTestCertificate(Action<ECPrivateKeyParameters> body)
+        {
+            var generator = new ECKeyPairGenerator();
+            generator.Init(new ECKeyGenerationParameters(Org.BouncyCastle.Asn1.X9.X9ObjectIdentifiers.Prime256v1, new SecureRandom()));
+            AsymmetricCipherKeyPair pair = generator.GenerateKeyPair();
+            var certificate = new X509V3CertificateGenerator();
+            certificate.SetSerialNumber(BigInteger.One);
+            certificate.SetIssuerDN(new X509Name("CN=Test firmware signing"));
+            certificate.SetSubjectDN(new X509Name("CN=Test firmware signing"));
+            certificate.SetNotBefore(DateTime.UtcNow.AddDays(-1));
+            certificate.SetNotAfter(DateTime.UtcNow.AddDays(1));
+            certificate.SetPublicKey(pair.Public);
+            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DigitSigning.cer");
+            File.WriteAllBytes(path, certificate.Generate(new Asn1SignatureFactory("SHA256WITHECDSA", pair.Private)).GetEncoded());
+            try
+            {
+                body((ECPrivateKeyParameters)pair.Private);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void SignedFirmwareIsUploadedInDownloadMode()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "fw-" + Guid.NewGuid().ToString("N") + ".bin");
+            int mark = m_devices.Mark;
+            var script = new Script().Then("FormPassword", f => Password(f, "00000000"));
+            WithTestCertificate(key =>
+            {
+                File.WriteAllBytes(file, Firmware(System.Text.Encoding.ASCII.GetBytes("firmware A1.10"), key));
+                try
+                {
+                    WithSearchPage(script, form =>
+                    {
+                        Select(form, 2);
+                        Call(form, "firmwareUpgradeToolStripMenuItem_Click");
+                    }, file);
+                }
+                finally
+                {
+                    File.Delete(file);
+                }
+            });
+            Assert.Equal(new[] { "FISISHED.: Device will take some time to upgrade and reboot." }, script.Messages);
+            string[] log = m_devices.Since(mark);
+            Assert.Contains("127.0.1.2:5048 download mode on -> 0", log);
+            Assert.Contains(log, l => l.StartsWith("127.0.1.2:443 POST /file_xfer -> 200 type=0 name=" + Path.GetFileName(file)));
+        }
+
+        [Fact]
+        public void FirmwareThatTheCertificateDoesNotVerifyIsRefused()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "fw-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string unsigned = Path.Combine(dir, "unsigned.bin"), other = Path.Combine(dir, "other.bin"), tampered = Path.Combine(dir, "tampered.bin");
+            int mark = m_devices.Mark;
+            var script = new Script();
+            try
+            {
+                var otherKey = new ECKeyPairGenerator();
+                otherKey.Init(new ECKeyGenerationParameters(Org.BouncyCastle.Asn1.X9.X9ObjectIdentifiers.Prime256v1, new SecureRandom()));
+                byte[] signedByOther = Firmware(new byte[] { 1, 2, 3 }, (ECPrivateKeyParameters)otherKey.GenerateKeyPair().Private);
+                File.WriteAllBytes(unsigned, Firmware(new byte[] { 1, 2, 3 }, (ECPrivateKeyParameters)otherKey.GenerateKeyPair().Private, false));
+                File.WriteAllBytes(other, signedByOther);
+                // No certificate beside the program (as shipped): a signed file is refused too.
+                WithSearchPage(script, form =>
+                {
+                    Select(form, 2);
+                    Call(form, "firmwareUpgradeToolStripMenuItem_Click");
+                    Call(form, "firmwareUpgradeToolStripMenuItem_Click");
+                }, unsigned, other);
+                WithTestCertificate(key =>
+                {
+                    byte[] file = Firmware(new byte[] { 1, 2, 3 }, key);
+                    file[file.Length - 65]++; // the payload's last byte
+                    File.WriteAllBytes(tampered, file);
+                    WithSearchPage(script, form =>
+                    {
+                        Select(form, 2);
+                        Call(form, "firmwareUpgradeToolStripMenuItem_Click");
+                        Call(form, "firmwareUpgradeToolStripMenuItem_Click");
+                    }, tampered, other);
+                });
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+            Assert.Equal(4, script.Messages.Count);
+            Assert.Equal("FAILED: Firmware File Signature Verify Failed.\r\n Signature Data Not Found.", script.Messages[0]);
+            Assert.StartsWith("FAILED: Firmware File Signature Verify Failed.\r\n ", script.Messages[1]);
+            Assert.Equal(new[] { "FAILED: Firmware File Signature Verify Failed.", "FAILED: Firmware File Signature Verify Failed." }, script.Messages.Skip(2).Take(2));
+            Assert.DoesNotContain(m_devices.Since(mark), l => l.Contains("download mode"));
         }
     }
 }
