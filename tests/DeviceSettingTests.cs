@@ -24,11 +24,12 @@ using Xunit;
 namespace Tests
 {
     /// <summary>Devices for the setting dialogs: .1 wired, .2 Wi-Fi, .3 wired in init mode, .4 Wi-Fi in
-    /// init mode (the last two with a password of their own, for the reset).</summary>
+    /// init mode (these two with a password of their own, for the reset), .5 Wi-Fi in security mode
+    /// (status 2: the only one the page offers the firmware and configuration tools for).</summary>
     public class SettingDevices : DeviceStandIn
     {
         public SettingDevices() : base("127.0.1.1,model=WISE-4060LAN", "127.0.1.2,hw=2,id=6B12,ssid=LabAP",
-            "127.0.1.3,status=1,password=secret03", "127.0.1.4,hw=2,id=6B12,status=1,ssid=LabAP,password=secret04")
+            "127.0.1.3,status=1,password=secret03", "127.0.1.4,hw=2,id=6B12,status=1,ssid=LabAP,password=secret04", "127.0.1.5,hw=2,id=6B12,status=2")
         {
         }
     }
@@ -270,15 +271,13 @@ namespace Tests
             {
                 WithSearchPage(script, form =>
                 {
-                    Select(form, 2);
+                    Assert.StartsWith("WISE-4012 (*Security)|127.0.1.5|", Select(form, 5));
                     Call(form, "enterDownloadModeToolStripMenuItem_Click");
-                    Assert.StartsWith("WISE-4012 (*Security)|127.0.1.2|", Select(form, 2));
                     Call(form, "configurationExportToolStripMenuItem_Click");
                     Call(form, "withIPSettingsToolStripMenuItem_Click");
                     Call(form, "configurationExportToolStripMenuItem_Click");
-                    Assert.StartsWith("WISE-4012|127.0.1.2|", Select(form, 2));
                 }, exported, imported, again);
-                Assert.Contains("MAC=02-00-7F-00-01-02\n", File.ReadAllText(exported));
+                Assert.Contains("MAC=02-00-7F-00-01-05\n", File.ReadAllText(exported));
                 Assert.Equal("Name=Field 7\n", File.ReadAllText(again));
             }
             finally
@@ -287,7 +286,9 @@ namespace Tests
             }
             Assert.Equal(new[] { "OK: Enter Download Mode.", "FINISHED: Configuration File Exported.", "FISISHED.: Device will take some time to upgrade and reboot.",
                 "FINISHED: Configuration File Exported." }, script.Messages);
-            Assert.Contains(m_devices.Since(mark), l => l.StartsWith("127.0.1.2:443 POST /file_xfer -> 200 type=4 name=import.cfg"));
+            string[] log = m_devices.Since(mark);
+            Assert.Contains(log, l => l.StartsWith("127.0.1.5:443 POST /file_xfer -> 200 type=4 name=import.cfg"));
+            Assert.Equal("127.0.1.5:5048 download mode off -> 0", log.Last(l => l.Contains("download mode")));
         }
 
         [Fact]
@@ -345,14 +346,14 @@ namespace Tests
             {
                 Select(form, 1);
                 Call(form, "SettingBtn_Click");
-                Select(form, 2);
+                Select(form, 5);
                 Call(form, "configurationExportToolStripMenuItem_Click");
             }, file);
             Assert.Equal(new[] { "INVALID PASSWORD: Please try again.", "FAILED: Invalid Password." }, script.Messages);
             string[] log = m_devices.Since(mark);
             Assert.DoesNotContain(log, l => l.StartsWith("127.0.1.1:5048 set"));
-            Assert.Contains("127.0.1.2:443 GET /config_file.cfg -> 401", log);
-            Assert.Contains("127.0.1.2:5048 download mode off -> 0", log);
+            Assert.Contains("127.0.1.5:443 GET /config_file.cfg -> 401", log);
+            Assert.Contains("127.0.1.5:5048 download mode off -> 0", log);
             Assert.False(File.Exists(file));
         }
 
@@ -475,7 +476,7 @@ namespace Tests
                 {
                     WithSearchPage(script, form =>
                     {
-                        Select(form, 2);
+                        Select(form, 5);
                         Call(form, "firmwareUpgradeToolStripMenuItem_Click");
                     }, file);
                 }
@@ -486,8 +487,8 @@ namespace Tests
             });
             Assert.Equal(new[] { "FISISHED.: Device will take some time to upgrade and reboot." }, script.Messages);
             string[] log = m_devices.Since(mark);
-            Assert.Contains("127.0.1.2:5048 download mode on -> 0", log);
-            Assert.Contains(log, l => l.StartsWith("127.0.1.2:443 POST /file_xfer -> 200 type=0 name=" + Path.GetFileName(file)));
+            Assert.Contains("127.0.1.5:5048 download mode on -> 0", log);
+            Assert.Contains(log, l => l.StartsWith("127.0.1.5:443 POST /file_xfer -> 200 type=0 name=" + Path.GetFileName(file)));
         }
 
         [Fact]
@@ -508,7 +509,7 @@ namespace Tests
                 // No certificate beside the program (as shipped): a signed file is refused too.
                 WithSearchPage(script, form =>
                 {
-                    Select(form, 2);
+                    Select(form, 5);
                     Call(form, "firmwareUpgradeToolStripMenuItem_Click");
                     Call(form, "firmwareUpgradeToolStripMenuItem_Click");
                 }, unsigned, other);
@@ -519,7 +520,7 @@ namespace Tests
                     File.WriteAllBytes(tampered, file);
                     WithSearchPage(script, form =>
                     {
-                        Select(form, 2);
+                        Select(form, 5);
                         Call(form, "firmwareUpgradeToolStripMenuItem_Click");
                         Call(form, "firmwareUpgradeToolStripMenuItem_Click");
                     }, tampered, other);
