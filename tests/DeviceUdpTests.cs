@@ -82,7 +82,7 @@ namespace Tests
             changed.IP = new byte[] { 127, 1, 2, 3 };
             changed.Subnet = new byte[] { 255, 255, 0, 0 };
             changed.Gateway = new byte[] { 127, 1, 0, 1 };
-            changed.EthernetMode = 1;
+            changed.EthernetMode = 0; // static: in DHCP mode the module takes its own address
             changed.PortNumber = 8080;
             Assert.Equal(new byte[] { 127, 0, 0, 22 }, wired.IP); // a copy of its own
             int mark = m_devices.Mark;
@@ -91,7 +91,7 @@ namespace Tests
             // Asked by unicast: the module still answers on its own address.
             Assert.True(AdamSocket.GetAdamDeviceList("127.0.0.22", 1000, out ArrayList list));
             AdamInformation now = (AdamInformation)list[0];
-            Assert.Equal("127.1.2.3|255.255.0.0|127.1.0.1|1|8080", string.Join("|", string.Join(".", now.IP), string.Join(".", now.Subnet), string.Join(".", now.Gateway), now.EthernetMode, now.PortNumber));
+            Assert.Equal("127.1.2.3|255.255.0.0|127.1.0.1|0|8080", string.Join("|", string.Join(".", now.IP), string.Join(".", now.Subnet), string.Join(".", now.Gateway), now.EthernetMode, now.PortNumber));
             Assert.Contains("127.0.0.22:5048 write to flash (1) -> 0", m_devices.Since(mark));
 
             changed.Password = "wrong";
