@@ -25,11 +25,12 @@ namespace Tests
 {
     /// <summary>Devices for the setting dialogs: .1 wired, .2 Wi-Fi, .3 wired in init mode, .4 Wi-Fi in
     /// init mode (these two with a password of their own, for the reset), .5 Wi-Fi in security mode
-    /// (status 2: the only one the page offers the firmware and configuration tools for).</summary>
+    /// (status 2: the only one the page offers the firmware and configuration tools for), .6 wired with
+    /// no web server.</summary>
     public class SettingDevices : DeviceStandIn
     {
         public SettingDevices() : base("127.0.1.1,model=WISE-4060LAN", "127.0.1.2,hw=2,id=6B12,ssid=LabAP",
-            "127.0.1.3,status=1,password=secret03", "127.0.1.4,hw=2,id=6B12,status=1,ssid=LabAP,password=secret04", "127.0.1.5,hw=2,id=6B12,status=2")
+            "127.0.1.3,status=1,password=secret03", "127.0.1.4,hw=2,id=6B12,status=1,ssid=LabAP,password=secret04", "127.0.1.5,hw=2,id=6B12,status=2", "127.0.1.6,web=none")
         {
         }
     }
@@ -214,6 +215,27 @@ namespace Tests
             Assert.Contains("127.0.1.1:5048 locate on -> 0", log);
             Assert.Contains("127.0.1.1:5048 locate off -> 0", log);
             Assert.Contains("127.0.1.3:5048 restore defaults -> 0", log);
+        }
+
+        [Fact]
+        public void WiredModuleWithoutWebServerTakesItsNewAddress()
+        {
+            var script = new Script()
+                .Then("FormAdamTCPOther2", f =>
+                {
+                    Assert.False(Get<Button>(f, "btnLocateFun").Visible);
+                    Type(f, "txtIPAddress", "10.0.0.60");
+                    Get<Button>(f, "btnApplyNetwork").PerformClick();
+                })
+                .Then("FormPassword", f => Password(f, "00000000"));
+            WithSearchPage(script, form =>
+            {
+                Select(form, 6);
+                Call(form, "SettingBtn_Click");
+                AwaitRefresh(form);
+                Assert.StartsWith("WISE-4012|10.0.0.60|0.0.0.0|255.0.0.0|", Pick(form, 6));
+            });
+            Assert.Equal(new[] { "NETWORK SETTING DONE: Please change module mode and refresh device list." }, script.Messages);
         }
 
         [Fact]
@@ -404,11 +426,12 @@ namespace Tests
                 using (var survey = new FormWiseSiteSurvey((AdamInformation)gone[0]))
                 {
                     Call(survey, "btnStart_Click");
+                    Call(survey, "btnStart_Click"); // the listen port was given back
                     Assert.Equal("Start", Get<Button>(survey, "btnStart").Text);
                 }
             });
             Assert.Equal(new[] { "LOCATE FAILED: Please check the connection and try again.", "RESET PASSWORD FAILED: Please check the connection and try again.",
-                "FAILED: Please check the connection and try again.", "SEND FAILED: Failed to send starting command." }, script.Messages);
+                "FAILED: Please check the connection and try again.", "SEND FAILED: Failed to send starting command.", "SEND FAILED: Failed to send starting command." }, script.Messages);
         }
 
         /// <summary>A firmware file as VerifyFirmwareSignature reads it: a header (signature flag 0x04),

@@ -899,12 +899,15 @@ namespace Advantech.AdamForm
 							newAdamInfo.CopyTo(ref tempAdam);
 
 							// The series type is read before Disconnect so the reconnect uses the
-							// same type.
+							// same type. The search page opens this form with no link (null).
+							if(adamUDP != null)
+							{
 							iAdamSeriesType = adamUDP.AdamSeriesType;
 							adamUDP.Disconnect();
 							//[Important]If you use "Auto IP", you must have IP with value "0.0.0.0" 
 							//is valid to connect firstly
 							adamUDP.Connect(iAdamSeriesType, szConnectingIP, System.Net.Sockets.ProtocolType.Udp);
+							}
 						}
 						else
 						{
