@@ -119,6 +119,8 @@ namespace Tests
         /// <summary>Runs body with a search page of the loopback adapter while script answers the dialogs.</summary>
         private static void WithSearchPage(Script script, Action<FormSearch> body, params string[] paths)
         {
+            // Mono's file dialogs open on the desktop folder and refuse any path while it is missing.
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", Path.GetTempPath());
             ModalDialogs.Run(() =>
             {
                 var adapters = new ArrayList { new CommonControl.EthInfo { MACAddress = "00-00-00-00-00-00", IPAddress = "127.0.0.1" } };
