@@ -220,69 +220,47 @@ namespace WebServer
         /// </summary>
         public static ArrayList ParseIoConfigurationResponse(byte[] reply)
         {
-            byte[] payload = GetPayload(reply, RSP_CMD_READ_IO_CONFIG);
-            if (payload == null)
+            return ParseBlocks(GetPayload(reply, RSP_CMD_READ_IO_CONFIG), (type, payload, body) =>
             {
-                return null;
-            }
-            try
-            {
-                ArrayList list = new ArrayList();
-                int pos = 0;
-                while (pos < payload.Length)
+                if (type == BLOCK_LIGHT_SENSOR_CONFIG)
                 {
-                    byte type = payload[pos];
-                    int length = GetUShort(payload, pos + 1);
-                    int body = pos + 3;
-                    pos = body + length;
-                    if (pos > payload.Length)
-                    {
-                        return null;
-                    }
-                    if (type == BLOCK_LIGHT_SENSOR_CONFIG)
-                    {
-                        int[] n = GetInts(payload, ref body, 12);
-                        SerialProtocolLightSensorConfig light = new SerialProtocolLightSensorConfig();
-                        light.Ch = n[0]; light.En = n[1]; light.Md = n[2]; light.CntKp = n[3]; light.DurKp = n[4]; light.Fltr = n[5];
-                        light.IllumOption = n[6]; light.NormalOnOff = n[7]; light.Tm = n[8]; light.FTh = n[9]; light.HiTh = n[10]; light.LoTh = n[11];
-                        light.Tag = GetString(payload, ref body);
-                        list.Add(light);
-                    }
-                    else if (type == BLOCK_IO_GENERAL_CONFIG)
-                    {
-                        int[] n = GetInts(payload, ref body, 10);
-                        SerialProtocolIoGeneralConfig general = new SerialProtocolIoGeneralConfig();
-                        general.isBurnOutEnable = n[0]; general.BurnOutValue = n[1]; general.AiSamplingSpeed = n[2]; general.AiResolution = n[3];
-                        general.AiFilterMode = n[4]; general.isAllowTwoPowerOutput = n[5]; general.S235Mode = n[6]; general.AiAvgChannelMask = n[7];
-                        general.LightFreqDeviation = n[8]; general.AiConversionInterval = n[9];
-                        list.Add(general);
-                    }
-                    else if (type == BLOCK_RS485_CONFIG)
-                    {
-                        SerialProtocolRS485Config rs485 = new SerialProtocolRS485Config();
-                        rs485.ComIndex = GetInts(payload, ref body, 1)[0];
-                        rs485.bHasComConfig = payload[body++] != 0;
-                        int[] n = GetInts(payload, ref body, 6);
-                        rs485.DataBit = n[0]; rs485.Parity = n[1]; rs485.StopBit = n[2]; rs485.BaudRate = n[3]; rs485.Protocol = n[4]; rs485.ModbusSlaveId = n[5];
-                        rs485.bHasGeneralConfig = payload[body++] != 0;
-                        n = GetInts(payload, ref body, 5);
-                        rs485.CRCEnable = n[0]; rs485.TransparentMode = n[1]; rs485.SlaveResponseTimeout = n[2]; rs485.DelayBeforePolling = n[3]; rs485.SilentTime = n[4];
-                        rs485.EndChar = GetString(payload, ref body);
-                        rs485.MinResponseLength = GetInts(payload, ref body, 1)[0];
-                        rs485.bHasModbusRtuConfig = payload[body++] != 0;
-                        n = GetInts(payload, ref body, 11);
-                        rs485.CmdIndex = n[0]; rs485.SlaveDeviceId = n[1]; rs485.FunctionCode = n[2]; rs485.Quantity = n[3]; rs485.RwProperty = n[4];
-                        rs485.MappingChannel = n[5]; rs485.PowerOutputSelect = n[6]; rs485.StartAddress = n[7]; rs485.ScanInterval = n[8];
-                        rs485.RawDeviation = n[9]; rs485.PowerDelayTime = n[10];
-                        list.Add(rs485);
-                    }
+                    int[] n = GetInts(payload, ref body, 12);
+                    SerialProtocolLightSensorConfig light = new SerialProtocolLightSensorConfig();
+                    light.Ch = n[0]; light.En = n[1]; light.Md = n[2]; light.CntKp = n[3]; light.DurKp = n[4]; light.Fltr = n[5];
+                    light.IllumOption = n[6]; light.NormalOnOff = n[7]; light.Tm = n[8]; light.FTh = n[9]; light.HiTh = n[10]; light.LoTh = n[11];
+                    light.Tag = GetString(payload, ref body);
+                    return light;
                 }
-                return list;
-            }
-            catch (Exception ex) when (ex is ArgumentException || ex is IndexOutOfRangeException)
-            {
+                if (type == BLOCK_IO_GENERAL_CONFIG)
+                {
+                    int[] n = GetInts(payload, ref body, 10);
+                    SerialProtocolIoGeneralConfig general = new SerialProtocolIoGeneralConfig();
+                    general.isBurnOutEnable = n[0]; general.BurnOutValue = n[1]; general.AiSamplingSpeed = n[2]; general.AiResolution = n[3];
+                    general.AiFilterMode = n[4]; general.isAllowTwoPowerOutput = n[5]; general.S235Mode = n[6]; general.AiAvgChannelMask = n[7];
+                    general.LightFreqDeviation = n[8]; general.AiConversionInterval = n[9];
+                    return general;
+                }
+                if (type == BLOCK_RS485_CONFIG)
+                {
+                    SerialProtocolRS485Config rs485 = new SerialProtocolRS485Config();
+                    rs485.ComIndex = GetInts(payload, ref body, 1)[0];
+                    rs485.bHasComConfig = payload[body++] != 0;
+                    int[] n = GetInts(payload, ref body, 6);
+                    rs485.DataBit = n[0]; rs485.Parity = n[1]; rs485.StopBit = n[2]; rs485.BaudRate = n[3]; rs485.Protocol = n[4]; rs485.ModbusSlaveId = n[5];
+                    rs485.bHasGeneralConfig = payload[body++] != 0;
+                    n = GetInts(payload, ref body, 5);
+                    rs485.CRCEnable = n[0]; rs485.TransparentMode = n[1]; rs485.SlaveResponseTimeout = n[2]; rs485.DelayBeforePolling = n[3]; rs485.SilentTime = n[4];
+                    rs485.EndChar = GetString(payload, ref body);
+                    rs485.MinResponseLength = GetInts(payload, ref body, 1)[0];
+                    rs485.bHasModbusRtuConfig = payload[body++] != 0;
+                    n = GetInts(payload, ref body, 11);
+                    rs485.CmdIndex = n[0]; rs485.SlaveDeviceId = n[1]; rs485.FunctionCode = n[2]; rs485.Quantity = n[3]; rs485.RwProperty = n[4];
+                    rs485.MappingChannel = n[5]; rs485.PowerOutputSelect = n[6]; rs485.StartAddress = n[7]; rs485.ScanInterval = n[8];
+                    rs485.RawDeviation = n[9]; rs485.PowerDelayTime = n[10];
+                    return rs485;
+                }
                 return null;
-            }
+            });
         }
 
         /// <summary>
@@ -292,6 +270,28 @@ namespace WebServer
         public static ArrayList ParseIoValueResponse(byte[] reply)
         {
             byte[] payload = GetPayload(reply, RSP_CMD_READ_PREVIOUS_IO_VALUE) ?? GetPayload(reply, RSP_CMD_READ_UPDATED_IO_VALUE);
+            return ParseBlocks(payload, (type, data, body) =>
+            {
+                if (type != BLOCK_LIGHT_SENSOR_VALUE)
+                {
+                    return null;
+                }
+                int[] n = GetInts(data, ref body, 13);
+                SerialProtocolLightSensorValue value = new SerialProtocolLightSensorValue();
+                value.Ch = n[0]; value.Status = n[1]; value.LatchStatus = n[2]; value.BlinkFreq = n[3]; value.Illum = n[4];
+                value.HighCounter = n[5]; value.LowCounter = n[6]; value.SLowCounter = n[7]; value.FastCounter = n[8];
+                value.HightDuration = n[9]; value.LowDuration = n[10]; value.SLowDuration = n[11]; value.FastDuration = n[12];
+                return value;
+            });
+        }
+
+        /// <summary>
+        /// Walks a payload's blocks (type, 2-byte length, body) and lists what parse makes of each
+        /// (it gets the type, the payload and the body's offset; null skips the block). Null when
+        /// there is no payload, or a block runs past it or is shorter than its fields.
+        /// </summary>
+        private static ArrayList ParseBlocks(byte[] payload, Func<byte, byte[], int, object> parse)
+        {
             if (payload == null)
             {
                 return null;
@@ -303,26 +303,21 @@ namespace WebServer
                 while (pos < payload.Length)
                 {
                     byte type = payload[pos];
-                    int length = GetUShort(payload, pos + 1);
                     int body = pos + 3;
-                    pos = body + length;
+                    pos = body + GetUShort(payload, pos + 1);
                     if (pos > payload.Length)
                     {
                         return null;
                     }
-                    if (type == BLOCK_LIGHT_SENSOR_VALUE)
+                    object block = parse(type, payload, body);
+                    if (block != null)
                     {
-                        int[] n = GetInts(payload, ref body, 13);
-                        SerialProtocolLightSensorValue value = new SerialProtocolLightSensorValue();
-                        value.Ch = n[0]; value.Status = n[1]; value.LatchStatus = n[2]; value.BlinkFreq = n[3]; value.Illum = n[4];
-                        value.HighCounter = n[5]; value.LowCounter = n[6]; value.SLowCounter = n[7]; value.FastCounter = n[8];
-                        value.HightDuration = n[9]; value.LowDuration = n[10]; value.SLowDuration = n[11]; value.FastDuration = n[12];
-                        list.Add(value);
+                        list.Add(block);
                     }
                 }
                 return list;
             }
-            catch (ArgumentException)
+            catch (Exception ex) when (ex is ArgumentException || ex is IndexOutOfRangeException)
             {
                 return null;
             }

@@ -66,28 +66,7 @@ namespace DeviceStandIn
                 Device device = Of(ctx);
                 return device.Profile == "slot" ? Json(ctx, new { Id = device.Model, device.FwVer }) : NotFound(ctx);
             });
-            app.MapPost("/file_xfer", async ctx =>
-            {
-                Device device = Of(ctx);
-                IFormCollection form = await ctx.Request.ReadFormAsync();
-                IFormFile file = form.Files["file"];
-                if (file == null || !int.TryParse(form["type"], out int type) || (type != 0 && type != 4 && type != 10)
-                    || !long.TryParse(form["length"], out long length) || length != file.Length)
-                {
-                    ctx.Response.StatusCode = 400;
-                    ctx.Items["note"] = $"refused: type={form["type"]} length={form["length"]} file={file?.Length}";
-                    return;
-                }
-                var content = new MemoryStream();
-                await file.CopyToAsync(content);
-                lock (device.Lock)
-                {
-                    device.UploadType = type;
-                    device.UploadName = file.FileName;
-                    device.Upload = content.ToArray();
-                }
-                ctx.Items["note"] = $"type={type} name={file.FileName} length={length} received={content.Length}";
-            });
+            app.MapPost("/file_xfer", async ctx => await ReceiveUpload(ctx, Of(ctx)));
             app.MapMethods("/control", new[] { "PATCH" }, async ctx =>
             {
                 Device device = Of(ctx);
@@ -145,6 +124,31 @@ namespace DeviceStandIn
                     });
             });
             return app;
+        }
+
+        /// <summary>POST /file_xfer: keeps the multipart file (parts length, type 0/4/10, file) and its
+        /// type and name; false, with 400, when the parts do not fit.</summary>
+        internal static async Task<bool> ReceiveUpload(HttpContext ctx, Device device)
+        {
+            IFormCollection form = await ctx.Request.ReadFormAsync();
+            IFormFile file = form.Files["file"];
+            if (file == null || !int.TryParse(form["type"], out int type) || (type != 0 && type != 4 && type != 10)
+                || !long.TryParse(form["length"], out long length) || length != file.Length)
+            {
+                ctx.Response.StatusCode = 400;
+                ctx.Items["note"] = $"refused: type={form["type"]} length={form["length"]} file={file?.Length}";
+                return false;
+            }
+            var content = new MemoryStream();
+            await file.CopyToAsync(content);
+            lock (device.Lock)
+            {
+                device.UploadType = type;
+                device.UploadName = file.FileName;
+                device.Upload = content.ToArray();
+            }
+            ctx.Items["note"] = $"type={type} name={Path.GetFileName(file.FileName)} length={length} received={content.Length}";
+            return true;
         }
 
         private static Device Of(HttpContext ctx)

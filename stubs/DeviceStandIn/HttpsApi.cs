@@ -53,26 +53,12 @@ namespace DeviceStandIn
             app.MapPost("/file_xfer", async ctx =>
             {
                 Device device = (Device)ctx.Items[typeof(Device)];
-                IFormCollection form = await ctx.Request.ReadFormAsync();
-                IFormFile file = form.Files["file"];
-                if (file == null || !int.TryParse(form["type"], out int type) || (type != 0 && type != 4 && type != 10)
-                    || !long.TryParse(form["length"], out long length) || length != file.Length)
-                {
-                    ctx.Response.StatusCode = 400;
-                    ctx.Items["note"] = $"refused: type={form["type"]} length={form["length"]} file={file?.Length}";
-                    return;
-                }
-                var content = new MemoryStream();
-                await file.CopyToAsync(content);
-                lock (device.Lock)
-                {
-                    device.UploadType = type;
-                    device.UploadName = file.FileName;
-                    device.Upload = content.ToArray();
-                    device.DownloadMode = false;
-                    device.Restarts++;
-                }
-                ctx.Items["note"] = $"type={type} name={Path.GetFileName(file.FileName)} length={length} received={content.Length}";
+                if (await HttpApi.ReceiveUpload(ctx, device))
+                    lock (device.Lock)
+                    {
+                        device.DownloadMode = false;
+                        device.Restarts++;
+                    }
             });
             app.MapGet("/config_file.cfg", async ctx =>
             {
