@@ -15,7 +15,7 @@ namespace Tests
     {
         public FwUpgradeDevices() : base("127.0.0.2,fw=B1.01",
             "127.0.0.3,model=WISE-4051,profile=flat,sensor=4,fw=A2.03",
-            "127.0.0.4,model=WISE-1000,profile=slot,fw=C3.00")
+            "127.0.0.4,model=WISE-1000,profile=slot,fw=C3.00,port=8080")
         {
         }
     }
@@ -326,13 +326,15 @@ namespace Tests
         {
             using (var host = new Host())
             {
-                host.LoadCsv("127.0.0.2,root,wrong", "127.0.0.9,root,00000000", "127.0.0.4,root,00000000");
+                host.LoadCsv("127.0.0.2,root,wrong", "127.0.0.9,root,00000000", "127.0.0.4:8080,root,00000000");
+                int mark = m_devices.Mark;
                 host.Click("btnScan_Click");
                 Assert.StartsWith("Error: ", host.Cell(0, 7));
                 Assert.Contains("401", host.Cell(0, 7));
                 Assert.StartsWith("Error: ", host.Cell(1, 7));
-                // The device without /profile answers on /profile/slot_0.
+                // The device without /profile answers on /profile/slot_0, asked on the row's own port.
                 Assert.Equal("WISE-1000|C3.00|Success", host.Cell(2, 5) + "|" + host.Cell(2, 6) + "|" + host.Cell(2, 7));
+                m_devices.Logged(mark, l => l.StartsWith("127.0.0.4:8080 GET /profile/slot_0 -> 200"));
 
                 host.Mode(0, new byte[10]);
                 host.Click("btnStart_Click");

@@ -8,8 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    // 003's main window and its common dialogs. Kept out of the test build (tests/Tests.csproj)
-    // until 003 compiles and is referenced there.
+    // 003's main window and its common dialogs.
     public class MainWindowTests
     {
         static T Get<T>(object o, string name)

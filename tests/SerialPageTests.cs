@@ -18,7 +18,7 @@ namespace Tests
 {
     /// <summary>
     /// The serial page's jobs (the dialogs and views FormComPort opens) against the module
-    /// stand-in. Left out of the build until 003_WISEStudio compiles (see Tests.csproj).
+    /// stand-in.
     /// </summary>
     [Collection("Serial line")]
     public class SerialPageTests

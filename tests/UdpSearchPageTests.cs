@@ -14,7 +14,6 @@ namespace Tests
     /// <summary>
     /// The UDP round trip through 003's own packet code against the device stand-in: FormSearch's
     /// search (GetAdamInformation) and its download-mode items (UtClass.UnicastSendModuleControlCmd).
-    /// Kept out of the test build (tests/Tests.csproj) until 003 is referenced there.
     /// </summary>
     [Collection("UDP devices")]
     public class UdpSearchPageTests

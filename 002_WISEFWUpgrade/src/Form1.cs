@@ -1095,7 +1095,7 @@ namespace WISE_FW_Upgrade
 
 					// Added for WISE-1000 devices
                     if (bRetry == false) {
-                        this.GetDeviceProfileFromRemoteUrl(rowId, deviceIp, userAccount, userPassword, true);
+                        this.GetDeviceProfileFromRemoteUrl(rowId, deviceIp + ":" + port, userAccount, userPassword, true);
                         return true; 
                     }
                 
