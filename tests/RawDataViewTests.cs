@@ -54,7 +54,7 @@ namespace Tests
             socket.Disconnect();
 
             string[] rows = null;
-            string info = null;
+            string info = null, far = null;
             ModalDialogs.Run(() =>
             {
                 Type shortcut = typeof(FormMonitorViewMode).Assembly.GetType("WISEStudio.WISE246xModbusFunctionShortcut");
@@ -70,6 +70,14 @@ namespace Tests
                         return true;
                     info = string.Join(" | ", all.OfType<Label>().Select(l => l.Text));
                     rows = new[] { 0, 1, 16383 }.Select(r => string.Join(" ", Enumerable.Range(0, grid.ColumnCount).Select(c => grid[c, r].Value))).ToArray();
+                    // Moving to a cell far down, as a click or the keyboard does, scrolls the table; the
+                    // values it then draws for that row are that sample's.
+                    var drawn = new System.Collections.Generic.Dictionary<Tuple<int, int>, object>();
+                    grid.CellValueNeeded += (s, e) => drawn[Tuple.Create(e.RowIndex, e.ColumnIndex)] = e.Value;
+                    grid.CurrentCell = grid[0, 1000];
+                    drawn.Clear();
+                    grid.Refresh();
+                    far = string.Join(" ", Enumerable.Range(0, grid.ColumnCount).Select(c => drawn[Tuple.Create(1000, c)]));
                     form.Close();
                     return true;
                 });
@@ -80,6 +88,7 @@ namespace Tests
             Assert.Contains("Axes: X, Y", info);
             Assert.Contains("Done: 32768 samples", info);
             Assert.Equal(new[] { "1 0.0000 0 -200", "2 0.0375 19 -199", "16384 614.3549 " + x[16383] + " " + y[16383] }, rows);
+            Assert.Equal("1001 37.4995 " + x[1000] + " " + y[1000], far);
         }
     }
 }
