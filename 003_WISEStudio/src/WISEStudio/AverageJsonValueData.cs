@@ -37,7 +37,7 @@ namespace WISEStudio
         /// <summary>
         /// 2, Float(double).
         /// </summary>
-        public int HiA { get; set; }
+        public double HiA { get; set; }
         /// <summary>
         /// 30mg and Decimal:8.
         /// "AEgF": [30.123, 50.12, 100.01],

@@ -78,8 +78,8 @@ namespace WISEStudio
         }
 
         /// <summary>
-        /// Takes effect on the next pass of the threads; the averages already accumulated keep the
-        /// divisor that was in force when they were computed.
+        /// Takes effect on the next pass of the threads; a new window size restarts the averaging
+        /// with the warm-up, dropping the entries computed with the old divisor.
         /// </summary>
         public void SetConfig(int i_AvgWindowSize, int i_AvgOffsetSize)
         {
@@ -194,9 +194,19 @@ namespace WISEStudio
                 int initCount = 0;
                 CalculateData calculateData = new CalculateData();
                 ConcurrentQueue<CalculateData> CalculateDataWindowQueue = new ConcurrentQueue<CalculateData>();
+                int windowSize = CALCULATE_DATA_WINDOW_SIZE;
 
                 while (ThreadReceive.IsAlive)
                 {
+                    if (windowSize != CALCULATE_DATA_WINDOW_SIZE)
+                    {
+                        windowSize = CALCULATE_DATA_WINDOW_SIZE;
+                        isInit = false;
+                        initCount = 0;
+                        calculateDataAverage = new CalculateData();
+                        CalculateDataWindowQueue = new ConcurrentQueue<CalculateData>();
+                        while (CalculateDataQueue.TryDequeue(out calculateData)) { }
+                    }
                     // In the warm-up phase one entry is consumed per pass; afterwards
                     // CALCULATE_DATA_OFFSET_SIZE entries are consumed together, so the displayed
                     // average advances by that many windows per update.
@@ -342,11 +352,14 @@ namespace WISEStudio
                 if (rtn == true)
                 {
                     // The CR LF CR LF sequence marks a frame boundary: bytes before it complete
-                    // the frame being assembled and bytes after it begin the next one.
+                    // the frame being assembled and bytes after it begin the next one. The last
+                    // bytes of the frame so far are searched with the packet, so a marker split
+                    // across two packets is found too.
+                    int carry = Math.Min(pattern.Length - 1, PositionOfLastByte);
+                    PositionOfLastByte -= carry;
+                    ByteReceive = CombineTwoArrays(BackDivideTwoArrays(ByteTotal, PositionOfLastByte, carry), ByteReceive);
                     int loc = ByteSearch(ByteReceive, pattern);
-                    // A marker at index 0 is not treated as a boundary, so that packet is appended
-                    // to the current frame as ordinary data.
-                    if (loc > 0)
+                    if (loc != NotFound)
                     {
                         if (RealtimeCSV)
                         {

@@ -178,10 +178,13 @@ namespace WISEStudio
                 if (Continue)
                 {
                     // Bytes before the delimiter finish the current frame, and bytes after it
-                    // begin the next frame. A packet is split only when the delimiter is found
-                    // after at least one byte.
+                    // begin the next frame. The last bytes of the frame so far are searched with
+                    // the packet, so a delimiter split across two packets is found too.
+                    int carry = Math.Min(pattern.Length - 1, PositionOfLastByte);
+                    PositionOfLastByte -= carry;
+                    data = CombineTwoArrays(BackDivideTwoArrays(ByteTotal, PositionOfLastByte, carry), data);
                     int RemainderPosition = ByteSearch(data, pattern);
-                    if (RemainderPosition > 0)
+                    if (RemainderPosition != NotFound)
                     {
                         // Run once per delimiter, this check creates the next minute's file with
                         // its header as soon as the name rolls over.

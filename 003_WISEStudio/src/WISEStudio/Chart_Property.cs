@@ -55,6 +55,7 @@ namespace WISEStudio
         {
             chart1 = msChart;
             m_profile = profile;
+            isFFT = bIsFFTData;
             if(bIsFFTData)
             {
                 if (profile.mSensorType == ProfileJsonValueData.SensorType.ADXL346)
@@ -101,10 +102,10 @@ namespace WISEStudio
             chart1 = msChart;
             if(m_chartproperty != null)
             {
-                // Tmf 1 means FFT data, with step Snl/Nm; otherwise the step is Nm/Snl. For
-                // example, Nm 2048 and Snl 1000 give 2.048 per point for raw data. Snl or Nm equal
-                // to zero gives infinity or NaN here, not an exception.
-                axisUnit = (isFFT = (chartproperty.Tmf == 1) ? true : false) ? ((double)chartproperty.Snl / (double)chartproperty.Nm) : ((double)chartproperty.Nm / (double)chartproperty.Snl);
+                // Tmf 1 means FFT data, with step Snl/Nm Hz; otherwise the step is the sample
+                // period, 1000/Snl ms. For example, Snl 1000 gives 1 ms per point for raw data.
+                // Snl or Nm equal to zero gives infinity or NaN here, not an exception.
+                axisUnit = (isFFT = (chartproperty.Tmf == 1) ? true : false) ? ((double)chartproperty.Snl / (double)chartproperty.Nm) : (1000.0 / (double)chartproperty.Snl);
                 // FFT data shows Fltr points per axis and raw data shows Nm points per axis.
                 axisDataAmount = (isFFT) ? m_chartproperty.Fltr : m_chartproperty.Nm;
 
@@ -210,7 +211,7 @@ namespace WISEStudio
         }
         /// <summary>
         /// Same drawing as the overload above, but the caller supplies the axis names. The ms or Hz
-        /// wording is chosen by whether axisDataAmount is 2048, not by the data mode.
+        /// wording is chosen by the data mode.
         /// </summary>
         public void chart_setting(double[] Axis, string TimeName, string[] Axis_Name, double Maximum, double Minimum, bool ChartMarkerStyle, int X_Interval)
         {
@@ -259,9 +260,7 @@ namespace WISEStudio
                 {
                     string newStr = AxisX[k].ToString();
                     string newsStr = AxisY[k].ToString();
-                    // A count of 2048 is treated as raw time data and any other count as
-                    // frequency. Raw ISM330DLC data has 4096 points and so gets Hz labels.
-                    if (axisDataAmount == 2048)
+                    if (!isFFT)
                         chart1.Series[i].Points[k].ToolTip = "  ms: " + newStr + "  ,  mg: " + newsStr + "        ";
                     else
                         chart1.Series[i].Points[k].ToolTip = "  Hz: " + newStr + "  ,  mg: " + newsStr + "        ";
@@ -272,8 +271,8 @@ namespace WISEStudio
                 chart1.ChartAreas[i].AxisY.Minimum = Minimum - 150;
                 chart1.ChartAreas[i].AxisY.Maximum = Maximum + 150;
                 chart1.ChartAreas[i].AxisX.Interval = X_Interval; //X_Interval間隔
-                if (axisDataAmount == 2048)
-                    chart1.ChartAreas[i].AxisX.Title = TimeName + " step with 640 ms";
+                if (!isFFT)
+                    chart1.ChartAreas[i].AxisX.Title = TimeName + " step with " + y.ToString() + " ms";
                 else
                     chart1.ChartAreas[i].AxisX.Title = TimeName + " step with " + y.ToString() + " Hz";
 
