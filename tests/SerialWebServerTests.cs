@@ -109,6 +109,9 @@ namespace Tests
                 JObject channel = Get(server, "slsensor_config/slot_0/ch_3");
                 Assert.Equal(900, (int)channel["HiA"]);
                 Assert.Equal(0, (int)channel["Stat"]); // disabled channels report status 254
+                // a field left empty refuses the whole change; the next read shows the module's config
+                Assert.Equal(HttpStatusCode.BadRequest, Http("PATCH", server.Url + "slsensor_config/slot_0/ch_3", "{\"Ch\":3,\"HiA\":800,\"LoA\":\"\"}", out _));
+                Assert.Equal(900, (int)Get(server, "slsensor_config/slot_0/ch_3")["HiA"]);
                 Assert.Equal(HttpStatusCode.BadRequest, Http("PATCH", server.Url + "slsensor_config/slot_0/ch_3", "{\"Ch\":9}", out _));
                 Patch(server, "slsensor_config/slot_0/ch_3", "{\"Ch\":3,\"HiA\":1000,\"En\":1}");
             }

@@ -449,7 +449,9 @@ namespace WebServer
 
         /// <summary>
         /// Routes a PATCH by URL prefix. Parse errors and invalid channels raised inside the try
-        /// become BadRequest; a device that rejects a write also gives BadRequest.
+        /// become BadRequest; a device that rejects a write also gives BadRequest. Both, for a
+        /// config write, clear the light list, so the next request reloads the config from the
+        /// module.
         /// </summary>
         public static HttpStatusCode ProcessPatchRestfulRequest(WISEWebServer httpServer, string url, string szInput)
         {
@@ -512,8 +514,8 @@ namespace WebServer
                             }
                             
                             SerialProtocolLightSensorConfig lightConfig = GetLightSensorConfigByChannel(chIdx);                            
-                            // Edits the cached config object in place, so the cache changes even
-                            // if the later bus write fails.
+                            // Edits the cached config object in place; a failure below clears
+                            // the cache.
                             lightConfig = FillLightSensorConfigObjByRestful(lightConfig, jObj);
                             lightConfigList.Add(lightConfig);
                         }
@@ -522,7 +524,8 @@ namespace WebServer
                     else
                     {
                         var jsonObj = (JObject)JsonConvert.DeserializeObject(szInput);
-                        chIdx = GetChannelNumberFromJObject(jsonObj);
+                        // The body's Ch must name the channel of the URL.
+                        chIdx = GetChannelNumberFromJObject(jsonObj) == chIdx ? chIdx : -1;
                         if(chIdx == -1 || chIdx > m_lightConfigList.Count) 
                         {
                             throw new ArgumentException("Ch number invalid in JSON");
@@ -541,6 +544,7 @@ namespace WebServer
                     if(!httpServer.SerialBusTrans(false, totalLength, sendPacket, out receiveData) ||
                         !IsValidWiseSerialProtoclResponse(receiveData, WiseSerialBusProtocol.RSP_CMD_WRITE_IO_CONFIG))
                     {
+                        m_lightConfigList.Clear();
                         return HttpStatusCode.BadRequest;
                     }
                     httpRes = HttpStatusCode.OK;
@@ -617,7 +621,8 @@ namespace WebServer
                                         
                     RestfulApiGeneralConfig restfulGenConfig = JsonConvert.DeserializeObject<RestfulApiGeneralConfig>(szInput);
                     // Same object as the cache, so the mode is already changed locally before the
-                    // write is acknowledged.
+                    // write is acknowledged; a failed write clears the light list, so the next
+                    // request reloads both.
                     toUpdatedConf = m_generalConfig;
                     toUpdatedConf.S235Mode = restfulGenConfig.SLMd;
 
@@ -626,6 +631,7 @@ namespace WebServer
                     if(!httpServer.SerialBusTrans(false, totalLength, sendPacket, out receiveData) ||
                         !IsValidWiseSerialProtoclResponse(receiveData, WiseSerialBusProtocol.RSP_CMD_WRITE_IO_CONFIG))
                     {
+                        m_lightConfigList.Clear();
                         return HttpStatusCode.BadRequest;
                     }
                     // Update local buffer
@@ -637,7 +643,8 @@ namespace WebServer
                     var jsonObj = (JObject)JsonConvert.DeserializeObject(szInput);
 
                     // Only the first RS485 entry is updated, and the cached object is changed
-                    // before the write result is known.
+                    // before the write result is known; a failure clears the light list, so the
+                    // next request reloads it.
                     for (int ii = 0; ii < m_IoConfigList.Count; ii++)
                     {
                         var baseConfig = (BaseConfiguation)m_IoConfigList[ii];
@@ -681,6 +688,7 @@ namespace WebServer
                             }
                             else
                             {
+                                m_lightConfigList.Clear();
                                 httpRes = HttpStatusCode.BadRequest;
                                 break;
                             }
@@ -728,6 +736,7 @@ namespace WebServer
             }
             catch(Exception)
             {
+                    m_lightConfigList.Clear();
                     httpRes = HttpStatusCode.BadRequest;
             }
             
@@ -883,9 +892,9 @@ namespace WebServer
         }
 
         /// <summary>
-        /// Fields are applied in property order. A parse error is only logged, so fields before the
-        /// bad one keep their new values and the rest stay unchanged. A null config throws here,
-        /// and that is caught too.
+        /// Fields are applied in property order. A parse error is logged and thrown on, so the
+        /// request is refused; fields before the bad one keep their new values in the given config.
+        /// A null config throws here too.
         /// </summary>
         private static SerialProtocolLightSensorConfig FillLightSensorConfigObjByRestful(SerialProtocolLightSensorConfig config, JObject jObj)
         {
@@ -942,6 +951,7 @@ namespace WebServer
             catch(Exception ex)
             {
                 Console.WriteLine(ex.ToString());
+                throw;
             }
             return config;
         }
