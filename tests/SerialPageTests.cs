@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using Advantech.Adam;
 using Advantech.AdamForm;
@@ -99,7 +100,7 @@ namespace Tests
             string dir = Path.Combine(Path.GetTempPath(), "s235-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             Func<string, byte[]> read = name => File.ReadAllBytes(Path.Combine(dir, name));
-            var dialogs = new ModalDialogs(null, "a.cfg", "b.cfg", "a.cfg", "c.cfg");
+            var dialogs = new ModalDialogs(null, "a.cfg", "b.cfg", "d.cfg", "e.cfg", "a.cfg", "c.cfg");
             try
             {
                 ModalDialogs.Run(() =>
@@ -129,6 +130,16 @@ namespace Tests
                             Assert.True(frm.StartModbusQuery(SerialLine.Unit));
                             click("button_export_cfg_Click");
 
+                            // a config of odd length whose registers fill whole pages of 112: the
+                            // first file with channel 0's tag (block 1: 48 bytes of numbers, then the
+                            // tag) 85 characters longer, 671 bytes in 336 registers
+                            byte[] a = read("a.cfg");
+                            byte[] tag = Encoding.ASCII.GetBytes("CH0".PadRight(88, '-'));
+                            File.WriteAllBytes(Path.Combine(dir, "d.cfg"), new byte[] { 1, 0, 48 + 1 + 88 }.Concat(a.Skip(3).Take(48))
+                                .Concat(new[] { (byte)tag.Length }).Concat(tag).Concat(a.Skip(3 + 48 + 1 + 3)).ToArray());
+                            click("button_import_fig_Click");
+                            click("button_export_cfg_Click");
+
                             // importing the first file brings its config back
                             click("button_import_fig_Click");
                             click("button_export_cfg_Click");
@@ -139,8 +150,10 @@ namespace Tests
                         }
                     }
                 });
-                Assert.Equal(new[] { "EXPORT CFG FILE DONE", "EXPORT CFG FILE DONE", "IMPORT CFG FILE DONE", "EXPORT CFG FILE DONE" }, dialogs.Closed);
+                Assert.Equal(new[] { "EXPORT CFG FILE DONE", "EXPORT CFG FILE DONE", "IMPORT CFG FILE DONE", "EXPORT CFG FILE DONE", "IMPORT CFG FILE DONE", "EXPORT CFG FILE DONE" }, dialogs.Closed);
                 Assert.NotEqual(read("a.cfg"), read("b.cfg"));
+                Assert.Equal(671, read("d.cfg").Length);
+                Assert.Equal(read("d.cfg"), read("e.cfg"));
                 Assert.Equal(read("a.cfg"), read("c.cfg"));
             }
             finally

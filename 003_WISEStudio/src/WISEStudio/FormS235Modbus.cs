@@ -364,19 +364,19 @@ namespace WISEStudio
                 int leftCfgLength = (cfg.Length + 1) >> 1;
                 ushort trimFour = 0;
 
-                for (; leftCfgLength >= 0; start_file_number += 1, leftCfgLength -= records)
+                for (; leftCfgLength > 0; start_file_number += 1, leftCfgLength -= records)
                 {
                     Modbus.WriteFileSubRequest req = new Modbus.WriteFileSubRequest();
                     req.FileNumber = 1;
                     req.RecordNumber = (ushort)(start_file_number * records);                    
                     req.RecordLength = records;
 
-                    if (leftCfgLength < records)
+                    if (leftCfgLength <= records)
                     {                        
                         req.RecordLength = (ushort)leftCfgLength;
                         // For an odd file the last chunk copies one byte fewer, so its final
-                        // register ends in a zero padding byte. Only the last pass is shorter than
-                        // 112 registers, so only it sets trimFour.
+                        // register ends in a zero padding byte. Only the last pass has 112
+                        // registers or fewer left, so only it sets trimFour.
                         trimFour = (byte)((cfg.Length & 0x1) == 1 ? 1 : 0);
                     }
 

@@ -246,16 +246,16 @@ namespace WISEStudio
                 int page_total = (file_data.Length + 1) >> 1;
                 int page_total_mod = 0;
 
-                for (int remaining_length = page_total; remaining_length >= 0; page_start++, remaining_length -= page_size)
+                for (int remaining_length = page_total; remaining_length > 0; page_start++, remaining_length -= page_size)
                 {
                     AdamModbus.WriteFileSubRequest request = new AdamModbus.WriteFileSubRequest();
                     request.FileNumber = 3;
                     request.RecordNumber = (ushort)(page_start * page_size);
                     request.RecordLength = page_size;
-                    if (remaining_length < page_size)
+                    if (remaining_length <= page_size)
                     {
                         request.RecordLength = (ushort)(remaining_length);
-                        // Set only on the last, partial page. An odd file leaves one fewer byte to
+                        // Set only on the last page. An odd file leaves one fewer byte to
                         // copy, and the zero-filled array supplies the pad byte. Example: for 301
                         // bytes the last page is 39 registers at byte 224, and 77 bytes are
                         // copied.

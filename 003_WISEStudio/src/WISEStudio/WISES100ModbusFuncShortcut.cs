@@ -225,16 +225,16 @@ namespace WISEStudio
                 ushort page_size = 112;
                 int page_total = (file_data.Length + 1) >> 1;
                 int page_total_mod = 0;
-                for (int remaining_length = page_total; remaining_length >= 0; page_start++, remaining_length -= page_size)
+                for (int remaining_length = page_total; remaining_length > 0; page_start++, remaining_length -= page_size)
                 {
                     AdamModbus.WriteFileSubRequest request = new AdamModbus.WriteFileSubRequest();
                     request.FileNumber = 1;
                     request.RecordNumber = (ushort)(page_start * page_size);
                     request.RecordLength = page_size;
-                    if (remaining_length < page_size)
+                    if (remaining_length <= page_size)
                     {
                         request.RecordLength = (ushort)(remaining_length);
-                        // Set only on the last partial page. An odd file copies one byte fewer,
+                        // Set only on the last page. An odd file copies one byte fewer,
                         // and the zero-filled array provides the pad. Example: for 301 bytes the
                         // last page is 39 registers at byte 224, and 77 bytes are copied.
                         page_total_mod = ((file_data.Length & 0x01) == 0x01) ? 1 : 0;

@@ -737,7 +737,7 @@ namespace WISEStudio.Wise246xRawData
 
                 int rec_consume_cnt = (FileData.Length + 1) >> 1;
                 int copy_bytes_more = 0;
-                for (int rec_remain = rec_consume_cnt; rec_remain >= 0; rec_remain -= record_len)
+                for (int rec_remain = rec_consume_cnt; rec_remain > 0; rec_remain -= record_len)
                 {
                     requests[0] = new Modbus.WriteFileSubRequest()
                     {
@@ -745,7 +745,7 @@ namespace WISEStudio.Wise246xRawData
                         RecordNumber = (ushort)(record_number * record_len),
                         RecordLength = record_len
                     };
-                    if (rec_remain < record_len) // last packet
+                    if (rec_remain <= record_len) // last packet
                     {
                         requests[0].RecordLength = (ushort)rec_remain;
                         // For an odd length the last chunk copies one byte fewer, leaving a zero
