@@ -1101,6 +1101,8 @@ namespace Advantech.AdamForm
         {
             bVComFormReady = false;
             if (LTEUtility != null) LTEUtility.CloseVComPort();
+            if (m_frmS235 != null && !m_frmS235.IsDisposed)
+                m_frmS235.CloseComPort();
             ItemTabControl.TabPages[0].Controls.Clear();
 
             m_serialDeviceList.Clear();
