@@ -118,6 +118,7 @@ namespace WISEStudio
                 }
 
                 m_adamCom.CloseComPort();
+                m_bComOpened = false;
             }
             else
             {
@@ -216,6 +217,7 @@ namespace WISEStudio
             // Unlike closing the form, this keeps m_adamCom so StartModbusQuery can reopen it.
             timerQuery.Enabled = false;
             if (m_adamCom != null) m_adamCom.CloseComPort();
+            m_bComOpened = false;
         }
 
         private void FormS235Modbus_VisibleChanged(object sender, EventArgs e)

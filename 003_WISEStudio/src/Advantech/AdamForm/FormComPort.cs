@@ -561,8 +561,9 @@ namespace Advantech.AdamForm
             {
                 try
                 {
-                    ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_SerialPort");
-                    foreach (ManagementObject serial in searcher.Get())
+                    using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_SerialPort"))
+                    using (ManagementObjectCollection serials = searcher.Get())
+                    foreach (ManagementObject serial in serials)
                     {
                         string strCom = serial["DeviceID"]?.ToString();
                         // DeviceID text from "COM" on has "(", ")" and "COM" removed, so "COM3"

@@ -52,11 +52,12 @@ namespace WISEStudio.Wise2460RawData
             if (!m_modbus.ReadCoilStatus(ModbusRawDataReadyAddr + m_dev_addr_offset, 1, out registers))
             {
                 EvtShowMessage?.Invoke("Modbus Error : " + m_modbus.LastError);
+                m_data_ready_progress = 0;
                 auto_event.Set();
                 return;
             }
 
-            // Each successful poll adds 60, so progress stays 0 only if the first poll failed.
+            // Each successful poll adds 60; a failed poll sets progress back to 0.
             EvtQueryProgressUpdatd?.Invoke(m_data_ready_progress += 60);
 
             if (Convert.ToBoolean(registers[0]))

@@ -328,7 +328,8 @@ namespace WISEStudio.Wise246xRawData
 
         /// <summary>
         /// Runs on a thread-pool thread, so handlers of both events must marshal to the UI
-        /// themselves. A failed read still sets the event so QueryRawData stops waiting.
+        /// themselves. A failed read still sets the event so QueryRawData stops waiting, with the
+        /// progress back at 0 so that it reads no data.
         /// </summary>
         private void TimerCheckDataStatud(object status)
         {
@@ -337,10 +338,11 @@ namespace WISEStudio.Wise246xRawData
             if (!m_modbus.ReadCoilStatus(ModbusRawDataReadyAddr + m_wise4051_addr_offset, 1, out tmp))
             {
                 EvtShowMessage?.Invoke("Modbus Error : " + m_modbus.LastError.ToString());
+                m_data_ready_progress = 0;
                 timer_event.Set();
                 return;
             }
-            // Grows by 60 on each successful poll, so it stays 0 only if the first read failed.
+            // Grows by 60 on each successful poll; a failed poll sets it back to 0.
             m_data_ready_progress = m_data_ready_progress + 60;
             EvtQueryProgressUpdatd?.Invoke(m_data_ready_progress);
             if (Convert.ToBoolean(tmp[0]))
@@ -473,7 +475,7 @@ namespace WISEStudio.Wise246xRawData
         /// <summary>
         /// Order matters: the rate and axis mask are read first, then the update coil starts
         /// acquisition, then the ready coil is polled before the records are read. Throws on Modbus
-        /// errors and on timeout; returns an empty container if the first poll failed.
+        /// errors and on timeout; returns an empty container if a poll failed.
         /// </summary>
         public RawDataContainer QueryRawData()
         {
