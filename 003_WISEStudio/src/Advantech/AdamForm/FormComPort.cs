@@ -561,8 +561,9 @@ namespace Advantech.AdamForm
             {
                 try
                 {
-                    ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_SerialPort");
-                    foreach (ManagementObject serial in searcher.Get())
+                    using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT * FROM Win32_SerialPort"))
+                    using (ManagementObjectCollection serials = searcher.Get())
+                    foreach (ManagementObject serial in serials)
                     {
                         string strCom = serial["DeviceID"]?.ToString();
                         // DeviceID text from "COM" on has "(", ")" and "COM" removed, so "COM3"
@@ -1101,6 +1102,8 @@ namespace Advantech.AdamForm
         {
             bVComFormReady = false;
             if (LTEUtility != null) LTEUtility.CloseVComPort();
+            if (m_frmS235 != null && !m_frmS235.IsDisposed)
+                m_frmS235.CloseComPort();
             ItemTabControl.TabPages[0].Controls.Clear();
 
             m_serialDeviceList.Clear();
