@@ -24,13 +24,14 @@ using Xunit;
 namespace Tests
 {
     /// <summary>Devices for the setting dialogs: .1 wired, .2 Wi-Fi, .3 wired in init mode, .4 Wi-Fi in
-    /// init mode (these two with a password of their own, for the reset), .5 Wi-Fi in security mode
+    /// init mode (these two with a password of their own, for the reset; .4 with a firmware that offers
+    /// WPA2 Enterprise, A2.01 B00), .5 Wi-Fi in security mode
     /// (status 2: the only one the page offers the firmware and configuration tools for), .6 wired with
     /// no web server.</summary>
     public class SettingDevices : DeviceStandIn
     {
         public SettingDevices() : base("127.0.1.1,model=WISE-4060LAN", "127.0.1.2,hw=2,id=6B12,ssid=LabAP",
-            "127.0.1.3,status=1,password=secret03", "127.0.1.4,hw=2,id=6B12,status=1,ssid=LabAP,password=secret04", "127.0.1.5,hw=2,id=6B12,status=2", "127.0.1.6,web=none")
+            "127.0.1.3,status=1,password=secret03", "127.0.1.4,hw=2,id=6B12,status=1,ssid=LabAP,password=secret04,fw=A2.01B00", "127.0.1.5,hw=2,id=6B12,status=2", "127.0.1.6,web=none")
         {
         }
     }
@@ -258,7 +259,23 @@ namespace Tests
                     Get<Button>(f, "btnApplyNetwork").PerformClick();
                 })
                 .Then("FormPassword", f => Password(f, "00000000"))
-                .Then("FormWiseUDPOther", f => Get<Button>(f, "btnResetPasswordFun").PerformClick());
+                .Then("FormWiseUDPOther", f =>
+                {
+                    // A2.01 B00 is later than A2.00 B03, from which WPA2 Enterprise is offered; in AP
+                    // mode too the identity and the key are checked before anything is sent.
+                    ComboBox security = Get<ComboBox>(f, "comboBoxSecureType");
+                    Assert.Equal(3, security.Items.Count);
+                    Get<ComboBox>(f, "comboBoxOpMode").SelectedIndex = 1;
+                    Type(f, "txtSsidOfAp", "FieldAP");
+                    security.SelectedIndex = 2;
+                    Type(f, "txtEapID", "");
+                    Type(f, "txtSecureKey", "key12345");
+                    Get<Button>(f, "btnApplyNetwork").PerformClick();
+                    Type(f, "txtEapID", "operator");
+                    Type(f, "txtSecureKey", new string('k', 70));
+                    Get<Button>(f, "btnApplyNetwork").PerformClick();
+                    Get<Button>(f, "btnResetPasswordFun").PerformClick();
+                });
             WithSearchPage(script, form =>
             {
                 Select(form, 2);
@@ -272,7 +289,9 @@ namespace Tests
                 Assert.Equal(new byte[] { 127, 0, 1, 2 }, Module(form, 2).IP);
                 Assert.Equal("00000000", Module(form, 4).Password);
             });
-            Assert.Equal(new[] { "NETWORK SETTING DONE: Please wait for a while, then press OK.", "RESET PASSWORD: Please power-off the module within 10 seconds..." }, script.Messages);
+            Assert.Equal(new[] { "NETWORK SETTING DONE: Please wait for a while, then press OK.", "INVALID EAP Identity: EAP Identity is 8~32 characters long!",
+                "Invalid Length: Max length of EAP Identity is 32 characters. Total length of EAP Identity and Security Key can't be more than 74 characters!",
+                "RESET PASSWORD: Please power-off the module within 10 seconds..." }, script.Messages);
             string[] log = m_devices.Since(mark);
             Assert.Contains("127.0.1.2:5048 locate on -> 0", log);
             Assert.Contains("127.0.1.2:5048 set wireless mode=0 ssid=FieldNet -> 0", log);

@@ -690,8 +690,8 @@ namespace WISEStudio
             {
                 try
                 {
-                    // Convert.ToSingle parses using the current thread culture.
-                    fValue = Convert.ToSingle(i_szSingle);
+                    // Parsed with the en-US format, whatever the current culture.
+                    fValue = Convert.ToSingle(i_szSingle, nfi);
                 }
                 catch { MessageBox.Show("Invalid value: " + i_szSingle); }
             }
@@ -712,7 +712,7 @@ namespace WISEStudio
                 {
                     // This matches the one-argument overload, except that the caller supplies the
                     // error text.
-                    fValue = Convert.ToSingle(i_szSingle);
+                    fValue = Convert.ToSingle(i_szSingle, nfi);
                 }
                 catch { MessageBox.Show(i_szErrorMsg); }
             }
@@ -798,9 +798,8 @@ namespace WISEStudio
             {
                 for (i = 0; i < 4; i++)
                 {
-                    // Each field must have 1 to 3 characters before it is parsed. Convert.ToInt32
-                    // throws FormatException on a non-numeric field such as "a", and nothing in
-                    // this method catches it.
+                    // Each field must have 1 to 3 characters before it is parsed. A non-numeric
+                    // field such as "a" gets the same message as a number out of range.
                     if (IPField[i].Length > 0 &&
                             IPField[i].Length <= 3 &&
                             SubnetField[i].Length > 0 &&
@@ -808,8 +807,7 @@ namespace WISEStudio
                     {
                         // Values are range-checked before the byte cast, so (byte)val never
                         // truncates.
-                        val = Convert.ToInt32(IPField[i]);
-                        if (val >= 0 && val <= 255)
+                        if (int.TryParse(IPField[i], out val) && val >= 0 && val <= 255)
                         {
                             ip[i] = (byte)val;
                         }
@@ -818,8 +816,7 @@ namespace WISEStudio
                             UtClass.ShowMessage("INVALID IP ADDRESS", @"The number of the IP Address must be 0~255.", BtnType.BtnOk, null);
                             return false;
                         }
-                        val = Convert.ToInt32(SubnetField[i]);
-                        if (val >= 0 && val <= 255)
+                        if (int.TryParse(SubnetField[i], out val) && val >= 0 && val <= 255)
                         {
                             subnet[i] = (byte)val;
                         }
@@ -980,8 +977,7 @@ namespace WISEStudio
                             SubnetField[i].Length > 0 &&
                             SubnetField[i].Length <= 3)
                     {
-                        val = System.Convert.ToInt32(IPField[i]);
-                        if (val >= 0 && val <= 255)
+                        if (int.TryParse(IPField[i], out val) && val >= 0 && val <= 255)
                         {
                             ip[i] = (byte)val;
                         }
@@ -990,8 +986,7 @@ namespace WISEStudio
                             MessageBox.Show("The IP address is invalid!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                             return false;
                         }
-                        val = System.Convert.ToInt32(SubnetField[i]);
-                        if (val >= 0 && val <= 255)
+                        if (int.TryParse(SubnetField[i], out val) && val >= 0 && val <= 255)
                         {
                             subnet[i] = (byte)val;
                         }
@@ -1107,8 +1102,7 @@ namespace WISEStudio
                             SubnetField[i].Length > 0 &&
                             SubnetField[i].Length <= 3)
                     {
-                        val = Convert.ToInt32(IPField[i]);
-                        if (val >= 0 && val <= 255)
+                        if (int.TryParse(IPField[i], out val) && val >= 0 && val <= 255)
                         {
                             ip[i] = (byte)val;
                         }
@@ -1117,8 +1111,7 @@ namespace WISEStudio
                             UtClass.ShowMessage("INVALID IP ADDRESS", @"Please check the IP Address format.", BtnType.BtnOk, null);
                             return false;
                         }
-                        val = Convert.ToInt32(SubnetField[i]);
-                        if (val >= 0 && val <= 255)
+                        if (int.TryParse(SubnetField[i], out val) && val >= 0 && val <= 255)
                         {
                             subnet[i] = (byte)val;
                         }
@@ -1279,8 +1272,7 @@ namespace WISEStudio
                     {
                         // Unlike the mask validators, this check uses only the device IP and the
                         // gateway, and it does not apply the 127, class or host-bit rules.
-                        val = System.Convert.ToInt32(DeviceIPField[i]);
-                        if (val >= 0 && val <= 255)
+                        if (int.TryParse(DeviceIPField[i], out val) && val >= 0 && val <= 255)
                         {
                             DeviceIpByte[i] = (byte)val;
                         }
@@ -1289,8 +1281,7 @@ namespace WISEStudio
                             MessageBox.Show("The IP address is invalid!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                             return false;
                         }
-                        val = System.Convert.ToInt32(GatewayIPField[i]);
-                        if (val >= 0 && val <= 255)
+                        if (int.TryParse(GatewayIPField[i], out val) && val >= 0 && val <= 255)
                         {
                             GatewayIpByte[i] = (byte)val;
                             iTotal += GatewayIpByte[i];

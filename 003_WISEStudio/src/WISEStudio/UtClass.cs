@@ -596,6 +596,7 @@ namespace WISEStudio
             }
             catch { }
 
+            sk.Close();
             sndEP = null;
             sk = null;
             byTxBuf = null;
@@ -721,7 +722,7 @@ namespace WISEStudio
 
                         using (FileStream fileStream = File.OpenRead(file_path))
                         {
-                            using (var multiPartContent = new HttpMultipartStreamContent(boundary, "file", file_path, fileStream, extraField))
+                            using (var multiPartContent = new HttpMultipartStreamContent(boundary, "file", file_name, fileStream, extraField))
                             {
                                 multiPartContent.Headers.ContentType = new MediaTypeHeaderValue("multipart/form-data");
                                 multiPartContent.Headers.ContentType.Parameters.Add(new NameValueHeaderValue("boundary", boundary));
@@ -1026,7 +1027,7 @@ namespace WISEStudio
             int dignal_signature_len = 0;
             fw_payload = null;
             signature = null;
-            using (FileStream fs = new FileStream(fw_path, FileMode.Open))
+            using (FileStream fs = new FileStream(fw_path, FileMode.Open, FileAccess.Read))
             {
                 using (BinaryReader reader = new BinaryReader(fs))
                 {

@@ -494,6 +494,8 @@ namespace Advantech.AdamForm
 			this.numPortNumber.Visible = false;
 			this.btnLocateFun.Visible = false;
 
+			this.btnApplyNetwork.Click -= new System.EventHandler(this.btnApplyNetwork_Click);
+			this.btnApplyNetwork.Click -= new System.EventHandler(this.btnApplyNetwork2_Click);
 			this.btnApplyNetwork.Click += new System.EventHandler(this.btnApplyNetwork_Click);
 			this.RefreshNetwork();
 			
@@ -516,6 +518,8 @@ namespace Advantech.AdamForm
 			this.numPortNumber.Visible = true;
 			this.btnLocateFun.Visible = true;
 
+			this.btnApplyNetwork.Click -= new System.EventHandler(this.btnApplyNetwork_Click);
+			this.btnApplyNetwork.Click -= new System.EventHandler(this.btnApplyNetwork2_Click);
 			this.btnApplyNetwork.Click += new System.EventHandler(this.btnApplyNetwork2_Click);
 			this.RefreshNetwork();
 
@@ -586,8 +590,7 @@ namespace Advantech.AdamForm
 				{
 					if(szSplit[i].Length > 0 && szSplit[i].Length <= 3)
 					{
-						j = Convert.ToInt32(szSplit[i]);
-						if(j >= 0 && j <= 255)
+						if(Int32.TryParse(szSplit[i], out j) && j >= 0 && j <= 255)
 						{
 							adamObject.IP[i] = Convert.ToByte(j);
 						}
@@ -631,8 +634,7 @@ namespace Advantech.AdamForm
 				{
 					if(szSplit[i].Length > 0 && szSplit[i].Length <= 3)
 					{
-						j = Convert.ToInt32(szSplit[i]);
-						if(j >= 0 && j <= 255)
+						if(Int32.TryParse(szSplit[i], out j) && j >= 0 && j <= 255)
 						{
 							if(i == 3 && j == 255)
 							{
@@ -694,8 +696,7 @@ namespace Advantech.AdamForm
 				{
 					if(szSplit[i].Length > 0 && szSplit[i].Length <= 3)
 					{
-						j = Convert.ToInt32(szSplit[i]);
-						if(j >= 0 && j <= 255)
+						if(Int32.TryParse(szSplit[i], out j) && j >= 0 && j <= 255)
 						{
 							adamObject.Gateway[i] = Convert.ToByte(j);
 						}
@@ -729,8 +730,7 @@ namespace Advantech.AdamForm
 
 			if(numPortNumber.Text != string.Empty)
 			{
-				iNumber = Convert.ToInt32(numPortNumber.Text);
-				if(iNumber >= 1 && iNumber <= 65535)
+				if(Int32.TryParse(numPortNumber.Text, out iNumber) && iNumber >= 1 && iNumber <= 65535)
 				{
 					adamObject.PortNumber = iNumber;
 					isValid = true;
@@ -776,6 +776,7 @@ namespace Advantech.AdamForm
 
 			// A stored port outside 1 to 65535 falls back to 80 for HTTP or 443 for HTTPS. With
 			// neither supported, the field is fixed at 80 and disabled.
+			numPortNumber.Enabled = true;
 			if(m_adamObject.SupportWebHttp)
 			{
 				if(m_adamObject.PortNumber >= 1 && m_adamObject.PortNumber <= 65535)

@@ -110,18 +110,19 @@ namespace Advantech.AdamForm
             {
                 this.btnResetPasswordFun.Visible = false;
             }
-            // Enterprise security is enabled only for these device IDs, and only when each
-            // firmware byte meets its own threshold. The flag adds a third security entry in Load.
+            // Enterprise security is enabled only for these device IDs, and only from firmware
+            // A2.00 B03 and A1.10 B00 on, the version bytes compared as one number. The flag adds
+            // a third security entry in Load.
             if ((this.m_adamObject.DeviceID[0] == 0x6b) || (this.m_adamObject.DeviceID[0] == 0x6c))
             {
-                if ((this.m_adamObject.FwVer[0] == 0x41) && (this.m_adamObject.FwVer[1] >= 2) && (this.m_adamObject.FwVer[2] >= 0) && (this.m_adamObject.FwVer[3] >= 3))
+                if ((this.m_adamObject.FwVer[0] == 0x41) && (((this.m_adamObject.FwVer[1] << 16) | (this.m_adamObject.FwVer[2] << 8) | this.m_adamObject.FwVer[3]) >= 0x020003))
                 {
                     this.m_bSupportEAP = true;
                 }
             }
             else if (this.m_adamObject.DeviceID[0] == 0x42)
             {
-                if ((this.m_adamObject.FwVer[0] == 0x41) && (this.m_adamObject.FwVer[1] >= 1) && (this.m_adamObject.FwVer[2] >= 0x10) && (this.m_adamObject.FwVer[3] >= 0))
+                if ((this.m_adamObject.FwVer[0] == 0x41) && (((this.m_adamObject.FwVer[1] << 16) | (this.m_adamObject.FwVer[2] << 8) | this.m_adamObject.FwVer[3]) >= 0x011000))
                 {
                     this.m_bSupportEAP = true;
                 }
@@ -258,6 +259,7 @@ namespace Advantech.AdamForm
             }
             // The device port is shown when it is 1 to 65535. Otherwise 80 is used for HTTP and
             // 443 for HTTPS. With no web server, the box shows 80 and is disabled.
+            this.numPortNumber.Enabled = true;
             if (this.m_adamObject.SupportWebHttp)
             {
                 if ((this.m_adamObject.PortNumber >= 1) && (this.m_adamObject.PortNumber <= 0xffff))
@@ -342,6 +344,7 @@ namespace Advantech.AdamForm
             this.txtIPAddress.Enabled = false;
             this.txtSubnetAddress.Enabled = false;
             this.txtDefaultGateway.Enabled = false;
+            this.numPortNumber.Enabled = true;
             if (this.m_adamObject.SupportWebHttp)
             {
                 if ((this.m_adamObject.PortNumber >= 1) && (this.m_adamObject.PortNumber <= 0xffff))
@@ -732,12 +735,31 @@ namespace Advantech.AdamForm
                 }
                 else
                 {
-                    // Stored as "identity:password", the same form SplitSecurityKey reads back.
-                    s = this.txtEapID.Text.ToString().Trim() + ":" + this.txtSecureKey.Text.ToString().Trim();
+                    // The identity and length rules are those of infrastructure mode.
+                    s = this.txtEapID.Text.ToString().Trim();
                     bytes = Encoding.ASCII.GetBytes(s).Length;
-                    information.WiseWirelessInformation.ApModeSecurityKey = s;
-                    information.WiseWirelessInformation.ApModeSecurityKeyLength = (byte) bytes;
-                    information.WiseWirelessInformation.ApModeSecurityType = 5;
+                    if ((bytes < 8) || (bytes > 0x20))
+                    {
+                        UtClass.ShowMessage("INVALID EAP Identity", "EAP Identity is 8~32 characters long!", BtnType.BtnOk, this);
+                        blnSendNetworkData = false;
+                    }
+                    else
+                    {
+                        // Stored as "identity:password", the same form SplitSecurityKey reads back.
+                        s = this.txtEapID.Text.ToString().Trim() + ":" + this.txtSecureKey.Text.ToString().Trim();
+                        bytes = Encoding.ASCII.GetBytes(s).Length;
+                        if ((bytes < 8) || (bytes > 74))
+                        {
+                            UtClass.ShowMessage("Invalid Length", "Max length of EAP Identity is 32 characters. Total length of EAP Identity and Security Key can't be more than 74 characters!", BtnType.BtnOk, this);
+                            blnSendNetworkData = false;
+                        }
+                        else
+                        {
+                            information.WiseWirelessInformation.ApModeSecurityKey = s;
+                            information.WiseWirelessInformation.ApModeSecurityKeyLength = (byte) bytes;
+                            information.WiseWirelessInformation.ApModeSecurityType = 5;
+                        }
+                    }
                 }
             }
             if (blnSendNetworkData && !this.IsValidPortNumber(this.numPortNumber.Text, ref information))
@@ -836,8 +858,7 @@ namespace Advantech.AdamForm
                 {
                     if ((strArray[index].Length > 0) && (strArray[index].Length <= 3))
                     {
-                        int num2 = Convert.ToInt32(strArray[index]);
-                        if ((num2 >= 0) && (num2 <= 0xff))
+                        if (int.TryParse(strArray[index], out int num2) && (num2 >= 0) && (num2 <= 0xff))
                         {
                             adamObject.IP[index] = Convert.ToByte(num2);
                             adamObject.WiseWirelessInformation.InfrastructureModeIP[index] = Convert.ToByte(num2);
@@ -876,8 +897,7 @@ namespace Advantech.AdamForm
                 {
                     if ((strArray[index].Length > 0) && (strArray[index].Length <= 3))
                     {
-                        int num2 = Convert.ToInt32(strArray[index]);
-                        if ((num2 >= 0) && (num2 <= 0xff))
+                        if (int.TryParse(strArray[index], out int num2) && (num2 >= 0) && (num2 <= 0xff))
                         {
                             if ((index == 3) && (num2 == 0xff))
                             {
@@ -1065,8 +1085,7 @@ namespace Advantech.AdamForm
                 {
                     if ((strArray[index].Length > 0) && (strArray[index].Length <= 3))
                     {
-                        int num2 = Convert.ToInt32(strArray[index]);
-                        if ((num2 >= 0) && (num2 <= 0xff))
+                        if (int.TryParse(strArray[index], out int num2) && (num2 >= 0) && (num2 <= 0xff))
                         {
                             adamObject.Gateway[index] = Convert.ToByte(num2);
                             adamObject.WiseWirelessInformation.InfrastructureModeGateway[index] = Convert.ToByte(num2);
@@ -1095,11 +1114,9 @@ namespace Advantech.AdamForm
             bool flag = false;
             if (i_szPortNumber != string.Empty)
             {
-                // The key filter allows only digits and MaxLength is 5, so the text stays within 0
-                // to 99999 and Convert.ToInt32 cannot overflow. An empty string returns false
-                // before the conversion.
-                num = Convert.ToInt32(i_szPortNumber);
-                if ((num >= 1) && (num <= 0xffff))
+                // MaxLength is 5, so the number cannot overflow. An empty string, or text that is
+                // not a number (pasted past the key filter), returns false.
+                if (int.TryParse(i_szPortNumber, out num) && (num >= 1) && (num <= 0xffff))
                 {
                     adamObject.PortNumber = num;
                     flag = true;
@@ -1291,6 +1308,7 @@ namespace Advantech.AdamForm
                     // ShowDialog must stay inside the using block. The transfer lambda reads
                     // verify_pw.Account and verify_pw.LastPassword while the wait form is shown.
                     wait_form.ShowDialog();
+                    wait_form.Dispose();
                 }
             }
         }
@@ -1339,6 +1357,7 @@ namespace Advantech.AdamForm
                         return;
                     });
                     wait_form.ShowDialog();
+                    wait_form.Dispose();
                 }
             }
         }
@@ -1386,6 +1405,7 @@ namespace Advantech.AdamForm
                         return;
                     });
                     wait_form.ShowDialog();
+                    wait_form.Dispose();
                 }
             }
         }
