@@ -15,7 +15,8 @@ namespace Tests
     {
         public FwUpgradeDevices() : base("127.0.0.2,fw=B1.01",
             "127.0.0.3,model=WISE-4051,profile=flat,sensor=4,fw=A2.03",
-            "127.0.0.4,model=WISE-1000,profile=slot,fw=C3.00,port=8080")
+            "127.0.0.4,model=WISE-1000,profile=slot,fw=C3.00,port=8080",
+            "127.0.0.6,model=WISE-4051,profile=flat,sensor=2,password=secret,port=8080")
         {
         }
     }
@@ -203,13 +204,17 @@ namespace Tests
         {
             using (var host = new Host())
             {
-                host.LoadCsv(Dev3);
+                int mark = m_devices.Mark;
+                host.LoadCsv(Dev3, "127.0.0.6:8080,root,secret", Dev2);
                 host.Click("btnScan_Click");
+                // Each device is probed on its row's own port and account and keeps its own sensor.
+                Assert.Equal("WISE-4051 (sensor : WISES100)|Success", host.Cell(1, 5) + "|" + host.Cell(1, 7));
+                m_devices.Logged(mark, l => l.StartsWith("127.0.0.6:8080 PATCH /serial_config/com_1 -> 200 BR=3"));
                 // 301 bytes: one slice of 122 registers, then 29 registers whose last byte is padding.
                 byte[] file = Enumerable.Range(0, 301).Select(i => (byte)(i * 7)).ToArray();
                 host.Mode(3, file);
                 host.Click("btnStart_Click");
-                Assert.Equal("Upload Finish", host.Cell(0, 7));
+                Assert.Equal("Upload Finish|Upload Finish|Error: No Sensor Detected.", host.Cell(0, 7) + "|" + host.Cell(1, 7) + "|" + host.Cell(2, 7));
 
                 var socket = new AdamSocket(AdamType.AdamModbus);
                 Assert.True(socket.Connect("127.0.0.3", System.Net.Sockets.ProtocolType.Tcp, 502));
@@ -225,6 +230,13 @@ namespace Tests
                 }
                 socket.Disconnect();
                 Assert.Equal(file.Concat(new byte[1]), data);
+
+                // The WISE-S100 takes its header in file 2.
+                Assert.True(socket.Connect("127.0.0.6", System.Net.Sockets.ProtocolType.Tcp, 502));
+                read = new[] { new Modbus.ReadFileSubRequest { FileNumber = 2, RecordNumber = 0, RecordLength = 2 } };
+                Assert.True(socket.Modbus(1).ReadFileRecord(read, out header));
+                socket.Disconnect();
+                Assert.Equal(new byte[] { 5, 6, 0x01, 0x2D, 0, 0 }, header);
             }
         }
 
@@ -278,6 +290,13 @@ namespace Tests
                 host.Do(() => Type.GetType("WISE_FW_Upgrade.CsvDataGridView, WISEFWUpgrade").GetMethod("ExportDatagridToCsv")
                     .Invoke(null, new object[] { host.Grid, path, null, false }));
                 Assert.Equal("127.0.0.2,root,00000000,WISE-4012,B1.01,Success\r\n127.0.0.3,admin,x,,,", File.ReadAllText(path));
+
+                // A password with a comma or a quote is written quoted and loads back whole.
+                host.Do(() => host.Grid[4, 1].Value = "a,\"b");
+                host.Do(() => Type.GetType("WISE_FW_Upgrade.CsvDataGridView, WISEFWUpgrade").GetMethod("ExportDatagridToCsv")
+                    .Invoke(null, new object[] { host.Grid, path, null, false }));
+                host.LoadCsv(File.ReadAllLines(path));
+                Assert.Equal("127.0.0.3|admin|a,\"b", host.Cell(1, 2) + "|" + host.Cell(1, 3) + "|" + host.Cell(1, 4));
             }
         }
 

@@ -50,13 +50,13 @@ namespace WISE_FW_Upgrade
                         // same number of commas.
                         if (j > (int)columnEnum.Ip)
                         {
-                            stOutput = stOutput + "," + dataGridView1[j, i].Value.ToString();
+                            stOutput = stOutput + "," + CsvField(dataGridView1[j, i].Value.ToString());
                         }
                         else
                         {
                             // An Ip cell begins a new line. The very first one needs no line break
                             // when there is no header.
-                            stOutput = string.IsNullOrEmpty(stOutput) ? dataGridView1[j, i].Value.ToString() : stOutput + "\r\n" + dataGridView1[j, i].Value.ToString();
+                            stOutput = string.IsNullOrEmpty(stOutput) ? CsvField(dataGridView1[j, i].Value.ToString()) : stOutput + "\r\n" + CsvField(dataGridView1[j, i].Value.ToString());
                         }
                     }
                     else
@@ -98,7 +98,7 @@ namespace WISE_FW_Upgrade
                 {
                     dataList = new List<string>();
 
-                    using (StreamReader sr = new StreamReader(FileName))
+                    using (StreamReader sr = new StreamReader(FileName, System.Text.Encoding.Default))
                     {
                         string itemStr;
                         // Lines that are blank or hold only whitespace are skipped.
@@ -138,8 +138,6 @@ namespace WISE_FW_Upgrade
             List<string> data = ReadCsvToList(FileName);
             if (data != null)
             {
-                string[] separatingStrings = { "," };
-
                 // Create the data table with the grid's column names
                 DataTable dataTable = new DataTable();
 
@@ -166,7 +164,7 @@ namespace WISE_FW_Upgrade
 
                 for (int i = startItem; i < data.Count; i++)
                 {
-                    string[] inputValues = data[i].Split(separatingStrings, StringSplitOptions.None);
+                    string[] inputValues = SplitCsvLine(data[i]);
                     // Each line fills Select as unchecked, No as the running number, then IP
                     // Address, Account and Password from its first three fields, and Model as
                     // empty text. Firmware and Status stay null, and any later fields are ignored.
@@ -181,6 +179,57 @@ namespace WISE_FW_Upgrade
             {
                 return null;
             }
+        }
+
+        /// <summary>
+        /// A field as the export writes it: one holding a comma or a double quote goes in double
+        /// quotes with its quotes doubled, so that SplitCsvLine reads it back whole.
+        /// </summary>
+        static string CsvField(string value)
+        {
+            if (value.IndexOfAny(new char[] { ',', '"' }) < 0)
+            {
+                return value;
+            }
+            return "\"" + value.Replace("\"", "\"\"") + "\"";
+        }
+
+        /// <summary>
+        /// Splits a line at its commas. A field that starts with a double quote runs to its closing
+        /// quote, commas included, and a doubled quote in it stands for one quote.
+        /// </summary>
+        static string[] SplitCsvLine(string line)
+        {
+            List<string> fields = new List<string>();
+            StringBuilder field = new StringBuilder();
+            bool quoted = false;
+            for (int i = 0; i < line.Length; i++)
+            {
+                if (quoted && line[i] == '"')
+                {
+                    // A doubled quote is one quote of the value; a single one closes the field.
+                    quoted = (i + 1 < line.Length && line[i + 1] == '"');
+                    if (quoted)
+                    {
+                        field.Append(line[++i]);
+                    }
+                }
+                else if (!quoted && line[i] == '"' && field.Length == 0)
+                {
+                    quoted = true;
+                }
+                else if (!quoted && line[i] == ',')
+                {
+                    fields.Add(field.ToString());
+                    field.Clear();
+                }
+                else
+                {
+                    field.Append(line[i]);
+                }
+            }
+            fields.Add(field.ToString());
+            return fields.ToArray();
         }
     }
 }

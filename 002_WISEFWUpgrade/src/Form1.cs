@@ -77,7 +77,11 @@ namespace WISE_FW_Upgrade
         /// </summary>
         private int m_taskDispatchType;
 
-        private AdvSensorType m_sensor_type;
+        /// <summary>
+        /// The sensor type the last scan found for each device, by address. The workers of a scan
+        /// write it side by side, and the sensor configuration upload reads the entry of its row.
+        /// </summary>
+        private System.Collections.Concurrent.ConcurrentDictionary<string, AdvSensorType> m_sensor_type = new System.Collections.Concurrent.ConcurrentDictionary<string, AdvSensorType>();
 
         /// <summary>
         /// Holds the whole selected file. btnStart_Click loads it and all workers read it.
@@ -348,14 +352,15 @@ namespace WISE_FW_Upgrade
             AdamSocket sensor = new AdamSocket(AdamType.AdamModbus);
             try {
                 ushort file_number, file_number_data;
-                // The header file number is always one above the data file number. m_sensor_type
-                // is one field for the whole form, set by the most recent scan of a WISE-4051 row,
-                // so every selected row is written with that type. With no type set, the row fails
-                // here before any connection is made.
-                if (m_sensor_type == AdvSensorType.WISE2460P || m_sensor_type == AdvSensorType.WISE2460) {
+                AdvSensorType sensor_type;
+                // The header file number is always one above the data file number. Each row is
+                // written with the type the last scan found for its own device. With no type found
+                // (not scanned, or no sensor), the row fails here before any connection is made.
+                m_sensor_type.TryGetValue(deviceIp, out sensor_type);
+                if (sensor_type == AdvSensorType.WISE2460P || sensor_type == AdvSensorType.WISE2460) {
                     file_number = 4;
                     file_number_data = 3;
-                } else if (m_sensor_type == AdvSensorType.WISES100) {
+                } else if (sensor_type == AdvSensorType.WISES100) {
                     file_number = 2;
                     file_number_data = 1;
                 } else {
@@ -1066,15 +1071,17 @@ namespace WISE_FW_Upgrade
                     }
 
 
-                    // Sensor detection runs only for WISE-4051. For other models m_sensor_type
-                    // keeps the value left by an earlier row.
+                    // Sensor detection runs only for WISE-4051, on the row's own port and account.
+                    // Other models keep no sensor.
+                    AdvSensorType sensor_type = 0;
                     if (id.Equals("WISE-4051")) {
-                        m_sensor_type = DetectSensorViaWISE4051(rowId, deviceIp);
+                        sensor_type = DetectSensorViaWISE4051(rowId, deviceIp, port, userAccount, userPassword);
                     }
+                    m_sensor_type[deviceIp] = sensor_type;
 
                     // A value of 0 adds nothing. Otherwise the enum name is appended, e.g.
                     // "WISE-4051 (sensor : WISES100)".
-                    sensor = (m_sensor_type == 0) ? sensor : " (sensor : " + m_sensor_type + ")";
+                    sensor = (sensor_type == 0) ? sensor : " (sensor : " + sensor_type + ")";
                     dataGridUpdateModelFirmware(rowId, id + sensor, fwver, "Success");
                 }
                 else
@@ -1355,18 +1362,18 @@ namespace WISE_FW_Upgrade
         /// The second rate is tried only when the first gave no type. COM1 is left at the last rate
         /// the device accepted.
         /// </summary>
-        private AdvSensorType DetectSensorViaWISE4051(int row_idx, string device_ip) {
+        private AdvSensorType DetectSensorViaWISE4051(int row_idx, string device_ip, int port, string userAccount, string userPassword) {
             AdvSensorType st = 0;
 
             // Setting COM1 Baudrate to 115200
-            if (PatchDeviceFromRemoteUrl(row_idx, device_ip, "root", "00000000", "serial_config/com_1", "{\"BR\":3}")) {
+            if (PatchDeviceFromRemoteUrl(row_idx, device_ip + ":" + port, userAccount, userPassword, "serial_config/com_1", "{\"BR\":3}")) {
                 Thread.Sleep(1000);
                 st = CheckSensorType(device_ip);
             }
             if (st != 0) { return st; }
 
             // Setting COM1 Baudrate to 38400
-            if (PatchDeviceFromRemoteUrl(row_idx, device_ip, "root", "00000000", "serial_config/com_1", "{\"BR\":7}")) {
+            if (PatchDeviceFromRemoteUrl(row_idx, device_ip + ":" + port, userAccount, userPassword, "serial_config/com_1", "{\"BR\":7}")) {
                 Thread.Sleep(1000);
                 st = CheckSensorType(device_ip);
             }
