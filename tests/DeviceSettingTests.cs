@@ -353,6 +353,70 @@ namespace Tests
         }
 
         [Fact]
+        public void SiteSurveyWithItsPortFieldClearedStartsOnTheDefaultPort()
+        {
+            int mark = m_devices.Mark;
+            var script = new Script();
+            WithSearchPage(script, form =>
+            {
+                UdpSearchPageTests.Search(form);
+                using (var survey = new FormWiseSiteSurvey(Module(form, 2)))
+                {
+                    survey.Show();
+                    Control port = Get<Control>(survey, "numListenPortNumber");
+                    port.Text = "";
+                    Call(survey, "numListenPortNumber_KeyPress", port, new KeyPressEventArgs('\r'));
+                    Call(survey, "btnStart_Click");
+                    Assert.Equal("8000|Stop", port.Text + "|" + Get<Button>(survey, "btnStart").Text);
+                    Call(survey, "btnStart_Click");
+                }
+            });
+            Assert.Empty(script.Messages);
+            m_devices.Logged(mark, l => l == "127.0.1.2:5048 site survey start port=8000 length=112 -> 0");
+        }
+
+        [Fact]
+        public void SiteSurveyOfAModuleThatFallsSilentSendsOneStop()
+        {
+            var script = new Script();
+            using (var module = new DeviceStandIn("127.0.1.18,hw=2,id=6B12,ssid=LabAP"))
+            {
+                WithSearchPage(script, form =>
+                {
+                    UdpSearchPageTests.Search(form);
+                    using (var survey = new FormWiseSiteSurvey(Module(form, 18)))
+                    {
+                        survey.Show();
+                        Call(survey, "btnStart_Click");
+                        Func<bool> echoed = () => module.Since(0).Any(l => l.Contains("site survey echo"));
+                        for (var watch = System.Diagnostics.Stopwatch.StartNew(); !echoed() && watch.ElapsedMilliseconds < 10000;)
+                        {
+                            Application.DoEvents();
+                            Thread.Sleep(20);
+                        }
+                        Assert.True(echoed(), "no echo before the module went off the air");
+                        // The module goes off the air: its survey port takes what comes and answers nothing.
+                        module.Dispose();
+                        using (var silent = new System.Net.Sockets.UdpClient(new System.Net.IPEndPoint(System.Net.IPAddress.Parse("127.0.1.18"), 5050)))
+                        {
+                            // 5 timeouts of 1 s stop the survey; the stop waits 1 s for its answer.
+                            for (var watch = System.Diagnostics.Stopwatch.StartNew(); watch.ElapsedMilliseconds < 10000;)
+                            {
+                                Application.DoEvents();
+                                Thread.Sleep(20);
+                            }
+                            int stops = 0;
+                            var from = new System.Net.IPEndPoint(System.Net.IPAddress.Any, 0);
+                            while (silent.Available > 0)
+                                stops += System.Text.Encoding.ASCII.GetString(silent.Receive(ref from)) == "@01RESTART\r" ? 1 : 0;
+                            Assert.Equal(1, stops);
+                        }
+                    }
+                });
+            }
+        }
+
+        [Fact]
         public void WrongPasswordIsRefusedByThePromptAndByTheModule()
         {
             int mark = m_devices.Mark;
@@ -430,6 +494,9 @@ namespace Tests
                     Call(survey, "btnStart_Click");
                     Call(survey, "btnStart_Click"); // the listen port was given back
                     Assert.Equal("Start", Get<Button>(survey, "btnStart").Text);
+                    // Mono lets a second socket share a held port; an exclusive one only takes a free port.
+                    using (var port = new System.Net.Sockets.Socket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Dgram, System.Net.Sockets.ProtocolType.Udp) { ExclusiveAddressUse = true })
+                        port.Bind(new System.Net.IPEndPoint(System.Net.IPAddress.Any, 8000));
                 }
             });
             Assert.Equal(new[] { "LOCATE FAILED: Please check the connection and try again.", "RESET PASSWORD FAILED: Please check the connection and try again.",

@@ -554,6 +554,11 @@ namespace Advantech.AdamForm
                 TotalFail = (int)DataRate.RATE_MCS_7 + 1;
             }
             Fail_count = 0;
+            // A blank port field falls back to the default port.
+            if (numListenPortNumber.Text.Length == 0)
+            {
+                numListenPortNumber.Text = PC_SITE_SURVEY_PORT.ToString();
+            }
             m_ListenPort = int.Parse(numListenPortNumber.Text);
             m_PacketLength = int.Parse(numListenPacketLength.Text);
             // The buffer is reallocated before the worker thread starts, because the thread
@@ -716,7 +721,6 @@ namespace Advantech.AdamForm
                 if (!this.SendUdpASCIICommand(STOP_SITE_SURVEY_CMD))
                 {
                     MessageBox.Show("Failed to stop site survey process!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    return;
                 }
 
                 // The wait is at most about 51 * 10 ms before it gives up and drops the thread
@@ -799,8 +803,9 @@ namespace Advantech.AdamForm
                         // step 7: Count the number of lost packets
                         Fail_count++;
                         // Each timeout lasts iTimeout ms, so with the default of 5 the survey
-                        // stops after about 5 s of silence.
-                        if ((Fail_count >= TotalFail) && this.InvokeRequired)
+                        // stops after about 5 s of silence. The stop is posted once, when the
+                        // count reaches the limit, and not while a stop is already under way.
+                        if ((Fail_count == TotalFail) && mSiteSurveryInprogress && this.InvokeRequired)
                         {
                             // BeginInvoke does not block this thread. StopSiteSurvey waits for
                             // m_bStreamThreadTerminate, which this thread can only set while it
@@ -915,9 +920,9 @@ namespace Advantech.AdamForm
         private void numListenPortNumber_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Only digits and backspace (8) reach the text. Enter is also suppressed but triggers
-            // the range check below.
+            // the range check below when the field holds a port.
             e.Handled = !(Char.IsNumber(e.KeyChar)||e.KeyChar==8);
-            if (e.KeyChar == '\r')
+            if (e.KeyChar == '\r' && numListenPortNumber.Text.Length > 0)
             {
                 // Enter clamps the port to the track bar range of 1 to 65535 before the bar is
                 // moved.
