@@ -181,7 +181,7 @@ namespace WISEStudio
                     shortcutInfo.FileName = "arp.exe";
                     shortcutInfo.Arguments = "-d";
                     shortcutInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                    Process.Start(shortcutInfo);
+                    Process.Start(shortcutInfo).Dispose();
                 }
                 catch { }
             }
@@ -412,6 +412,7 @@ namespace WISEStudio
             }
             catch
             {
+                socketSearchUDP.Close();
                 return false;
             }
 
@@ -692,10 +693,14 @@ namespace WISEStudio
             }
             catch
             {
+                // The replies taken before the error are still sorted for the later queries.
+                if (bFindDevice && (i_iCmd == 0x10 || i_iCmd == 0x06))
+                    adamList.Sort(myComp);
             }
 
             myComp = null;
             BroadCast = null;
+            socketSearchUDP.Close();
             socketSearchUDP = null;
             SendBuf = null;
             return bFindDevice;
