@@ -331,7 +331,9 @@ namespace WISEStudio
                 xx = Xbase;
                 yy = Ybase;
             }
-            g.DrawString(Msg, myFont, new SolidBrush(Color.Black), xx, yy);
+            g.DrawString(Msg, myFont, Brushes.Black, xx, yy);
+            myFont.Dispose();
+            g.Dispose();
         }
 
         private void ReDrawAll()
@@ -374,6 +376,8 @@ namespace WISEStudio
                                  , GNetwork.FindGObjectPoxY(GNetwork.GObjects[index], RootObject)
                                  , GNetwork.FindGObjectPosX(RootObject, GNetwork.GObjects[index])
                                  , GNetwork.FindGObjectPoxY(RootObject, GNetwork.GObjects[index]));
+            curPen.Dispose();
+            g.Dispose();
 
         }
 
@@ -454,15 +458,20 @@ namespace WISEStudio
                     GNetwork.AdjustLinkedTo(Selecteded.Name);
                 }
                 System.Windows.Forms.Cursor.Current = Cursors.Default;
-                Dragging = false;
                 this.Refresh();
             }
+            Dragging = false;
         }
 
         private void PanelTopology_MouseMove(object sender, MouseEventArgs e)
         {
-            Xdown = e.X;
-            Ydown = e.Y;
+            // While a drag lasts, Xdown and Ydown keep the press position, so the object found
+            // below stays the one dragged.
+            if (!Dragging)
+            {
+                Xdown = e.X;
+                Ydown = e.Y;
+            }
 
             GObject obj = new GObject();
             int ObjIndx = GNetwork.FindContainerObject(Xdown, Ydown, ref obj, false);
@@ -515,6 +524,7 @@ namespace WISEStudio
                     System.Xml.XmlNodeList Resolutions_PictureNode = xmldoc.GetElementsByTagName("Background");
                     PanelTopology.BackgroundImage = Image.FromFile(Resolutions_PictureNode[0].InnerXml.Replace("&lt;![CDATA[", "").Replace("]]&gt;", ""));
                     PanelTopology.BackgroundImageLayout = ImageLayout.None;
+                    ImgPath = Resolutions_PictureNode[0].InnerXml.Replace("&lt;![CDATA[", "").Replace("]]&gt;", "");
 
                     FileInfo file = new FileInfo(openFileDialog1.FileName);
                     SetxmlFileInitialPath(file.DirectoryName);

@@ -146,13 +146,21 @@ namespace WISEStudio
 
             if (StartScan == false)
             {
+                int seconds;
+                if (!int.TryParse(IntervalText.Text, out seconds) || seconds < 0)
+                {
+                    MsgBox msg = new MsgBox("Invalid Interval", "Please enter the interval in seconds",
+                                                            BtnType.BtnOk, this);
+                    msg.ShowDialog();
+                    return;
+                }
                 TotalCount = 0;
                 StartScan = true;
 
                 StartBtn.Image = BtnimageList.Images[1];
                 // The interval box takes seconds and TPPeriod is in milliseconds, e.g. "2" gives
-                // 2000. int.Parse throws on text that is not a whole number.
-                TPPeriod = int.Parse(IntervalText.Text) * 1000;
+                // 2000.
+                TPPeriod = seconds * 1000;
                 TopologyThread();
             }
             else if (StartScan == true)
@@ -197,14 +205,16 @@ namespace WISEStudio
                 e.Cancel = true;
             }
             StartTopology();
+
+            // Waits one scan period here, off the UI thread, before the completion handler starts
+            // the next pass.
+            Thread.Sleep(TPPeriod);
         }
 
         private void bgwWorker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
-            // Waits one scan period before the next pass. TopologyThread starts a new pass only
-            // while StartScan is true, so Stop ends the chain after the current pass.
-            Thread.Sleep(TPPeriod);
-
+            // The worker has waited one scan period. TopologyThread starts a new pass only while
+            // StartScan is true, so Stop ends the chain after the current pass.
             if (!bgwWorker.IsBusy)
             {
                 bgwWorker.CancelAsync();
@@ -215,13 +225,16 @@ namespace WISEStudio
         private void RefreshBtn_Click(object sender, EventArgs e)
         {
             // Runs one pass synchronously on the UI thread, outside the timer chain, and restarts
-            // the displayed count at 1.
+            // the displayed count at 1. A pass of the chain that is under way finishes first.
             TotalCount = 1;
             ScanCount.Text = TotalCount.ToString();
             LastScanTime.Text = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
 
             // clear cell info
-            GNetwork.Clear();
+            lock (GNetwork)
+            {
+                GNetwork.Clear();
+            }
             GScenario.CurrObjIndx = 0;
 
 			#region PanelInfo
@@ -649,15 +662,22 @@ namespace WISEStudio
             // false, so nothing is redrawn.
             if (AdamSocket.GetLocalNetwork(out MyGateWay) == true)
             {
+                // One pass at a time: the chain's worker and Refresh both poll the map.
+                lock (GNetwork)
                 foreach (string Gay in MyGateWay)
                 {
                     if (Gay == HostIPAddr)
                     {
                         //Start to query wifi command
                         Cursor.Current = Cursors.WaitCursor;
+                        // Each pass starts again from the fallback credentials.
+                        account = "root";
+                        password = "00000000";
                         for (no_link = 0; no_link < Obj.Total; no_link++)
                         {
                             wlanvalue.Rssi = 0;
+                            // A device that gives no wlan value keeps its own root.
+                            wlanvalue.ISSID = GNetwork.GObjects[no_link].root;
 
                             // Router and Root entries are drawn but never polled.
                             if (GNetwork.GObjects[no_link].Series == "Router" || GNetwork.GObjects[no_link].Series == "Root")
@@ -713,6 +733,7 @@ namespace WISEStudio
                                                 }
 
                                                 GChange = GNetwork.GObjects[no_link];
+                                                break;
                                             }
                                             else
                                             {
@@ -771,7 +792,8 @@ namespace WISEStudio
             // re-draw all infomration
             if (Changed == true)
             {
-                ReDrawAll();
+                // Drawn on the UI thread, also when the pass ran on the worker.
+                this.Invoke(new MethodInvoker(ReDrawAll));
 
                 if (this.InvokeRequired)
                 {
@@ -856,6 +878,8 @@ namespace WISEStudio
                     GNetwork.FindGObjectPosX(GNetwork.GObjects[index], TempGobjct), GNetwork.FindGObjectPoxY(GNetwork.GObjects[index], TempGobjct),
                     GNetwork.FindGObjectPosX(TempGobjct, GNetwork.GObjects[index]), GNetwork.FindGObjectPoxY(TempGobjct, GNetwork.GObjects[index]));
             }
+            BluePen.Dispose();
+            g.Dispose();
         }
 
         public void AddGObject(int x1, int y1, int x2, int y2, string ObjType, string ObjName, string IPAddr, string MAC, string AP)
@@ -919,7 +943,8 @@ namespace WISEStudio
                 case "WISE-4600":
                     return ImgList.Images[3];// "WISE-4600.png";
                 case "Root":
-                    return ImgList.Images[4];// "pc.png";
+                    // WISEImgList has no PC picture, so the panel shows the map's.
+                    return ObjImageList.Images[4];// "pc.png";
                 case "Router":
                     return ImgList.Images[5];// "Router.png";
                 default:
@@ -944,6 +969,9 @@ namespace WISEStudio
                 Y = Ybase;
             }
             g.DrawString(Msg, font, brush, X, Y);
+            brush.Dispose();
+            font.Dispose();
+            g.Dispose();
         }
 
         private void PanelTopology_Paint(object sender, PaintEventArgs e)
