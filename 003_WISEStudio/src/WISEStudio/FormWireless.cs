@@ -220,7 +220,7 @@ namespace WISEStudio
 				EditMode.Controls.Clear();
 				WISEEditMonitor = new FormMonitorEditMode(HostAddr);
 				WISEEditMonitor.TopLevel = false;
-				WISEEditMonitor.Size = new Size(Monitor.Width, Monitor.Height);
+				WISEEditMonitor.Size = new Size(EditMode.Width, EditMode.Height);
 				EditMode.Controls.Add(WISEEditMonitor);
 				WISEEditMonitor.Show();
 			}

@@ -71,6 +71,7 @@ namespace WISEStudio
                 WirelessBtn.Hide();
                 IPAddr.ForeColor = Color.White;
                 MACAddr.ForeColor = Color.White;
+                APName.ForeColor = Color.White;
                 WirelessInfo.ForeColor = Color.White;
                 this.BackColor = SkinManager.GetFlatButtonPressedBackgroundColor();
             }
@@ -79,6 +80,7 @@ namespace WISEStudio
                 WirelessBtn.Show();
                 IPAddr.ForeColor = Color.Black;
                 MACAddr.ForeColor = Color.Black;
+                APName.ForeColor = Color.Black;
                 WirelessInfo.ForeColor = Color.ForestGreen;
                 this.BackColor = Color.White;
             }

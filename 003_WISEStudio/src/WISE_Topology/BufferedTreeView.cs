@@ -17,7 +17,7 @@ namespace WISE_Topology
 
             if (tx.Text == "")
             {
-                return -1;
+                return ty.Text == "" ? 0 : -1;
             }
 
             if (ty.Text == "")
