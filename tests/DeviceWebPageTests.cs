@@ -157,6 +157,14 @@ namespace Tests
                 string html = new WebClient().DownloadString(browser.Address);
                 Assert.Contains("id=\"ACT0\"", html);
                 Assert.Contains("id=\"PWD0\"", html);
+
+                // After a navigation timeout the page is blank: Enter fills no field but keeps the password.
+                page.GetType().GetMethod("bgWorker_RunWorkerCompleted", Private).Invoke(page, new object[] { page, new System.ComponentModel.RunWorkerCompletedEventArgs(null, null, true) });
+                Assert.Equal("about:blank", browser.Address);
+                password.Text = "00000000";
+                page.GetType().GetMethod("toolStripTxtLoginPw_KeyPress", Private).Invoke(page, new object[] { password, new KeyPressEventArgs('\r') });
+                Assert.Equal(3, browser.ExecutedScripts.Count);
+                Assert.Equal("00000000", login.Password);
             });
         }
 
@@ -233,13 +241,21 @@ namespace Tests
         }
 
         /// <summary>COM 1 of the page's COM menu, built as a click on COM builds it. The menu shows
-        /// once the page has gone on to index.html, which the page's own login does.</summary>
+        /// once the page has gone on to index.html, which the page's own login does; CefSharp reports
+        /// that load on a thread of its own, and the menu is shown on the page's.</summary>
         private static ToolStripMenuItem ComMenu(FormAdamRESTfulEmbedHtml page)
         {
             ChromiumWebBrowser browser = Get<ChromiumWebBrowser>(page, "browser");
-            browser.Load(browser.Address.Substring(0, browser.Address.IndexOf('?')) + "/index.html");
             ToolStripDropDownButton com = Get<ToolStripDropDownButton>(page, "ComDropDownButton");
+            Thread shownOn = null;
+            com.VisibleChanged += (s, e) => shownOn = Thread.CurrentThread;
+            typeof(ChromiumWebBrowser).GetProperty("Address").SetValue(browser, browser.Address.Substring(0, browser.Address.IndexOf('?')) + "/index.html");
+            var loaded = (EventHandler<CefSharp.LoadingStateChangedEventArgs>)typeof(ChromiumWebBrowser).GetField("LoadingStateChanged", Private).GetValue(browser);
+            var cef = new Thread(() => loaded(browser, new CefSharp.LoadingStateChangedEventArgs(false)));
+            cef.Start();
+            cef.Join();
             WaitFor(() => com.Available);
+            Assert.Same(Thread.CurrentThread, shownOn);
             Call(page, "ComDropDownButton_Click", com);
             return com.DropDownItems.Cast<ToolStripMenuItem>().Single(i => i.Text == "COM 1");
         }

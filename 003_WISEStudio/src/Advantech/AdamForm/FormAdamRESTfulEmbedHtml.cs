@@ -227,8 +227,9 @@ namespace Advantech.AdamForm
                 else if (cur_path.StartsWith("/index.html"))
                 {
                     // The COM menu is shown only after the index page loads, and only when the
-                    // firmware check in the constructor passed.
-                    this.ComDropDownButton.Visible = m_adv_sensor_support;
+                    // firmware check in the constructor passed. The browser reports on its own
+                    // thread, so the change is posted to the form's.
+                    this.BeginInvoke(new Action(() => this.ComDropDownButton.Visible = m_adv_sensor_support));
                 }
             }
             else if (browser != null && browser.Address != EMPTY_URL)
@@ -674,8 +675,9 @@ namespace Advantech.AdamForm
 
         public void insertInfoToinnerHtml(string elementId, string strVal)
         {
-            // The address is read before the null check, so a null browser fails on this line.
-            string cur_path = browser.Address.Substring(browser.Address.LastIndexOf("/"));
+            // The address is read before the null check, so a null browser fails on this line. An
+            // address with no slash (the blank page) is taken whole and matches no path.
+            string cur_path = browser.Address.Substring(Math.Max(browser.Address.LastIndexOf("/"), 0));
             if (browser != null && cur_path.StartsWith("/config"))
             {
                 // The value is written as a single-quoted JSON string literal, so quotes and
