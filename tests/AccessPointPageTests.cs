@@ -79,11 +79,14 @@ namespace Tests
         [Fact]
         public void ListsTheAccessPointsWithSignalAndSecurityAndRefreshes()
         {
+            // A second adapter: the page works with the first one.
+            File.AppendAllLines(m_file, new[] { "interface|Wi-Fi 2", "network|Other-AP|90|open" });
             Open(m_file, (page, dialogs) =>
             {
                 WaitFor(() => Rows(page).Length == 3);
                 Assert.Equal(new[] { "Lab-AP||(***) Good", "Office profile (SSID : OfficeNet)||(**) Fair", "Cafe|(X)|(*) Poor" }, Rows(page));
                 Assert.Equal("Available Access Point : 3", Get<Label>(page, "APTitle").Text);
+                Assert.Equal(Cursors.Default, page.Cursor);
 
                 // Joined meanwhile from elsewhere: Refresh shows it.
                 new WlanClient().Interfaces[0].Connect(Wlan.WlanConnectionMode.Profile, Wlan.Dot11BssType.Any, "Office profile");
@@ -97,23 +100,35 @@ namespace Tests
         [Fact]
         public void ConnectMakesAProfileAndTheInterfaceConnects()
         {
+            // Café's name is not ASCII. For Guest the system holds a stale profile of that name whose
+            // network (Guest-5G) is out of sight, so Guest cannot be joined.
+            File.AppendAllLines(m_file, new[] { "network|Café|70|open", "network|Guest|30|open", "profile|Guest|Guest-5G" });
             Open(m_file, (page, dialogs) =>
             {
-                WaitFor(() => Rows(page).Length == 3);
-                Get<ListView>(page, "listView1").Items[0].Selected = true;
-                dialogs.During(() => page.GetType().GetMethod("BtnConnect_Click", Private).Invoke(page, new object[] { page, EventArgs.Empty }));
-                WaitFor(() => Rows(page).FirstOrDefault() == "Lab-AP|Connected|(***) Good");
+                ListView list = Get<ListView>(page, "listView1");
+                foreach (string ap in new[] { "Café", "Guest" })
+                {
+                    WaitFor(() => Rows(page).Length == 5);
+                    list.Items.Cast<ListViewItem>().Single(i => i.Text == ap).Selected = true;
+                    dialogs.During(() => page.GetType().GetMethod("BtnConnect_Click", Private).Invoke(page, new object[] { page, EventArgs.Empty }));
+                }
+                WaitFor(() => Rows(page).Length == 5);
+                Assert.Equal("Café|Connected|(***) Good", Rows(page)[3]);
             });
-            Assert.Equal(new[] { "AP CONNECT: Connect to 'Lab-AP' OK!" }, m_messages);
+            Assert.Equal(new[] { "AP CONNECT: Connect to 'Café' OK!", "AP FAILED: Cannot connect to 'Guest', please try to connect from Windows!" }, m_messages);
             WlanClient.WlanInterface wifi = new WlanClient().Interfaces[0];
-            Assert.Contains("Lab-AP", wifi.GetProfiles().Select(p => p.profileName));
+            Assert.Contains("Café", wifi.GetProfiles().Select(p => p.profileName));
             Assert.Equal(Wlan.WlanInterfaceState.Connected, wifi.InterfaceState);
         }
 
         [Fact]
         public void NoWifiInterfaceSaysSo()
         {
-            Open(null, (page, dialogs) => Assert.Empty(Rows(page)));
+            Open(null, (page, dialogs) =>
+            {
+                page.GetType().GetMethod("BtnRefresh_Click", Private).Invoke(page, new object[] { page, EventArgs.Empty });
+                Assert.Empty(Rows(page));
+            });
             Assert.Equal(new[] { "Error: No WIFI AP is found. Please refresh WIFI. AP" }, m_messages);
         }
     }

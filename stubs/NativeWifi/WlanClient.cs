@@ -5,7 +5,7 @@
 // fields split by '|', blank lines and lines starting with '#' skipped; networks and profiles
 // belong to the interface above them:
 //   interface|<name>[|<GUID>|<MAC>]        (GUID and MAC are for the reader; nothing reads them)
-//   network|<SSID>|<signal quality 0-100>|open or secure
+//   network|<SSID>|<signal quality 0-100>|open or secure   (the SSID's bytes are the name in UTF-8)
 //   profile|<profile name>|<SSID>          (a profile the system already holds)
 // Like the service, the state is the process's: every WlanClient sees the same interfaces, the
 // profiles set with SetProfile stay in memory, and Connect with a profile whose SSID is in sight
@@ -103,7 +103,7 @@ namespace NativeWifi
                     return networks.Select(n =>
                     {
                         string profile = profiles.Where(p => p.Value == n.Ssid).Select(p => p.Key).FirstOrDefault();
-                        byte[] ssid = Encoding.ASCII.GetBytes(n.Ssid);
+                        byte[] ssid = Encoding.UTF8.GetBytes(n.Ssid);
                         return new Wlan.WlanAvailableNetwork
                         {
                             profileName = profile ?? string.Empty,

@@ -79,7 +79,7 @@ namespace WISEStudio
             else if (notifyData.notificationCode == (int)Wlan.WlanNotificationCodeAcm.ScanComplete)
             {
                 // EthTotal counts down the ScanComplete notifications still expected after ListAP
-                // sets it to the interface count.
+                // sets it to the number of interfaces it scans (the first only).
                 if (EthTotal > 0)
                 {
                     EthTotal--;
@@ -127,8 +127,9 @@ namespace WISEStudio
                     {
                         Wlan.Dot11Ssid ssid = network.dot11Ssid;
                         bool Securityed = false;
-                        // Only the first SSIDLength bytes of the SSID buffer belong to the name.
-                        string networkKey = Encoding.ASCII.GetString(ssid.SSID, 0, (int)ssid.SSIDLength);
+                        // Only the first SSIDLength bytes of the SSID buffer belong to the name,
+                        // read as UTF-8, the encoding StringToHex turns it back into bytes with.
+                        string networkKey = Encoding.UTF8.GetString(ssid.SSID, 0, (int)ssid.SSIDLength);
                         string key = network.profileName;
                         string SSIDinfo;
 
@@ -238,9 +239,14 @@ namespace WISEStudio
 
         private void ListAP()
         {
+            // With no Wi-Fi interface there is nothing to scan; the constructor has said so.
+            if (client.Interfaces == null)
+                return;
+
             Cursor = Cursors.WaitCursor;
 
-            EthTotal = client.Interfaces.Length;
+            // Only the first interface is scanned below, so one ScanComplete is expected.
+            EthTotal = 1;
 
             // Update repaints the cleared list at once, so old entries are gone while the scan
             // runs.
@@ -318,9 +324,11 @@ namespace WISEStudio
             wlanIface.Connect(Wlan.WlanConnectionMode.Profile, Wlan.Dot11BssType.Any, sProfileName);
 
             // Polls up to 3000 ms in 100 ms steps on the UI thread, so the dialog does not respond
-            // while it waits.
+            // while it waits. The interface may still be connected to the network it was on, so
+            // the wait lasts until the selected profile's network is the connected one.
             int countdown = 3000;
-            while (wlanIface.InterfaceState.ToString() != "Connected")
+            while (wlanIface.InterfaceState.ToString() != "Connected" ||
+                !Array.Exists(wlanIface.GetAvailableNetworkList(0), n => n.profileName == sProfileName && (n.flags & Wlan.WlanAvailableNetworkFlags.Connected) == Wlan.WlanAvailableNetworkFlags.Connected))
             {
                 if (countdown <= 0)
                 {
@@ -343,17 +351,17 @@ namespace WISEStudio
             ListAP();
         }
         /// <summary>
-        /// Turns each byte of the system default code page encoding into hex digits and uppercases
-        /// them, e.g. "Hi" → 48 69 → "4869".
+        /// Turns each byte of the UTF-8 encoding (the one the SSID is read with) into two hex digits
+        /// and uppercases them, e.g. "Hi" → 48 69 → "4869", "\t" → 09 → "09".
         /// </summary>
         public static string StringToHex(string str)
         {
             var sb = new StringBuilder();
 
-            var bytes = Encoding.Default.GetBytes(str);
+            var bytes = Encoding.UTF8.GetBytes(str);
             for (var i = 0; i < bytes.Length; i++)
             {
-                sb.Append(Convert.ToString(bytes[i], 16)); // 16从进制转换（结果就是数字字符串）
+                sb.Append(bytes[i].ToString("X2")); // 16从进制转换（结果就是数字字符串）
             }
 
             return sb.ToString().ToUpper();
