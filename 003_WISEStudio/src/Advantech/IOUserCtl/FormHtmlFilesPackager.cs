@@ -41,13 +41,14 @@ namespace Advantech.IOUserCtl
 
         /// <summary>
         /// Snapshot of one grid row taken just before packaging. RowIdx is the grid row index and
-        /// is used to send progress back to that row.
+        /// is used to send progress back to that row. GZipFullPath is the file's compressed copy
+        /// while packaging compresses.
         /// </summary>
         protected class EmbedItem
         {
             public int RowIdx;
             public bool IsJoin;
-            public string FileType, FileName, FileFullPath;
+            public string FileType, FileName, FileFullPath, GZipFullPath;
 
             public EmbedItem(int rowIdx, bool isJoin, string fileType, string fileName, string fileFullPath)
             {
@@ -128,7 +129,7 @@ namespace Advantech.IOUserCtl
             for (int i = 0; i < 256; i++)
             {
                 // CBox[0] is the select-all box in the column header, and grid row i is backed by
-                // CBox[i + 1]. This ties the 256-element array to at most 255 rows.
+                // CBox[i + 1]. RefreshFileList grows the array for a folder of more than 255 files.
                 CBox[i] = new MaterialCheckBox();
                 CBox[i].Click += CheckBox_Click;
                 // Tag holds the array index. CheckBox_Click uses it to tell the header box (0)
@@ -266,6 +267,17 @@ namespace Advantech.IOUserCtl
                 mg.ShowDialog();
                 return;
             }
+
+            // One row box per file: boxes the array lacks are made as the constructor makes them.
+            int iBoxes = CBox.Length;
+            if (iBoxes <= m_SourceFolderFilesAry.Length)
+                Array.Resize(ref CBox, m_SourceFolderFilesAry.Length + 1);
+            for (int i = iBoxes; i < CBox.Length; i++)
+            {
+                CBox[i] = new MaterialCheckBox();
+                CBox[i].Click += CheckBox_Click;
+                CBox[i].Tag = i;
+            }
             
             dgvFileList.Items.Clear();
             foreach (string file in m_SourceFolderFilesAry)
@@ -289,7 +301,7 @@ namespace Advantech.IOUserCtl
         private void btnRefresh_Click(object sender, EventArgs e)
         {
             //dgv_checkbox
-            for (int i = 0; i < 256; i++)
+            for (int i = 0; i < CBox.Length; i++)
             {
                 CBox[i].Checked = false;
             }
@@ -401,22 +413,24 @@ namespace Advantech.IOUserCtl
             }
         }
 
-        private void CompressFile(string path)
+        private void CompressFile(string path, string gzPath)
         {
-            var SourceFile = File.OpenRead(path);
-            // The compressed copy is written next to the source as "<path>.gz", which replaces any
-            // existing file of that name. CreateEncapsulatedFile deletes it after packaging.
-            var CompressedFile = File.Create(path + m_GZipFileType);
+            using (var SourceFile = File.OpenRead(path))
+            {
+                // The compressed copy is written to gzPath, a new file in the temporary folder, so no
+                // file of the user's is replaced. CreateEncapsulatedFile deletes it after packaging.
+                var CompressedFile = File.Create(gzPath);
 
-            // read the SourceFile into a byte array
-            byte[] bytes = new byte[SourceFile.Length];
-            SourceFile.Read(bytes, 0, bytes.Length);
+                // read the SourceFile into a byte array
+                byte[] bytes = new byte[SourceFile.Length];
+                SourceFile.Read(bytes, 0, bytes.Length);
 
-            // write the compressed byte array to the destination file
-            using (var Compressor = new System.IO.Compression.GZipStream(CompressedFile, System.IO.Compression.CompressionMode.Compress))
-                Compressor.Write(bytes, 0, bytes.Length);
-            SourceFile.Close();
-            CompressedFile.Close();
+                // write the compressed byte array to the destination file
+                using (var Compressor = new System.IO.Compression.GZipStream(CompressedFile, System.IO.Compression.CompressionMode.Compress))
+                    Compressor.Write(bytes, 0, bytes.Length);
+                SourceFile.Close();
+                CompressedFile.Close();
+            }
         }
 
         /// <summary>
@@ -546,8 +560,9 @@ namespace Advantech.IOUserCtl
                         {
                             // Compression has to happen here, in the first pass, because the size
                             // written to the table is the size of the .gz file.
-                            CompressFile(strFileFullPath);
-                            fileInfoIn = new FileInfo(strFileFullPath + m_GZipFileType);                            
+                            item.GZipFullPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString() + m_GZipFileType);
+                            CompressFile(strFileFullPath, item.GZipFullPath);
+                            fileInfoIn = new FileInfo(item.GZipFullPath);
                         }
                         else
                             fileInfoIn = new FileInfo(strFileFullPath);
@@ -593,8 +608,8 @@ namespace Advantech.IOUserCtl
 
                         if (cbxGzipCompression.Checked)
                         {
-                            fileInfoIn = new FileInfo(strFileInFullPath + m_GZipFileType);
-                            fIn = new FileStream(strFileInFullPath + m_GZipFileType, FileMode.Open, FileAccess.Read);
+                            fileInfoIn = new FileInfo(item.GZipFullPath);
+                            fIn = new FileStream(item.GZipFullPath, FileMode.Open, FileAccess.Read);
                         }
                         else
                         {
@@ -629,8 +644,8 @@ namespace Advantech.IOUserCtl
 
                         if (cbxGzipCompression.Checked)
                         {
-                            fileInfoIn = new FileInfo(strFileInFullPath + m_GZipFileType);
-                            fIn = new FileStream(strFileInFullPath + m_GZipFileType, FileMode.Open, FileAccess.Read);
+                            fileInfoIn = new FileInfo(item.GZipFullPath);
+                            fIn = new FileStream(item.GZipFullPath, FileMode.Open, FileAccess.Read);
                         }
                         else
                         {
@@ -665,7 +680,7 @@ namespace Advantech.IOUserCtl
                     foreach (EmbedItem item in m_EmbedItemAry)
                     {
                         if (item.IsJoin)
-                            System.IO.File.Delete(item.FileFullPath + m_GZipFileType);
+                            System.IO.File.Delete(item.GZipFullPath);
                     }
                 }
             }
