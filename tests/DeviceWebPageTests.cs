@@ -261,13 +261,16 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData("127.0.2.11", 4, 3)]
-        [InlineData("127.0.2.12", 2, 1)]
-        public void SensorConfigurationGoesToTheDeviceAndComesBack(string ip, int lengthFile, int dataFile)
+        [InlineData("127.0.2.11", 4, 3, 301)]
+        [InlineData("127.0.2.12", 2, 1, 301)]
+        // 223 bytes: 112 registers, one whole page of the import, the last register padded
+        [InlineData("127.0.2.11", 4, 3, 223)]
+        [InlineData("127.0.2.12", 2, 1, 223)]
+        public void SensorConfigurationGoesToTheDeviceAndComesBack(string ip, int lengthFile, int dataFile, int size)
         {
             string dir = Path.Combine(Path.GetTempPath(), "sensorcfg-" + Guid.NewGuid());
             Directory.CreateDirectory(dir);
-            byte[] config = Enumerable.Range(0, 301).Select(i => (byte)(i * 7 + 3)).ToArray();
+            byte[] config = Enumerable.Range(0, size).Select(i => (byte)(i * 7 + 3)).ToArray();
             File.WriteAllBytes(Path.Combine(dir, "in.cfg"), config);
             var messages = new List<string>();
             int mark = m_devices.Mark;
@@ -290,8 +293,10 @@ namespace Tests
                 Assert.Equal(config, File.ReadAllBytes(Path.Combine(dir, "out.cfg")));
                 string[] lines = m_devices.Since(mark).Where(l => l.StartsWith(ip + ":502")).ToArray();
                 Assert.Contains(lines, l => l.Contains($"write file {lengthFile} record 0 length 2"));
-                Assert.Contains(lines, l => l.Contains($"write file {dataFile} record 112 length 39 (file {dataFile} holds 151 registers)"));
-                Assert.Contains(lines, l => l.Contains($"read file {dataFile} record 124 length 27"));
+                // Written in pages of 112 registers, read back in pages of 124.
+                int registers = (size + 1) / 2, lastWrite = (registers - 1) / 112 * 112, lastRead = (registers - 1) / 124 * 124;
+                Assert.Contains(lines, l => l.Contains($"write file {dataFile} record {lastWrite} length {registers - lastWrite} (file {dataFile} holds"));
+                Assert.Contains(lines, l => l.Contains($"read file {dataFile} record {lastRead} length {registers - lastRead}"));
             }
             finally
             {

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -10,9 +9,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The sensor menu of a WISE-2461 in 003 against a device stand-in: "Query Raw Data", with a
-    /// waveform of two axes loaded over Modbus/TCP before the view opens, and the config file's
-    /// import and export.
+    /// The sensor menu's "Query Raw Data" of 003 against a device stand-in that holds a WISE-2461
+    /// waveform of two axes, loaded over Modbus/TCP before the view opens.
     /// </summary>
     public class RawDataViewTests : IDisposable
     {
@@ -40,13 +38,6 @@ namespace Tests
             }
         }
 
-        private static System.Collections.Generic.IList<ToolStripMenuItem> MenuItems()
-        {
-            Type shortcut = typeof(FormMonitorViewMode).Assembly.GetType("WISEStudio.WISE246xModbusFunctionShortcut");
-            object provider = Activator.CreateInstance(shortcut, "WISE-2461", Ip, 1);
-            return (System.Collections.Generic.IList<ToolStripMenuItem>)shortcut.GetMethod("GetMenuItems").Invoke(provider, null);
-        }
-
         [Fact]
         public void QueryRawDataShowsTheSamplesTheDeviceHolds()
         {
@@ -66,7 +57,9 @@ namespace Tests
             string info = null, far = null;
             ModalDialogs.Run(() =>
             {
-                var items = MenuItems();
+                Type shortcut = typeof(FormMonitorViewMode).Assembly.GetType("WISEStudio.WISE246xModbusFunctionShortcut");
+                object provider = Activator.CreateInstance(shortcut, "WISE-2461", Ip, 1);
+                var items = (System.Collections.Generic.IList<ToolStripMenuItem>)shortcut.GetMethod("GetMenuItems").Invoke(provider, null);
                 var dialogs = new ModalDialogs(form =>
                 {
                     if (!(form is FormWise2460PRawDataPresent))
@@ -96,36 +89,6 @@ namespace Tests
             Assert.Contains("Done: 32768 samples", info);
             Assert.Equal(new[] { "1 0.0000 0 -200", "2 0.0375 19 -199", "16384 614.3549 " + x[16383] + " " + y[16383] }, rows);
             Assert.Equal("1001 37.4995 " + x[1000] + " " + y[1000], far);
-        }
-
-        [Fact]
-        public void ConfigFileOfOddLengthOnAPageBoundaryGoesToTheDeviceAndComesBack()
-        {
-            // 223 bytes: 112 registers, one whole page of the import, the last register padded
-            string dir = Path.Combine(Path.GetTempPath(), "rawcfg-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            byte[] config = Enumerable.Range(0, 223).Select(i => (byte)(i * 7 + 3)).ToArray();
-            File.WriteAllBytes(Path.Combine(dir, "in.cfg"), config);
-            try
-            {
-                // The open dialog is first sent to the folder, then given the file.
-                var dialogs = new ModalDialogs(null, dir, "in.cfg", Path.Combine(dir, "out.cfg"));
-                ModalDialogs.Run(() =>
-                {
-                    var items = MenuItems();
-                    dialogs.During(() =>
-                    {
-                        items.Single(i => i.Text.StartsWith("Import")).PerformClick();
-                        items.Single(i => i.Text.StartsWith("Export")).PerformClick();
-                    });
-                });
-                Assert.Equal(new[] { "IMPORT CFG FILE DONE", "EXPORT CFG FILE DONE" }, dialogs.Closed);
-                Assert.Equal(config, File.ReadAllBytes(Path.Combine(dir, "out.cfg")));
-            }
-            finally
-            {
-                Directory.Delete(dir, true);
-            }
         }
     }
 }
