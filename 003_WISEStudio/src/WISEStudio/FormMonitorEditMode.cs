@@ -522,9 +522,10 @@ namespace WISEStudio
                     xmldoc.XmlResolver = null;
                     xmldoc.Load(openFileDialog1.FileName);
                     System.Xml.XmlNodeList Resolutions_PictureNode = xmldoc.GetElementsByTagName("Background");
-                    PanelTopology.BackgroundImage = Image.FromFile(Resolutions_PictureNode[0].InnerXml.Replace("&lt;![CDATA[", "").Replace("]]&gt;", ""));
+                    string background = Resolutions_PictureNode[0].InnerXml.Replace("&lt;![CDATA[", "").Replace("]]&gt;", "");
+                    PanelTopology.BackgroundImage = Image.FromFile(background);
                     PanelTopology.BackgroundImageLayout = ImageLayout.None;
-                    ImgPath = Resolutions_PictureNode[0].InnerXml.Replace("&lt;![CDATA[", "").Replace("]]&gt;", "");
+                    ImgPath = background;
 
                     FileInfo file = new FileInfo(openFileDialog1.FileName);
                     SetxmlFileInitialPath(file.DirectoryName);

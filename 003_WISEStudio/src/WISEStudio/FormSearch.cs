@@ -682,19 +682,17 @@ namespace WISEStudio
                     }
                 }
                 #endregion UDPReceive
-
-                if (bFindDevice)
-                {
-                    // Discovery replies are appended in arrival order. Sorting by MAC here is what
-                    // makes the BinarySearch calls of the later commands valid.
-                    if (i_iCmd == 0x10 || i_iCmd == 0x06)
-                        adamList.Sort(myComp);
-                }
             }
             catch
             {
-                // The replies taken before the error are still sorted for the later queries.
-                if (bFindDevice && (i_iCmd == 0x10 || i_iCmd == 0x06))
+            }
+
+            // The replies taken before an error are sorted too.
+            if (bFindDevice)
+            {
+                // Discovery replies are appended in arrival order. Sorting by MAC here is what
+                // makes the BinarySearch calls of the later commands valid.
+                if (i_iCmd == 0x10 || i_iCmd == 0x06)
                     adamList.Sort(myComp);
             }
 
