@@ -1,13 +1,11 @@
 using Microsoft.Deployment.WindowsInstaller;
-using System;
-using System.Runtime;
 
 namespace WiseCustomAction
 {
     public class CustomActions
     {
         [CustomAction]
-        public static Microsoft.Deployment.WindowsInstaller.ActionResult CustomActionTimeZone(Session session)
+        public static ActionResult CustomActionTimeZone(Session session)
         {
             session.Log("Begin CustomActionTimeZone");
             // An unset installer property reads as an empty string here.
