@@ -87,7 +87,7 @@ namespace WISE_FW_Upgrade
             this.deviceGridView.Name = "deviceGridView";
             this.deviceGridView.RowTemplate.Height = 27;
             this.deviceGridView.CellMouseLeave += new System.Windows.Forms.DataGridViewCellEventHandler(this.deviceGridView_CellMouseLeave);
-            this.deviceGridView.CellMouseMove += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.deviceGridView_CellMouseMouse);
+            this.deviceGridView.CellMouseMove += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.deviceGridView_CellMouseMove);
             // 
             // settingBox
             // 

@@ -651,7 +651,7 @@ namespace WISE_FW_Upgrade
             } 
         }
 
-        private void deviceGridView_CellMouseMouse(object sender, DataGridViewCellMouseEventArgs e)
+        private void deviceGridView_CellMouseMove(object sender, DataGridViewCellMouseEventArgs e)
         {
             if (e.RowIndex >= 0 && e.ColumnIndex >= 0)
                 for (int i = 0; i < deviceGridView.Columns.Count; i++)
