@@ -114,7 +114,6 @@ namespace WISE_FW_Upgrade
 
             deviceGridView.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
             deviceGridView.CellBorderStyle = DataGridViewCellBorderStyle.None;
-            // Column 4 holds the password.
             deviceGridView.CellFormatting += new DataGridViewCellFormattingEventHandler(deviceGridView_CellFormatting);
             deviceGridView.EditingControlShowing += new DataGridViewEditingControlShowingEventHandler(deviceGridView_EditingControlShowing);
 
@@ -598,7 +597,7 @@ namespace WISE_FW_Upgrade
         {
             for (int i = 0; i < deviceGridView.RowCount; i++)
             {
-                deviceGridView[0, i].Value = ((CheckBox)deviceGridView.Controls.Find("checkboxHeader", true)[0]).Checked;
+                deviceGridView[(int)CsvDataGridView.columnEnum.Select, i].Value = ((CheckBox)deviceGridView.Controls.Find("checkboxHeader", true)[0]).Checked;
             }
             deviceGridView.EndEdit();
         }
@@ -612,7 +611,7 @@ namespace WISE_FW_Upgrade
             lock(m_threadLock)
             {
                 for (int i = m_currentProcessingRow; i < deviceGridView.RowCount; i++) {
-                    if ((bool)deviceGridView[0, i].Value) {
+                    if ((bool)deviceGridView[(int)CsvDataGridView.columnEnum.Select, i].Value) {
                         m_currentProcessingRow = i+1;
                         return i;
                     }
@@ -679,8 +678,7 @@ namespace WISE_FW_Upgrade
             }
             else
             {
-                // Column 7 is the status column. Columns 5 and 6 hold model and firmware.
-                deviceGridView.Rows[rowId].Cells[7].Value = resultText;
+                deviceGridView.Rows[rowId].Cells[(int)CsvDataGridView.columnEnum.Status].Value = resultText;
             }
         }
 
@@ -697,9 +695,9 @@ namespace WISE_FW_Upgrade
             }
             else
             {
-                deviceGridView.Rows[rowId].Cells[5].Value = modelString;
-                deviceGridView.Rows[rowId].Cells[6].Value = fwString;
-                deviceGridView.Rows[rowId].Cells[7].Value = resultText;
+                deviceGridView.Rows[rowId].Cells[(int)CsvDataGridView.columnEnum.Model].Value = modelString;
+                deviceGridView.Rows[rowId].Cells[(int)CsvDataGridView.columnEnum.Firmware].Value = fwString;
+                deviceGridView.Rows[rowId].Cells[(int)CsvDataGridView.columnEnum.Status].Value = resultText;
             }
         }
 
@@ -715,7 +713,7 @@ namespace WISE_FW_Upgrade
             {
                 // Making the row current scrolls it into view as the workers move through the
                 // list.
-                deviceGridView.CurrentCell = deviceGridView.Rows[rowId].Cells[1];
+                deviceGridView.CurrentCell = deviceGridView.Rows[rowId].Cells[(int)CsvDataGridView.columnEnum.No];
             }
         }
 
@@ -737,7 +735,7 @@ namespace WISE_FW_Upgrade
             e)
         {
             // Only the displayed text is replaced. The cell value stays the real password.
-            if (deviceGridView.Columns[e.ColumnIndex].Index == 4 && e.Value != null)
+            if (deviceGridView.Columns[e.ColumnIndex].Index == (int)CsvDataGridView.columnEnum.Password && e.Value != null)
             {
                 e.Value = "********";
                 e.FormattingApplied = true;
@@ -856,7 +854,7 @@ namespace WISE_FW_Upgrade
         {                
             for (int i = 0; i < deviceGridView.RowCount; i++)
             {
-                deviceGridView[0, i].Value = chkBoxSelectAll.Checked;
+                deviceGridView[(int)CsvDataGridView.columnEnum.Select, i].Value = chkBoxSelectAll.Checked;
             }
             deviceGridView.EndEdit();
         }
@@ -877,7 +875,7 @@ namespace WISE_FW_Upgrade
             for (int i = 0; i < deviceGridView.RowCount; i++)
             {
                 // The loop stops at the first checked row, so count is only ever 0 or 1.
-                if ((bool)deviceGridView[0, i].Value) {                    
+                if ((bool)deviceGridView[(int)CsvDataGridView.columnEnum.Select, i].Value) {                    
                     count++;
                     break;
                 }
@@ -957,9 +955,9 @@ namespace WISE_FW_Upgrade
             while (currentRow != -1 && !m_stopProcessing)
             {
 
-                String urlString = (String)deviceGridView.Rows[currentRow].Cells[2].Value;
-                String userAccount = (String)deviceGridView.Rows[currentRow].Cells[3].Value;
-                String userPassword = (String)deviceGridView.Rows[currentRow].Cells[4].Value;
+                String urlString = (String)deviceGridView.Rows[currentRow].Cells[(int)CsvDataGridView.columnEnum.Ip].Value;
+                String userAccount = (String)deviceGridView.Rows[currentRow].Cells[(int)CsvDataGridView.columnEnum.Account].Value;
+                String userPassword = (String)deviceGridView.Rows[currentRow].Cells[(int)CsvDataGridView.columnEnum.Password].Value;
                 Console.WriteLine("process row: {0}, ip: {1}, account: {2}", currentRow, urlString, userAccount);
 
                 dataGridChangeCurrentCell(currentRow);
@@ -1212,13 +1210,13 @@ namespace WISE_FW_Upgrade
         private void clearGridViewStatusText() {
             for (int i = 0; i < deviceGridView.RowCount; i++)
             {
-                deviceGridView.Rows[i].Cells[7].Value = "";
+                deviceGridView.Rows[i].Cells[(int)CsvDataGridView.columnEnum.Status].Value = "";
             }
         }
 
         private void clearGridViewFirmwareText() {
             for (int i = 0; i < deviceGridView.RowCount; i++) {
-                deviceGridView.Rows[i].Cells[6].Value = "";
+                deviceGridView.Rows[i].Cells[(int)CsvDataGridView.columnEnum.Firmware].Value = "";
             }
         }
 
