@@ -72,14 +72,13 @@ namespace WISE_FW_Upgrade
                     }
                 }
             }
-            string filename = FileName;
             // Nothing is written when there are no rows and no header, so an existing file is left
             // as it was.
             if (!string.IsNullOrEmpty(stOutput))
             {
                 // Encoding.Default is the system ANSI code page, and the reader has to use a
                 // compatible encoding.
-                System.IO.File.WriteAllText(filename, stOutput, System.Text.Encoding.Default);
+                System.IO.File.WriteAllText(FileName, stOutput, System.Text.Encoding.Default);
             }
         }
 
