@@ -267,7 +267,7 @@ namespace WebServer
             
             if(url.StartsWith("/profile"))
             {
-                SerialProtocolModuleInform moduleInfo = new SerialProtocolModuleInform();
+                SerialProtocolModuleInform moduleInfo;
                 if(GetModuleInform(httpServer, out moduleInfo))
                 {
                     eRes = HttpStatusCode.OK;
@@ -322,7 +322,6 @@ namespace WebServer
                 int chIdx = GetChannelNumberFromUrl(url);
                 if(chIdx == -1)
                 {
-                    System.Collections.ArrayList restfulLightConfigList = new System.Collections.ArrayList();
                     SerialProtocolLightSensorValue lightValue;
                     RestfulApiLightSensorConfig restfulLightConfig;
                     RestfulApiLightSensorSlotConfig restfulLightSlotConfig = new RestfulApiLightSensorSlotConfig();        
@@ -330,7 +329,6 @@ namespace WebServer
 
                     for(int jj = 0; jj < m_lightConfigList.Count; jj++ )
                     {
-                        restfulLightConfig = new RestfulApiLightSensorConfig();
                         lightValue = (SerialProtocolLightSensorValue)lightValueList[jj];
                         restfulLightConfig = FillRestfulObjLightConfig((SerialProtocolLightSensorConfig)m_lightConfigList[jj], lightValue);
                         restfulLightSlotConfig.SLCfg[jj] = restfulLightConfig;
@@ -378,7 +376,6 @@ namespace WebServer
                 int chIdx = GetChannelNumberFromUrl(url);
                 if(chIdx == -1)
                 {
-                    System.Collections.ArrayList restfulLightValueList = new System.Collections.ArrayList();
                     SerialProtocolLightSensorValue lightValue;
                     RestfulApiLightSensorValue restfulLightValue;
 
@@ -387,7 +384,6 @@ namespace WebServer
 
                     for(int jj = 0; jj < m_lightConfigList.Count; jj++ )
                     {
-                        restfulLightValue = new RestfulApiLightSensorValue();
                         lightValue = (SerialProtocolLightSensorValue)lightValueList[jj];
                         restfulLightValue = FillRestfulObjLightSensorValue((SerialProtocolLightSensorConfig)m_lightConfigList[jj], lightValue);
                         restfulLightSlotValue.SLVal[jj] = restfulLightValue;
