@@ -141,8 +141,8 @@ namespace Advantech.AdamForm
             // 1 AP) and not by item code. The codes 0 and 2 match the WirelessMode values written
             // on Apply. Underscores in enum names become spaces, so "Infrastructure_Mode" is shown
             // as "Infrastructure Mode".
-            this.comboBoxOpMode.Items.Add(new ComboItem(WifiOperationModeType.Infrastructure_Mode.ToString().Replace("_", " "), 0));
-            this.comboBoxOpMode.Items.Add(new ComboItem(WifiOperationModeType.Ap_Mode.ToString().Replace("_", " "), 2));
+            this.comboBoxOpMode.Items.Add(new ComboItem(WifiOperationModeType.Infrastructure_Mode.ToString().Replace(STR_UNDERSCORE, STR_EMPTY), 0));
+            this.comboBoxOpMode.Items.Add(new ComboItem(WifiOperationModeType.Ap_Mode.ToString().Replace(STR_UNDERSCORE, STR_EMPTY), 2));
             this.comboBoxSecureType.Items.Clear();
             // Indexes 0, 1 and 2 map to security types 0, 2 and 5 in the Refresh and Apply
             // methods. Index 2 exists only when m_bSupportEAP is set.
@@ -629,9 +629,8 @@ namespace Advantech.AdamForm
                 blnSendNetworkData = false;
                 this.frmPwd = new FormPassword(information.Password.Trim());
                 this.frmPwd.ShowDialog();
-                // The default PasswordResult value is the accepted case. The other named results
-                // only show a message.
-                if (this.frmPwd.LastResult == default(PasswordResult))
+                // PasswordOK is the accepted case. The other named results only show a message.
+                if (this.frmPwd.LastResult == PasswordResult.PasswordOK)
                 {
                     Cursor.Current = Cursors.WaitCursor;
                     // The && short-circuits, so WriteToFlash is only sent once the Network command
@@ -773,7 +772,7 @@ namespace Advantech.AdamForm
                 blnSendNetworkData = false;
                 this.frmPwd = new FormPassword(information.Password.Trim());
                 this.frmPwd.ShowDialog();
-                if (this.frmPwd.LastResult == default(PasswordResult))
+                if (this.frmPwd.LastResult == PasswordResult.PasswordOK)
                 {
                     Cursor.Current = Cursors.WaitCursor;
                     blnSendNetworkData = UtClass.SetAdamInformationEx(AdamInfoType.Network, this.m_iTimeout[2], information) && UtClass.SetAdamInformationEx(AdamInfoType.WriteToFlash, this.m_iTimeout[2], information);
