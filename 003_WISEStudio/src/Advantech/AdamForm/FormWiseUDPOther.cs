@@ -849,18 +849,17 @@ namespace Advantech.AdamForm
 
         private bool IsValidIP(string i_szIP, ref AdamInformation adamObject)
         {
-            int index;
-            string[] strArray = i_szIP.Split(new char[] { '.' });
-            if (strArray.Length == 4)
+            string[] octets = i_szIP.Split(new char[] { '.' });
+            if (octets.Length == 4)
             {
-                for (index = 0; index < 4; index++)
+                for (int index = 0; index < 4; index++)
                 {
-                    if ((strArray[index].Length > 0) && (strArray[index].Length <= 3))
+                    if ((octets[index].Length > 0) && (octets[index].Length <= 3))
                     {
-                        if (int.TryParse(strArray[index], out int num2) && (num2 >= 0) && (num2 <= 0xff))
+                        if (int.TryParse(octets[index], out int octet) && (octet >= 0) && (octet <= 0xff))
                         {
-                            adamObject.IP[index] = Convert.ToByte(num2);
-                            adamObject.WiseWirelessInformation.InfrastructureModeIP[index] = Convert.ToByte(num2);
+                            adamObject.IP[index] = Convert.ToByte(octet);
+                            adamObject.WiseWirelessInformation.InfrastructureModeIP[index] = Convert.ToByte(octet);
                         }
                         else
                         {
@@ -886,36 +885,34 @@ namespace Advantech.AdamForm
 
         private bool IsValidSubnet(string i_szSubnet, ref AdamInformation adamObject)
         {
-            int index;
-            string[] strArray;
-            bool flag = false;
-            strArray = i_szSubnet.Split(new char[] { '.' });
-            if (strArray.Length == 4)
+            bool zeroBitSeen = false;
+            string[] octets = i_szSubnet.Split(new char[] { '.' });
+            if (octets.Length == 4)
             {
-                for (index = 0; index < 4; index++)
+                for (int index = 0; index < 4; index++)
                 {
-                    if ((strArray[index].Length > 0) && (strArray[index].Length <= 3))
+                    if ((octets[index].Length > 0) && (octets[index].Length <= 3))
                     {
-                        if (int.TryParse(strArray[index], out int num2) && (num2 >= 0) && (num2 <= 0xff))
+                        if (int.TryParse(octets[index], out int octet) && (octet >= 0) && (octet <= 0xff))
                         {
-                            if ((index == 3) && (num2 == 0xff))
+                            if ((index == 3) && (octet == 0xff))
                             {
                                 return false;
                             }
-                            adamObject.Subnet[index] = Convert.ToByte(num2);
-                            adamObject.WiseWirelessInformation.InfrastructureModeSubnet[index] = Convert.ToByte(num2);
+                            adamObject.Subnet[index] = Convert.ToByte(octet);
+                            adamObject.WiseWirelessInformation.InfrastructureModeSubnet[index] = Convert.ToByte(octet);
                             for (int i = 0; i < 8; i++)
                             {
-                                if (((num2 >> (7 - i)) & 1) > 0)
+                                if (((octet >> (7 - i)) & 1) > 0)
                                 {
-                                    if (flag)
+                                    if (zeroBitSeen)
                                     {
                                         return false;
                                     }
                                 }
                                 else
                                 {
-                                    flag = true;
+                                    zeroBitSeen = true;
                                 }
                             }
                         }
@@ -1076,18 +1073,17 @@ namespace Advantech.AdamForm
 
         private bool IsValidGateway(string i_szGateway, ref AdamInformation adamObject)
         {
-            int index;
-            string[] strArray = i_szGateway.Split(new char[] { '.' });
-            if (strArray.Length == 4)
+            string[] octets = i_szGateway.Split(new char[] { '.' });
+            if (octets.Length == 4)
             {
-                for (index = 0; index < 4; index++)
+                for (int index = 0; index < 4; index++)
                 {
-                    if ((strArray[index].Length > 0) && (strArray[index].Length <= 3))
+                    if ((octets[index].Length > 0) && (octets[index].Length <= 3))
                     {
-                        if (int.TryParse(strArray[index], out int num2) && (num2 >= 0) && (num2 <= 0xff))
+                        if (int.TryParse(octets[index], out int octet) && (octet >= 0) && (octet <= 0xff))
                         {
-                            adamObject.Gateway[index] = Convert.ToByte(num2);
-                            adamObject.WiseWirelessInformation.InfrastructureModeGateway[index] = Convert.ToByte(num2);
+                            adamObject.Gateway[index] = Convert.ToByte(octet);
+                            adamObject.WiseWirelessInformation.InfrastructureModeGateway[index] = Convert.ToByte(octet);
                         }
                         else
                         {
