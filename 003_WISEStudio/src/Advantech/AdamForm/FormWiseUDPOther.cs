@@ -939,30 +939,30 @@ namespace Advantech.AdamForm
         /// </summary>
         private bool IsValidIPClass(string i_szIP, string i_szSubnet)
         {
-            byte[] buffer = new byte[4];
-            byte[] buffer2 = new byte[4];
-            string[] strArray = i_szIP.Split(new char[] { '.' });
-            string[] strArray2 = i_szSubnet.Split(new char[] { '.' });
-            if ((strArray.Length == 4) && (strArray2.Length == 4))
+            byte[] ipBytes = new byte[4];
+            byte[] maskBytes = new byte[4];
+            string[] ipOctets = i_szIP.Split(new char[] { '.' });
+            string[] maskOctets = i_szSubnet.Split(new char[] { '.' });
+            if ((ipOctets.Length == 4) && (maskOctets.Length == 4))
             {
                 for (int i = 0; i < 4; i++)
                 {
-                    if (((strArray[i].Length > 0) && (strArray[i].Length <= 3)) && ((strArray2[i].Length > 0) && (strArray2[i].Length <= 3)))
+                    if (((ipOctets[i].Length > 0) && (ipOctets[i].Length <= 3)) && ((maskOctets[i].Length > 0) && (maskOctets[i].Length <= 3)))
                     {
-                        int num2 = Convert.ToInt32(strArray[i]);
-                        if ((num2 >= 0) && (num2 <= 0xff))
+                        int octet = Convert.ToInt32(ipOctets[i]);
+                        if ((octet >= 0) && (octet <= 0xff))
                         {
-                            buffer[i] = (byte)num2;
+                            ipBytes[i] = (byte)octet;
                         }
                         else
                         {
                             UtClass.ShowMessage("INVALID IP ADDRESS", "The number of the IP Address must be 0~255.", BtnType.BtnOk, null);
                             return false;
                         }
-                        num2 = Convert.ToInt32(strArray2[i]);
-                        if ((num2 >= 0) && (num2 <= 0xff))
+                        octet = Convert.ToInt32(maskOctets[i]);
+                        if ((octet >= 0) && (octet <= 0xff))
                         {
-                            buffer2[i] = (byte)num2;
+                            maskBytes[i] = (byte)octet;
                         }
                         else
                         {
@@ -984,65 +984,65 @@ namespace Advantech.AdamForm
             }
             // Both addresses are packed with the first octet in the low byte. The mask uses the
             // same order, so the AND below compares matching bits whatever the order.
-            uint num3 = buffer[0];
-            num3 |= (uint)(buffer[1] << 8);
-            num3 |= (uint)(buffer[2] << 0x10);
-            num3 |= (uint)(buffer[3] << 0x18);
-            uint num4 = buffer2[0];
-            num4 |= (uint)(buffer2[1] << 8);
-            num4 |= (uint)(buffer2[2] << 0x10);
-            num4 |= (uint)(buffer2[3] << 0x18);
+            uint ip = ipBytes[0];
+            ip |= (uint)(ipBytes[1] << 8);
+            ip |= (uint)(ipBytes[2] << 0x10);
+            ip |= (uint)(ipBytes[3] << 0x18);
+            uint mask = maskBytes[0];
+            mask |= (uint)(maskBytes[1] << 8);
+            mask |= (uint)(maskBytes[2] << 0x10);
+            mask |= (uint)(maskBytes[3] << 0x18);
             // Each address class requires the leading mask octets shown in its message, for
             // example 255.255.255.X for 192 to 223. Mask octets are compared as text, so "255"
             // must be typed exactly. First octets 0 and 224 and above fall to the last branch.
-            if ((buffer[0] >= 1) && (buffer[0] <= 0x7e))
+            if ((ipBytes[0] >= 1) && (ipBytes[0] <= 0x7e))
             {
-                if (buffer[0] == 10)
+                if (ipBytes[0] == 10)
                 {
-                    if (strArray2[0] != "255")
+                    if (maskOctets[0] != "255")
                     {
                         UtClass.ShowMessage("INVALID IP ADDRESS", "IP Address : 10.0.0.0 ~ 10.255.255.255" + "\n" + "Subnet Mask should be : 255.X.X.X.", BtnType.BtnOk, null);
                         return false;
                     }
                 }
-                else if (strArray2[0] != "255")
+                else if (maskOctets[0] != "255")
                 {
                     UtClass.ShowMessage("INVALID IP ADDRESS", "IP Address : 1.0.0.0 ~ 126.255.255.255" + "\n" + "Subnet Mask should be : 255.X.X.X.", BtnType.BtnOk, null);
                     return false;
                 }
             }
-            else if (buffer[0] == 0x7f)
+            else if (ipBytes[0] == 0x7f)
             {
                 UtClass.ShowMessage("INVALID IP ADDRESS", "IP Address : 127.X.X.X reserved for loopback.", BtnType.BtnOk, null);
                 return false;
             }
-            else if ((buffer[0] >= 0x80) && (buffer[0] <= 0xbf))
+            else if ((ipBytes[0] >= 0x80) && (ipBytes[0] <= 0xbf))
             {
-                if ((buffer[0] == 0xac) && ((buffer[1] >= 0x10) && (buffer[1] <= 0x1f)))
+                if ((ipBytes[0] == 0xac) && ((ipBytes[1] >= 0x10) && (ipBytes[1] <= 0x1f)))
                 {
-                    if ((strArray2[0] != "255") || (strArray2[1] != "240"))
+                    if ((maskOctets[0] != "255") || (maskOctets[1] != "240"))
                     {
                         UtClass.ShowMessage("INVALID IP ADDRESS", "IP Address : 172.16.0.0 ~ 172.31.255.255" + "\n" + "Subnet Mask should be : 255.240.X.X.", BtnType.BtnOk, null);
                         return false;
                     }
                 }
-                else if ((strArray2[0] != "255") || (strArray2[1] != "255"))
+                else if ((maskOctets[0] != "255") || (maskOctets[1] != "255"))
                 {
                     UtClass.ShowMessage("INVALID IP ADDRESS", "IP Address : 128.0.0.0 ~ 191.255.255.255" + "\n" + "Subnet Mask should be : 255.255.X.X.", BtnType.BtnOk, null);
                     return false;
                 }
             }
-            else if ((buffer[0] >= 0xc0) && (buffer[0] <= 0xdf))
+            else if ((ipBytes[0] >= 0xc0) && (ipBytes[0] <= 0xdf))
             {
-                if ((buffer[0] == 0xc0) && (buffer[1] == 0xa8))
+                if ((ipBytes[0] == 0xc0) && (ipBytes[1] == 0xa8))
                 {
-                    if ((strArray2[0] != "255") || (strArray2[1] != "255"))
+                    if ((maskOctets[0] != "255") || (maskOctets[1] != "255"))
                     {
                         UtClass.ShowMessage("INVALID IP ADDRESS", "IP Address : 192.168.0.0 ~ 192.168.255.255" + "\n" + "Subnet Mask should be : 255.255.X.X.", BtnType.BtnOk, null);
                         return false;
                     }
                 }
-                else if (((strArray2[0] != "255") || (strArray2[1] != "255")) || (strArray2[2] != "255"))
+                else if (((maskOctets[0] != "255") || (maskOctets[1] != "255")) || (maskOctets[2] != "255"))
                 {
                     UtClass.ShowMessage("INVALID IP ADDRESS", "IP Address : 192.0.0.0 ~ 223.255.255.255" + "\n" + "Subnet Mask should be : 255.255.255.X.", BtnType.BtnOk, null);
                     return false;
@@ -1053,17 +1053,17 @@ namespace Advantech.AdamForm
                 UtClass.ShowMessage("INVALID IP ADDRESS", "The IP Address classification is invalid.", BtnType.BtnOk, null);
                 return false;
             }
-            if ((num3 & ~num4) == 0)
+            if ((ip & ~mask) == 0)
             {
                 UtClass.ShowMessage("INVALID ADDRESS", "The IP Address/Subnet Mask do not fit.", BtnType.BtnOk, null);
                 return false;
             }
-            if ((num3 & ~num4) == ~num4)
+            if ((ip & ~mask) == ~mask)
             {
                 UtClass.ShowMessage("INVALID ADDRESS", "The IP Address/Subnet Mask do not fit.", BtnType.BtnOk, null);
                 return false;
             }
-            if (((buffer[0] == 0xff) && (buffer[1] == 0xff)) && ((buffer[2] == 0xff) && (buffer[3] == 0xff)))
+            if (((ipBytes[0] == 0xff) && (ipBytes[1] == 0xff)) && ((ipBytes[2] == 0xff) && (ipBytes[3] == 0xff)))
             {
                 UtClass.ShowMessage("INVALID ADDRESS", "IP Address : 255.255.255.255 is reserved for broadcast.", BtnType.BtnOk, null);
                 return false;
