@@ -187,17 +187,17 @@ namespace Advantech.AdamForm
                 // only keeps any colon inside the password, so "operator:pa:ss" gives identity
                 // "operator" and password "pa:ss". The identity box rejects ':' as it is typed,
                 // which keeps the first colon as the separator.
-                string[] strArray = szKey.Split(new char[] { ':' }, 2);
-                if (strArray != null)
+                string[] parts = szKey.Split(new char[] { ':' }, 2);
+                if (parts != null)
                 {
-                    if (strArray.Length == 1)
+                    if (parts.Length == 1)
                     {
-                        szPassword = strArray[0];
+                        szPassword = parts[0];
                     }
-                    else if (strArray.Length == 2)
+                    else if (parts.Length == 2)
                     {
-                        szID = strArray[0];
-                        szPassword = strArray[1];
+                        szID = parts[0];
+                        szPassword = parts[1];
                     }
                 }
             }
@@ -211,9 +211,9 @@ namespace Advantech.AdamForm
         {
             this.tableLayoutPanelAp.Visible = false;
             this.txtSsidOfAp.Text = this.m_adamObject.WiseWirelessInformation.InfrastructureModeSSID;
-            SplitSecurityKey(this.m_adamObject.WiseWirelessInformation.InfrastructureModeSecurityKey, out string str, out string str2);
-            this.txtEapID.Text = str;
-            this.txtSecureKey.Text = str2;
+            SplitSecurityKey(this.m_adamObject.WiseWirelessInformation.InfrastructureModeSecurityKey, out string eapId, out string key);
+            this.txtEapID.Text = eapId;
+            this.txtSecureKey.Text = key;
             // Clearing to -1 first makes the assignment below always raise SelectedIndexChanged.
             // This lays out the key row again even when the new index equals the old one.
             this.comboBoxSecureType.SelectedIndex = -1;
@@ -305,9 +305,9 @@ namespace Advantech.AdamForm
             this.comboBoxCountryCode.SelectedIndex = Convert.ToInt32(this.m_adamObject.WirelessRegion);
             this.comboBoxOpChannel.SelectedIndex = Convert.ToInt32(this.m_adamObject.WirelessChannel) - 1;
             this.txtSsidOfAp.Text = this.m_adamObject.WiseWirelessInformation.ApModeSSID;
-            SplitSecurityKey(this.m_adamObject.WiseWirelessInformation.ApModeSecurityKey, out string str, out string str2);
-            this.txtEapID.Text = str;
-            this.txtSecureKey.Text = str2;
+            SplitSecurityKey(this.m_adamObject.WiseWirelessInformation.ApModeSecurityKey, out string eapId, out string key);
+            this.txtEapID.Text = eapId;
+            this.txtSecureKey.Text = key;
             // Cleared to -1 so the assignment below always raises SelectedIndexChanged and
             // refreshes the key row layout.
             this.comboBoxSecureType.SelectedIndex = -1;
@@ -417,10 +417,10 @@ namespace Advantech.AdamForm
         private void rdobtDhcp_CheckedChanged(object sender, EventArgs e)
         {
             // The address boxes are editable only when DHCP is not checked.
-            bool flag = !this.rdobtDhcp.Checked;
-            this.txtIPAddress.Enabled = flag;
-            this.txtSubnetAddress.Enabled = flag;
-            this.txtDefaultGateway.Enabled = flag;
+            bool editable = !this.rdobtDhcp.Checked;
+            this.txtIPAddress.Enabled = editable;
+            this.txtSubnetAddress.Enabled = editable;
+            this.txtDefaultGateway.Enabled = editable;
         }
 
         private void btnLocateFun_Click(object sender, EventArgs e)
@@ -1105,19 +1105,19 @@ namespace Advantech.AdamForm
 
         private bool IsValidPortNumber(string i_szPortNumber, ref AdamInformation adamObject)
         {
-            int num;
-            bool flag = false;
+            int port;
+            bool valid = false;
             if (i_szPortNumber != string.Empty)
             {
                 // MaxLength is 5, so the number cannot overflow. An empty string, or text that is
                 // not a number (pasted past the key filter), returns false.
-                if (int.TryParse(i_szPortNumber, out num) && (num >= 1) && (num <= 0xffff))
+                if (int.TryParse(i_szPortNumber, out port) && (port >= 1) && (port <= 0xffff))
                 {
-                    adamObject.PortNumber = num;
-                    flag = true;
+                    adamObject.PortNumber = port;
+                    valid = true;
                 }
             }
-            return flag;
+            return valid;
         }
 
         private void FormWiseUDPOther_Resize(object sender, EventArgs e)
