@@ -496,18 +496,17 @@ namespace Advantech.AdamForm
 
         private void ApplyInfrastructureSetting()
         {
-            int index;
             AdamInformation information = new AdamInformation();
-            string strPwd = string.Empty;
-            string s = string.Empty;
+            string ssid = string.Empty;
+            string key = string.Empty;
             bool blnSendNetworkData = true;
             this.m_adamObject.CopyTo(ref information);
             information.WirelessMode = 0;
-            strPwd = this.txtSsidOfAp.Text.ToString().Trim();
+            ssid = this.txtSsidOfAp.Text.ToString().Trim();
             // Encoding.ASCII gives one byte per character, with non-ASCII characters becoming '?'.
             // The byte count therefore equals the character count the messages speak of. An SSID
             // must be 1 to 32.
-            int bytes = Encoding.ASCII.GetBytes(strPwd).Length;
+            int bytes = Encoding.ASCII.GetBytes(ssid).Length;
             if ((bytes < 1) || (bytes > 0x20))
             {
                 UtClass.ShowMessage("INVALID NETWORK NAME", "The Network Name must be 1 to 32 characters long!", BtnType.BtnOk, this);
@@ -515,7 +514,7 @@ namespace Advantech.AdamForm
             }
             else
             {
-                information.WiseWirelessInformation.InfrastructureModeSSID = strPwd;
+                information.WiseWirelessInformation.InfrastructureModeSSID = ssid;
                 information.WiseWirelessInformation.InfrastructureModeSSIDLength = (byte) bytes;
             }
             if (blnSendNetworkData)
@@ -526,8 +525,8 @@ namespace Advantech.AdamForm
                 }
                 else if (this.comboBoxSecureType.SelectedIndex == 1)
                 {
-                    s = this.txtSecureKey.Text.ToString().Trim();
-                    bytes = Encoding.ASCII.GetBytes(s).Length;
+                    key = this.txtSecureKey.Text.ToString().Trim();
+                    bytes = Encoding.ASCII.GetBytes(key).Length;
                     // A WPA key must be 8 to 63 characters.
                     if ((bytes < 8) || (bytes > 0x3f))
                     {
@@ -536,15 +535,15 @@ namespace Advantech.AdamForm
                     }
                     else
                     {
-                        information.WiseWirelessInformation.InfrastructureModeSecurityKey = s;
+                        information.WiseWirelessInformation.InfrastructureModeSecurityKey = key;
                         information.WiseWirelessInformation.InfrastructureModeSecurityKeyLength = (byte) bytes;
                         information.WiseWirelessInformation.InfrastructureModeSecurityType = 2;
                     }
                 }
                 else
                 {
-                    s = this.txtEapID.Text.ToString().Trim();
-                    bytes = Encoding.ASCII.GetBytes(s).Length;
+                    key = this.txtEapID.Text.ToString().Trim();
+                    bytes = Encoding.ASCII.GetBytes(key).Length;
                     // The EAP identity must be 8 to 32 characters on its own.
                     if ((bytes < 8) || (bytes > 0x20))
                     {
@@ -553,8 +552,8 @@ namespace Advantech.AdamForm
                     }
                     else
                     {
-                        s = this.txtEapID.Text.ToString().Trim() + ":" + this.txtSecureKey.Text.ToString().Trim();
-                        bytes = Encoding.ASCII.GetBytes(s).Length;
+                        key = this.txtEapID.Text.ToString().Trim() + ":" + this.txtSecureKey.Text.ToString().Trim();
+                        bytes = Encoding.ASCII.GetBytes(key).Length;
                         // The limit of 74 includes the colon. For example, a 32-character identity
                         // plus ':' plus a 41-character key is exactly 74. The lower bound is
                         // always met here because the identity alone is at least 8.
@@ -565,7 +564,7 @@ namespace Advantech.AdamForm
                         }
                         else
                         {
-                            information.WiseWirelessInformation.InfrastructureModeSecurityKey = s;
+                            information.WiseWirelessInformation.InfrastructureModeSecurityKey = key;
                             information.WiseWirelessInformation.InfrastructureModeSecurityKeyLength = (byte) bytes;
                             information.WiseWirelessInformation.InfrastructureModeSecurityType = 5;
                         }
@@ -585,7 +584,7 @@ namespace Advantech.AdamForm
                     }
                     else if ((information.ModuleStatus[0] == 0) && ((information.ModuleStatus[1] & 1) == 0))
                     {
-                        for (index = 0; index < information.IP.Length; index++)
+                        for (int index = 0; index < information.IP.Length; index++)
                         {
                             information.ClientIP[index] = information.IP[index];
                         }
@@ -671,8 +670,8 @@ namespace Advantech.AdamForm
         private void ApplyApSetting()
         {
             AdamInformation information = new AdamInformation();
-            string strPwd = string.Empty;
-            string s = string.Empty;
+            string ssid = string.Empty;
+            string key = string.Empty;
             bool blnSendNetworkData = true;
             this.m_adamObject.CopyTo(ref information);
             // WirelessMode 2 selects AP mode, matching the code of the AP combo item.
@@ -698,8 +697,8 @@ namespace Advantech.AdamForm
                 information.WirelessRegion = 2L;
             }
             information.WirelessChannel = byte.Parse(this.comboBoxOpChannel.Text.ToString().Trim());
-            strPwd = this.txtSsidOfAp.Text.ToString().Trim();
-            int bytes = Encoding.ASCII.GetBytes(strPwd).Length;
+            ssid = this.txtSsidOfAp.Text.ToString().Trim();
+            int bytes = Encoding.ASCII.GetBytes(ssid).Length;
             if ((bytes < 1) || (bytes > 0x20))
             {
                 UtClass.ShowMessage("INVALID NETWORK NAME", "The Network Name must be 1 to 32 characters long!", BtnType.BtnOk, this);
@@ -707,7 +706,7 @@ namespace Advantech.AdamForm
             }
             else
             {
-                information.WiseWirelessInformation.ApModeSSID = strPwd;
+                information.WiseWirelessInformation.ApModeSSID = ssid;
                 information.WiseWirelessInformation.ApModeSSIDLength = (byte) bytes;
             }
             if (blnSendNetworkData)
@@ -718,8 +717,8 @@ namespace Advantech.AdamForm
                 }
                 else if (this.comboBoxSecureType.SelectedIndex == 1)
                 {
-                    s = this.txtSecureKey.Text.ToString().Trim();
-                    bytes = Encoding.ASCII.GetBytes(s).Length;
+                    key = this.txtSecureKey.Text.ToString().Trim();
+                    bytes = Encoding.ASCII.GetBytes(key).Length;
                     if ((bytes < 8) || (bytes > 0x3f))
                     {
                         UtClass.ShowMessage("INVALID SECURITY KEY", "The Security Key must be 8 to 63 characters long!", BtnType.BtnOk, this);
@@ -727,7 +726,7 @@ namespace Advantech.AdamForm
                     }
                     else
                     {
-                        information.WiseWirelessInformation.ApModeSecurityKey = s;
+                        information.WiseWirelessInformation.ApModeSecurityKey = key;
                         information.WiseWirelessInformation.ApModeSecurityKeyLength = (byte) bytes;
                         information.WiseWirelessInformation.ApModeSecurityType = 2;
                     }
@@ -735,8 +734,8 @@ namespace Advantech.AdamForm
                 else
                 {
                     // The identity and length rules are those of infrastructure mode.
-                    s = this.txtEapID.Text.ToString().Trim();
-                    bytes = Encoding.ASCII.GetBytes(s).Length;
+                    key = this.txtEapID.Text.ToString().Trim();
+                    bytes = Encoding.ASCII.GetBytes(key).Length;
                     if ((bytes < 8) || (bytes > 0x20))
                     {
                         UtClass.ShowMessage("INVALID EAP Identity", "EAP Identity is 8~32 characters long!", BtnType.BtnOk, this);
@@ -745,8 +744,8 @@ namespace Advantech.AdamForm
                     else
                     {
                         // Stored as "identity:password", the same form SplitSecurityKey reads back.
-                        s = this.txtEapID.Text.ToString().Trim() + ":" + this.txtSecureKey.Text.ToString().Trim();
-                        bytes = Encoding.ASCII.GetBytes(s).Length;
+                        key = this.txtEapID.Text.ToString().Trim() + ":" + this.txtSecureKey.Text.ToString().Trim();
+                        bytes = Encoding.ASCII.GetBytes(key).Length;
                         if ((bytes < 8) || (bytes > 74))
                         {
                             UtClass.ShowMessage("Invalid Length", "Max length of EAP Identity is 32 characters. Total length of EAP Identity and Security Key can't be more than 74 characters!", BtnType.BtnOk, this);
@@ -754,7 +753,7 @@ namespace Advantech.AdamForm
                         }
                         else
                         {
-                            information.WiseWirelessInformation.ApModeSecurityKey = s;
+                            information.WiseWirelessInformation.ApModeSecurityKey = key;
                             information.WiseWirelessInformation.ApModeSecurityKeyLength = (byte) bytes;
                             information.WiseWirelessInformation.ApModeSecurityType = 5;
                         }
