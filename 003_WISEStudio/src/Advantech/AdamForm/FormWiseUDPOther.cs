@@ -427,13 +427,13 @@ namespace Advantech.AdamForm
         {
             // {0, 1} turns locating on and {0, 0} turns it off. The button text is the only record
             // of the current state, and it only changes when the command succeeds.
-            byte[] moduleControlCmd = new byte[] { 0, 1 };
-            byte[] buffer2 = new byte[2];
+            byte[] locateOn = new byte[] { 0, 1 };
+            byte[] locateOff = new byte[2];
             AdamInformation information = new AdamInformation();
             this.m_adamObject.CopyTo(ref information);
             if (this.btnLocateFun.Text.ToString().Contains("Enable"))
             {
-                information.SetModuleControlCmd(moduleControlCmd);
+                information.SetModuleControlCmd(locateOn);
                 if (UtClass.SendModuleControlCmdEx(ModuleControlCmdType.LocateDevice, this.m_iTimeout[2], information))
                 {
                     this.btnLocateFun.Text = "Locate Disable";
@@ -445,7 +445,7 @@ namespace Advantech.AdamForm
             }
             else
             {
-                information.SetModuleControlCmd(buffer2);
+                information.SetModuleControlCmd(locateOff);
                 if (UtClass.SendModuleControlCmdEx(ModuleControlCmdType.LocateDevice, this.m_iTimeout[2], information))
                 {
                     this.btnLocateFun.Text = "Locate Enable";
@@ -463,15 +463,15 @@ namespace Advantech.AdamForm
             byte[] moduleControlCmd = new byte[2];
             byte[] byMac = new byte[6];
             AdamInformation information = (AdamInformation)this.adamList[this.m_iIndex];
-            AdamInformation information2 = new AdamInformation();
-            information.CopyTo(ref information2);
-            information2.SetModuleControlCmd(moduleControlCmd);
+            AdamInformation adamCopy = new AdamInformation();
+            information.CopyTo(ref adamCopy);
+            adamCopy.SetModuleControlCmd(moduleControlCmd);
             // On success, the MAC of the module is passed to NetworkSettingChanged and the form
             // closes with OK.
-            if (UtClass.SendModuleControlCmdEx(ModuleControlCmdType.ResetPassword, this.m_iTimeout[2], information2))
+            if (UtClass.SendModuleControlCmdEx(ModuleControlCmdType.ResetPassword, this.m_iTimeout[2], adamCopy))
             {
                 UtClass.ShowMessage("RESET PASSWORD", "Please power-off the module within 10 seconds...", BtnType.BtnOk, null);
-                Array.Copy(information2.Mac, byMac, 6);
+                Array.Copy(adamCopy.Mac, byMac, 6);
                 this.NetworkSettingChanged(byMac);
                 this.DialogResult = DialogResult.OK;
             }
@@ -479,7 +479,7 @@ namespace Advantech.AdamForm
             {
                 UtClass.ShowMessage("RESET PASSWORD FAILED", "Please check the connection and try again.", BtnType.BtnOk, null);
             }
-            information2 = null;
+            adamCopy = null;
         }
 
         private void btnApplyNetwork_Click(object sender, EventArgs e)
