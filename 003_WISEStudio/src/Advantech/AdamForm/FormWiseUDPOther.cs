@@ -232,16 +232,16 @@ namespace Advantech.AdamForm
             {
                 this.comboBoxSecureType.SelectedIndex = 0;
             }
-            byte[] mac = this.m_adamObject.Mac;
+            byte[] address = this.m_adamObject.Mac;
             // "X02" gives two uppercase hex digits per byte, so 0x0A becomes "0A" and the result
             // reads like "00-D0-C9-0A-1B-2C".
-            this.txtMacAddress.Text = mac[0].ToString("X02") + "-" + mac[1].ToString("X02") + "-" + mac[2].ToString("X02") + "-" + mac[3].ToString("X02") + "-" + mac[4].ToString("X02") + "-" + mac[5].ToString("X02");
-            mac = this.m_adamObject.WiseWirelessInformation.InfrastructureModeIP;
-            this.txtIPAddress.Text = string.Format("{0}.{1}.{2}.{3}", new object[] { mac[0], mac[1], mac[2], mac[3] });
-            mac = this.m_adamObject.WiseWirelessInformation.InfrastructureModeSubnet;
-            this.txtSubnetAddress.Text = string.Format("{0}.{1}.{2}.{3}", new object[] { mac[0], mac[1], mac[2], mac[3] });
-            mac = this.m_adamObject.WiseWirelessInformation.InfrastructureModeGateway;
-            this.txtDefaultGateway.Text = string.Format("{0}.{1}.{2}.{3}", new object[] { mac[0], mac[1], mac[2], mac[3] });
+            this.txtMacAddress.Text = address[0].ToString("X02") + "-" + address[1].ToString("X02") + "-" + address[2].ToString("X02") + "-" + address[3].ToString("X02") + "-" + address[4].ToString("X02") + "-" + address[5].ToString("X02");
+            address = this.m_adamObject.WiseWirelessInformation.InfrastructureModeIP;
+            this.txtIPAddress.Text = string.Format("{0}.{1}.{2}.{3}", new object[] { address[0], address[1], address[2], address[3] });
+            address = this.m_adamObject.WiseWirelessInformation.InfrastructureModeSubnet;
+            this.txtSubnetAddress.Text = string.Format("{0}.{1}.{2}.{3}", new object[] { address[0], address[1], address[2], address[3] });
+            address = this.m_adamObject.WiseWirelessInformation.InfrastructureModeGateway;
+            this.txtDefaultGateway.Text = string.Format("{0}.{1}.{2}.{3}", new object[] { address[0], address[1], address[2], address[3] });
             this.rdobtStatic.Visible = true;
             if (this.m_adamObject.EthernetMode == 0)
             {
@@ -328,15 +328,15 @@ namespace Advantech.AdamForm
                 this.comboBoxSecureType.SelectedIndex = 0;
             }
 
-            byte[] mac = this.m_adamObject.Mac;
-            this.txtMacAddress.Text = mac[0].ToString("X02") + "-" + mac[1].ToString("X02") + "-" + mac[2].ToString("X02") + "-" + mac[3].ToString("X02") + "-" + mac[4].ToString("X02") + "-" + mac[5].ToString("X02");
+            byte[] address = this.m_adamObject.Mac;
+            this.txtMacAddress.Text = address[0].ToString("X02") + "-" + address[1].ToString("X02") + "-" + address[2].ToString("X02") + "-" + address[3].ToString("X02") + "-" + address[4].ToString("X02") + "-" + address[5].ToString("X02");
 
-            mac = this.m_adamObject.WiseWirelessInformation.ApModeIP;
-            this.txtIPAddress.Text = string.Format("{0}.{1}.{2}.{3}", new object[] { mac[0], mac[1], mac[2], mac[3] });
-            mac = this.m_adamObject.WiseWirelessInformation.ApModeSubnet;
-            this.txtSubnetAddress.Text = string.Format("{0}.{1}.{2}.{3}", new object[] { mac[0], mac[1], mac[2], mac[3] });
-            mac = this.m_adamObject.WiseWirelessInformation.ApModeGateway;
-            this.txtDefaultGateway.Text = string.Format("{0}.{1}.{2}.{3}", new object[] { mac[0], mac[1], mac[2], mac[3] });
+            address = this.m_adamObject.WiseWirelessInformation.ApModeIP;
+            this.txtIPAddress.Text = string.Format("{0}.{1}.{2}.{3}", new object[] { address[0], address[1], address[2], address[3] });
+            address = this.m_adamObject.WiseWirelessInformation.ApModeSubnet;
+            this.txtSubnetAddress.Text = string.Format("{0}.{1}.{2}.{3}", new object[] { address[0], address[1], address[2], address[3] });
+            address = this.m_adamObject.WiseWirelessInformation.ApModeGateway;
+            this.txtDefaultGateway.Text = string.Format("{0}.{1}.{2}.{3}", new object[] { address[0], address[1], address[2], address[3] });
             // AP mode always uses DHCP, so the Static choice is hidden and the address boxes are
             // locked.
             this.rdobtStatic.Visible = false;
