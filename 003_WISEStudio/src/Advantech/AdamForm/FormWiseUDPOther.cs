@@ -141,23 +141,23 @@ namespace Advantech.AdamForm
             // 1 AP) and not by item code. The codes 0 and 2 match the WirelessMode values written
             // on Apply. Underscores in enum names become spaces, so "Infrastructure_Mode" is shown
             // as "Infrastructure Mode".
-            this.comboBoxOpMode.Items.Add(new ComboItem(WifiOperationModeType.Infrastructure_Mode.ToString().Replace(STR_UNDERSCORE, STR_EMPTY), 0));
-            this.comboBoxOpMode.Items.Add(new ComboItem(WifiOperationModeType.Ap_Mode.ToString().Replace(STR_UNDERSCORE, STR_EMPTY), 2));
+            this.comboBoxOpMode.Items.Add(new ComboItem(WifiOperationModeType.Infrastructure_Mode.ToString().Replace(STR_UNDERSCORE, STR_EMPTY), (ushort)WifiOperationModeType.Infrastructure_Mode));
+            this.comboBoxOpMode.Items.Add(new ComboItem(WifiOperationModeType.Ap_Mode.ToString().Replace(STR_UNDERSCORE, STR_EMPTY), (ushort)WifiOperationModeType.Ap_Mode));
             this.comboBoxSecureType.Items.Clear();
             // Indexes 0, 1 and 2 map to security types 0, 2 and 5 in the Refresh and Apply
             // methods. Index 2 exists only when m_bSupportEAP is set.
-            this.comboBoxSecureType.Items.Add(new ComboItem("Security Open", 0));
-            this.comboBoxSecureType.Items.Add(new ComboItem("Security WPA/WPA2", 2));
+            this.comboBoxSecureType.Items.Add(new ComboItem("Security Open", (ushort)WirelessSecurityType.Security_Open));
+            this.comboBoxSecureType.Items.Add(new ComboItem("Security WPA/WPA2", (ushort)WirelessSecurityType.Security_WPA_WPA2));
             if (this.m_bSupportEAP)
             {
-                this.comboBoxSecureType.Items.Add(new ComboItem("Security WPA2 Enterprise", 5));
+                this.comboBoxSecureType.Items.Add(new ComboItem("Security WPA2 Enterprise", (ushort)WirelessSecurityType.Security_WPA2_Enterprise));
             }
             this.comboBoxCountryCode.Items.Clear();
             // The index equals WirelessRegion, both when read in RefreshApMode and when written in
             // ApplyApSetting.
-            this.comboBoxCountryCode.Items.Add(new ComboItem(WirelessCountryCode.US.ToString(), 0));
-            this.comboBoxCountryCode.Items.Add(new ComboItem(WirelessCountryCode.JP.ToString(), 1));
-            this.comboBoxCountryCode.Items.Add(new ComboItem(WirelessCountryCode.EU.ToString(), 2));
+            this.comboBoxCountryCode.Items.Add(new ComboItem(WirelessCountryCode.US.ToString(), (ushort)WirelessCountryCode.US));
+            this.comboBoxCountryCode.Items.Add(new ComboItem(WirelessCountryCode.JP.ToString(), (ushort)WirelessCountryCode.JP));
+            this.comboBoxCountryCode.Items.Add(new ComboItem(WirelessCountryCode.EU.ToString(), (ushort)WirelessCountryCode.EU));
             this.comboBoxOpChannel.Items.Clear();
             // Adds channels 1 to 11, so index = channel - 1. ApplyApSetting parses the selected
             // text back to a byte.
@@ -166,7 +166,7 @@ namespace Advantech.AdamForm
                 this.comboBoxOpChannel.Items.Add(i.ToString());
             }
             this.comboBoxOpMode.SelectedIndex = -1;
-            if (this.m_adamObject.WirelessMode == 0)
+            if (this.m_adamObject.WirelessMode == (byte)WifiOperationModeType.Infrastructure_Mode)
             {
                 this.comboBoxOpMode.SelectedIndex = 0;
             }
@@ -217,11 +217,11 @@ namespace Advantech.AdamForm
             // Clearing to -1 first makes the assignment below always raise SelectedIndexChanged.
             // This lays out the key row again even when the new index equals the old one.
             this.comboBoxSecureType.SelectedIndex = -1;
-            if (this.m_adamObject.WiseWirelessInformation.InfrastructureModeSecurityType == 5)
+            if (this.m_adamObject.WiseWirelessInformation.InfrastructureModeSecurityType == (byte)WirelessSecurityType.Security_WPA2_Enterprise)
             {
                 this.comboBoxSecureType.SelectedIndex = 2;
             }
-            else if (this.m_adamObject.WiseWirelessInformation.InfrastructureModeSecurityType == 2)
+            else if (this.m_adamObject.WiseWirelessInformation.InfrastructureModeSecurityType == (byte)WirelessSecurityType.Security_WPA_WPA2)
             {
                 // A WPA key may contain ':', so the split result is replaced with the whole stored
                 // key. Otherwise "abc:defgh" would show only "defgh".
@@ -312,11 +312,11 @@ namespace Advantech.AdamForm
             // refreshes the key row layout.
             this.comboBoxSecureType.SelectedIndex = -1;
 
-            if (this.m_adamObject.WiseWirelessInformation.ApModeSecurityType == 5)
+            if (this.m_adamObject.WiseWirelessInformation.ApModeSecurityType == (byte)WirelessSecurityType.Security_WPA2_Enterprise)
             {
                 this.comboBoxSecureType.SelectedIndex = 2;
             }
-            else if (this.m_adamObject.WiseWirelessInformation.ApModeSecurityType == 2)
+            else if (this.m_adamObject.WiseWirelessInformation.ApModeSecurityType == (byte)WirelessSecurityType.Security_WPA_WPA2)
             {
                 // A WPA key may contain ':', so the split result is replaced with the whole stored
                 // key, the same as in infrastructure mode.
@@ -501,7 +501,7 @@ namespace Advantech.AdamForm
             string key = string.Empty;
             bool blnSendNetworkData = true;
             this.m_adamObject.CopyTo(ref information);
-            information.WirelessMode = 0;
+            information.WirelessMode = (byte)WifiOperationModeType.Infrastructure_Mode;
             ssid = this.txtSsidOfAp.Text.ToString().Trim();
             // Encoding.ASCII gives one byte per character, with non-ASCII characters becoming '?'.
             // The byte count therefore equals the character count the messages speak of. An SSID
@@ -521,7 +521,7 @@ namespace Advantech.AdamForm
             {
                 if (this.comboBoxSecureType.SelectedIndex == 0)
                 {
-                    information.WiseWirelessInformation.InfrastructureModeSecurityType = 0;
+                    information.WiseWirelessInformation.InfrastructureModeSecurityType = (byte)WirelessSecurityType.Security_Open;
                 }
                 else if (this.comboBoxSecureType.SelectedIndex == 1)
                 {
@@ -537,7 +537,7 @@ namespace Advantech.AdamForm
                     {
                         information.WiseWirelessInformation.InfrastructureModeSecurityKey = key;
                         information.WiseWirelessInformation.InfrastructureModeSecurityKeyLength = (byte) bytes;
-                        information.WiseWirelessInformation.InfrastructureModeSecurityType = 2;
+                        information.WiseWirelessInformation.InfrastructureModeSecurityType = (byte)WirelessSecurityType.Security_WPA_WPA2;
                     }
                 }
                 else
@@ -566,7 +566,7 @@ namespace Advantech.AdamForm
                         {
                             information.WiseWirelessInformation.InfrastructureModeSecurityKey = key;
                             information.WiseWirelessInformation.InfrastructureModeSecurityKeyLength = (byte) bytes;
-                            information.WiseWirelessInformation.InfrastructureModeSecurityType = 5;
+                            information.WiseWirelessInformation.InfrastructureModeSecurityType = (byte)WirelessSecurityType.Security_WPA2_Enterprise;
                         }
                     }
                 }
@@ -675,7 +675,7 @@ namespace Advantech.AdamForm
             bool blnSendNetworkData = true;
             this.m_adamObject.CopyTo(ref information);
             // WirelessMode 2 selects AP mode, matching the code of the AP combo item.
-            information.WirelessMode = 2;
+            information.WirelessMode = (byte)WifiOperationModeType.Ap_Mode;
             if (this.lollipopToggleSsidHidden.Checked)
             {
                 information.WiseWirelessInformation.ApModeSSIDHiddenFlag = 1;
@@ -686,15 +686,15 @@ namespace Advantech.AdamForm
             }
             if (this.comboBoxCountryCode.SelectedIndex == 0)
             {
-                information.WirelessRegion = 0L;
+                information.WirelessRegion = (long)WirelessCountryCode.US;
             }
             else if (this.comboBoxCountryCode.SelectedIndex == 1)
             {
-                information.WirelessRegion = 1L;
+                information.WirelessRegion = (long)WirelessCountryCode.JP;
             }
             else
             {
-                information.WirelessRegion = 2L;
+                information.WirelessRegion = (long)WirelessCountryCode.EU;
             }
             information.WirelessChannel = byte.Parse(this.comboBoxOpChannel.Text.ToString().Trim());
             ssid = this.txtSsidOfAp.Text.ToString().Trim();
@@ -713,7 +713,7 @@ namespace Advantech.AdamForm
             {
                 if (this.comboBoxSecureType.SelectedIndex == 0)
                 {
-                    information.WiseWirelessInformation.ApModeSecurityType = 0;
+                    information.WiseWirelessInformation.ApModeSecurityType = (byte)WirelessSecurityType.Security_Open;
                 }
                 else if (this.comboBoxSecureType.SelectedIndex == 1)
                 {
@@ -728,7 +728,7 @@ namespace Advantech.AdamForm
                     {
                         information.WiseWirelessInformation.ApModeSecurityKey = key;
                         information.WiseWirelessInformation.ApModeSecurityKeyLength = (byte) bytes;
-                        information.WiseWirelessInformation.ApModeSecurityType = 2;
+                        information.WiseWirelessInformation.ApModeSecurityType = (byte)WirelessSecurityType.Security_WPA_WPA2;
                     }
                 }
                 else
@@ -755,7 +755,7 @@ namespace Advantech.AdamForm
                         {
                             information.WiseWirelessInformation.ApModeSecurityKey = key;
                             information.WiseWirelessInformation.ApModeSecurityKeyLength = (byte) bytes;
-                            information.WiseWirelessInformation.ApModeSecurityType = 5;
+                            information.WiseWirelessInformation.ApModeSecurityType = (byte)WirelessSecurityType.Security_WPA2_Enterprise;
                         }
                     }
                 }
