@@ -141,23 +141,23 @@ namespace Advantech.AdamForm
             // 1 AP) and not by item code. The codes 0 and 2 match the WirelessMode values written
             // on Apply. Underscores in enum names become spaces, so "Infrastructure_Mode" is shown
             // as "Infrastructure Mode".
-            this.comboBoxOpMode.Items.Add(new ComboItem(WifiOperationModeType.Infrastructure_Mode.ToString().Replace("_", " "), 0));
-            this.comboBoxOpMode.Items.Add(new ComboItem(WifiOperationModeType.Ap_Mode.ToString().Replace("_", " "), 2));
+            this.comboBoxOpMode.Items.Add(new ComboItem(WifiOperationModeType.Infrastructure_Mode.ToString().Replace(STR_UNDERSCORE, STR_EMPTY), (ushort)WifiOperationModeType.Infrastructure_Mode));
+            this.comboBoxOpMode.Items.Add(new ComboItem(WifiOperationModeType.Ap_Mode.ToString().Replace(STR_UNDERSCORE, STR_EMPTY), (ushort)WifiOperationModeType.Ap_Mode));
             this.comboBoxSecureType.Items.Clear();
             // Indexes 0, 1 and 2 map to security types 0, 2 and 5 in the Refresh and Apply
             // methods. Index 2 exists only when m_bSupportEAP is set.
-            this.comboBoxSecureType.Items.Add(new ComboItem("Security Open", 0));
-            this.comboBoxSecureType.Items.Add(new ComboItem("Security WPA/WPA2", 2));
+            this.comboBoxSecureType.Items.Add(new ComboItem("Security Open", (ushort)WirelessSecurityType.Security_Open));
+            this.comboBoxSecureType.Items.Add(new ComboItem("Security WPA/WPA2", (ushort)WirelessSecurityType.Security_WPA_WPA2));
             if (this.m_bSupportEAP)
             {
-                this.comboBoxSecureType.Items.Add(new ComboItem("Security WPA2 Enterprise", 5));
+                this.comboBoxSecureType.Items.Add(new ComboItem("Security WPA2 Enterprise", (ushort)WirelessSecurityType.Security_WPA2_Enterprise));
             }
             this.comboBoxCountryCode.Items.Clear();
             // The index equals WirelessRegion, both when read in RefreshApMode and when written in
             // ApplyApSetting.
-            this.comboBoxCountryCode.Items.Add(new ComboItem(WirelessCountryCode.US.ToString(), 0));
-            this.comboBoxCountryCode.Items.Add(new ComboItem(WirelessCountryCode.JP.ToString(), 1));
-            this.comboBoxCountryCode.Items.Add(new ComboItem(WirelessCountryCode.EU.ToString(), 2));
+            this.comboBoxCountryCode.Items.Add(new ComboItem(WirelessCountryCode.US.ToString(), (ushort)WirelessCountryCode.US));
+            this.comboBoxCountryCode.Items.Add(new ComboItem(WirelessCountryCode.JP.ToString(), (ushort)WirelessCountryCode.JP));
+            this.comboBoxCountryCode.Items.Add(new ComboItem(WirelessCountryCode.EU.ToString(), (ushort)WirelessCountryCode.EU));
             this.comboBoxOpChannel.Items.Clear();
             // Adds channels 1 to 11, so index = channel - 1. ApplyApSetting parses the selected
             // text back to a byte.
@@ -166,7 +166,7 @@ namespace Advantech.AdamForm
                 this.comboBoxOpChannel.Items.Add(i.ToString());
             }
             this.comboBoxOpMode.SelectedIndex = -1;
-            if (this.m_adamObject.WirelessMode == 0)
+            if (this.m_adamObject.WirelessMode == (byte)WifiOperationModeType.Infrastructure_Mode)
             {
                 this.comboBoxOpMode.SelectedIndex = 0;
             }
@@ -187,17 +187,17 @@ namespace Advantech.AdamForm
                 // only keeps any colon inside the password, so "operator:pa:ss" gives identity
                 // "operator" and password "pa:ss". The identity box rejects ':' as it is typed,
                 // which keeps the first colon as the separator.
-                string[] strArray = szKey.Split(new char[] { ':' }, 2);
-                if (strArray != null)
+                string[] parts = szKey.Split(new char[] { ':' }, 2);
+                if (parts != null)
                 {
-                    if (strArray.Length == 1)
+                    if (parts.Length == 1)
                     {
-                        szPassword = strArray[0];
+                        szPassword = parts[0];
                     }
-                    else if (strArray.Length == 2)
+                    else if (parts.Length == 2)
                     {
-                        szID = strArray[0];
-                        szPassword = strArray[1];
+                        szID = parts[0];
+                        szPassword = parts[1];
                     }
                 }
             }
@@ -211,17 +211,17 @@ namespace Advantech.AdamForm
         {
             this.tableLayoutPanelAp.Visible = false;
             this.txtSsidOfAp.Text = this.m_adamObject.WiseWirelessInformation.InfrastructureModeSSID;
-            SplitSecurityKey(this.m_adamObject.WiseWirelessInformation.InfrastructureModeSecurityKey, out string str, out string str2);
-            this.txtEapID.Text = str;
-            this.txtSecureKey.Text = str2;
+            SplitSecurityKey(this.m_adamObject.WiseWirelessInformation.InfrastructureModeSecurityKey, out string eapId, out string key);
+            this.txtEapID.Text = eapId;
+            this.txtSecureKey.Text = key;
             // Clearing to -1 first makes the assignment below always raise SelectedIndexChanged.
             // This lays out the key row again even when the new index equals the old one.
             this.comboBoxSecureType.SelectedIndex = -1;
-            if (this.m_adamObject.WiseWirelessInformation.InfrastructureModeSecurityType == 5)
+            if (this.m_adamObject.WiseWirelessInformation.InfrastructureModeSecurityType == (byte)WirelessSecurityType.Security_WPA2_Enterprise)
             {
                 this.comboBoxSecureType.SelectedIndex = 2;
             }
-            else if (this.m_adamObject.WiseWirelessInformation.InfrastructureModeSecurityType == 2)
+            else if (this.m_adamObject.WiseWirelessInformation.InfrastructureModeSecurityType == (byte)WirelessSecurityType.Security_WPA_WPA2)
             {
                 // A WPA key may contain ':', so the split result is replaced with the whole stored
                 // key. Otherwise "abc:defgh" would show only "defgh".
@@ -232,16 +232,16 @@ namespace Advantech.AdamForm
             {
                 this.comboBoxSecureType.SelectedIndex = 0;
             }
-            byte[] mac = this.m_adamObject.Mac;
+            byte[] address = this.m_adamObject.Mac;
             // "X02" gives two uppercase hex digits per byte, so 0x0A becomes "0A" and the result
             // reads like "00-D0-C9-0A-1B-2C".
-            this.txtMacAddress.Text = mac[0].ToString("X02") + "-" + mac[1].ToString("X02") + "-" + mac[2].ToString("X02") + "-" + mac[3].ToString("X02") + "-" + mac[4].ToString("X02") + "-" + mac[5].ToString("X02");
-            mac = this.m_adamObject.WiseWirelessInformation.InfrastructureModeIP;
-            this.txtIPAddress.Text = string.Format("{0}.{1}.{2}.{3}", new object[] { mac[0], mac[1], mac[2], mac[3] });
-            mac = this.m_adamObject.WiseWirelessInformation.InfrastructureModeSubnet;
-            this.txtSubnetAddress.Text = string.Format("{0}.{1}.{2}.{3}", new object[] { mac[0], mac[1], mac[2], mac[3] });
-            mac = this.m_adamObject.WiseWirelessInformation.InfrastructureModeGateway;
-            this.txtDefaultGateway.Text = string.Format("{0}.{1}.{2}.{3}", new object[] { mac[0], mac[1], mac[2], mac[3] });
+            this.txtMacAddress.Text = address[0].ToString("X02") + "-" + address[1].ToString("X02") + "-" + address[2].ToString("X02") + "-" + address[3].ToString("X02") + "-" + address[4].ToString("X02") + "-" + address[5].ToString("X02");
+            address = this.m_adamObject.WiseWirelessInformation.InfrastructureModeIP;
+            this.txtIPAddress.Text = string.Format("{0}.{1}.{2}.{3}", new object[] { address[0], address[1], address[2], address[3] });
+            address = this.m_adamObject.WiseWirelessInformation.InfrastructureModeSubnet;
+            this.txtSubnetAddress.Text = string.Format("{0}.{1}.{2}.{3}", new object[] { address[0], address[1], address[2], address[3] });
+            address = this.m_adamObject.WiseWirelessInformation.InfrastructureModeGateway;
+            this.txtDefaultGateway.Text = string.Format("{0}.{1}.{2}.{3}", new object[] { address[0], address[1], address[2], address[3] });
             this.rdobtStatic.Visible = true;
             if (this.m_adamObject.EthernetMode == 0)
             {
@@ -305,18 +305,18 @@ namespace Advantech.AdamForm
             this.comboBoxCountryCode.SelectedIndex = Convert.ToInt32(this.m_adamObject.WirelessRegion);
             this.comboBoxOpChannel.SelectedIndex = Convert.ToInt32(this.m_adamObject.WirelessChannel) - 1;
             this.txtSsidOfAp.Text = this.m_adamObject.WiseWirelessInformation.ApModeSSID;
-            SplitSecurityKey(this.m_adamObject.WiseWirelessInformation.ApModeSecurityKey, out string str, out string str2);
-            this.txtEapID.Text = str;
-            this.txtSecureKey.Text = str2;
+            SplitSecurityKey(this.m_adamObject.WiseWirelessInformation.ApModeSecurityKey, out string eapId, out string key);
+            this.txtEapID.Text = eapId;
+            this.txtSecureKey.Text = key;
             // Cleared to -1 so the assignment below always raises SelectedIndexChanged and
             // refreshes the key row layout.
             this.comboBoxSecureType.SelectedIndex = -1;
 
-            if (this.m_adamObject.WiseWirelessInformation.ApModeSecurityType == 5)
+            if (this.m_adamObject.WiseWirelessInformation.ApModeSecurityType == (byte)WirelessSecurityType.Security_WPA2_Enterprise)
             {
                 this.comboBoxSecureType.SelectedIndex = 2;
             }
-            else if (this.m_adamObject.WiseWirelessInformation.ApModeSecurityType == 2)
+            else if (this.m_adamObject.WiseWirelessInformation.ApModeSecurityType == (byte)WirelessSecurityType.Security_WPA_WPA2)
             {
                 // A WPA key may contain ':', so the split result is replaced with the whole stored
                 // key, the same as in infrastructure mode.
@@ -328,15 +328,15 @@ namespace Advantech.AdamForm
                 this.comboBoxSecureType.SelectedIndex = 0;
             }
 
-            byte[] mac = this.m_adamObject.Mac;
-            this.txtMacAddress.Text = mac[0].ToString("X02") + "-" + mac[1].ToString("X02") + "-" + mac[2].ToString("X02") + "-" + mac[3].ToString("X02") + "-" + mac[4].ToString("X02") + "-" + mac[5].ToString("X02");
+            byte[] address = this.m_adamObject.Mac;
+            this.txtMacAddress.Text = address[0].ToString("X02") + "-" + address[1].ToString("X02") + "-" + address[2].ToString("X02") + "-" + address[3].ToString("X02") + "-" + address[4].ToString("X02") + "-" + address[5].ToString("X02");
 
-            mac = this.m_adamObject.WiseWirelessInformation.ApModeIP;
-            this.txtIPAddress.Text = string.Format("{0}.{1}.{2}.{3}", new object[] { mac[0], mac[1], mac[2], mac[3] });
-            mac = this.m_adamObject.WiseWirelessInformation.ApModeSubnet;
-            this.txtSubnetAddress.Text = string.Format("{0}.{1}.{2}.{3}", new object[] { mac[0], mac[1], mac[2], mac[3] });
-            mac = this.m_adamObject.WiseWirelessInformation.ApModeGateway;
-            this.txtDefaultGateway.Text = string.Format("{0}.{1}.{2}.{3}", new object[] { mac[0], mac[1], mac[2], mac[3] });
+            address = this.m_adamObject.WiseWirelessInformation.ApModeIP;
+            this.txtIPAddress.Text = string.Format("{0}.{1}.{2}.{3}", new object[] { address[0], address[1], address[2], address[3] });
+            address = this.m_adamObject.WiseWirelessInformation.ApModeSubnet;
+            this.txtSubnetAddress.Text = string.Format("{0}.{1}.{2}.{3}", new object[] { address[0], address[1], address[2], address[3] });
+            address = this.m_adamObject.WiseWirelessInformation.ApModeGateway;
+            this.txtDefaultGateway.Text = string.Format("{0}.{1}.{2}.{3}", new object[] { address[0], address[1], address[2], address[3] });
             // AP mode always uses DHCP, so the Static choice is hidden and the address boxes are
             // locked.
             this.rdobtStatic.Visible = false;
@@ -417,23 +417,23 @@ namespace Advantech.AdamForm
         private void rdobtDhcp_CheckedChanged(object sender, EventArgs e)
         {
             // The address boxes are editable only when DHCP is not checked.
-            bool flag = !this.rdobtDhcp.Checked;
-            this.txtIPAddress.Enabled = flag;
-            this.txtSubnetAddress.Enabled = flag;
-            this.txtDefaultGateway.Enabled = flag;
+            bool editable = !this.rdobtDhcp.Checked;
+            this.txtIPAddress.Enabled = editable;
+            this.txtSubnetAddress.Enabled = editable;
+            this.txtDefaultGateway.Enabled = editable;
         }
 
         private void btnLocateFun_Click(object sender, EventArgs e)
         {
             // {0, 1} turns locating on and {0, 0} turns it off. The button text is the only record
             // of the current state, and it only changes when the command succeeds.
-            byte[] moduleControlCmd = new byte[] { 0, 1 };
-            byte[] buffer2 = new byte[2];
+            byte[] locateOn = new byte[] { 0, 1 };
+            byte[] locateOff = new byte[2];
             AdamInformation information = new AdamInformation();
             this.m_adamObject.CopyTo(ref information);
             if (this.btnLocateFun.Text.ToString().Contains("Enable"))
             {
-                information.SetModuleControlCmd(moduleControlCmd);
+                information.SetModuleControlCmd(locateOn);
                 if (UtClass.SendModuleControlCmdEx(ModuleControlCmdType.LocateDevice, this.m_iTimeout[2], information))
                 {
                     this.btnLocateFun.Text = "Locate Disable";
@@ -445,7 +445,7 @@ namespace Advantech.AdamForm
             }
             else
             {
-                information.SetModuleControlCmd(buffer2);
+                information.SetModuleControlCmd(locateOff);
                 if (UtClass.SendModuleControlCmdEx(ModuleControlCmdType.LocateDevice, this.m_iTimeout[2], information))
                 {
                     this.btnLocateFun.Text = "Locate Enable";
@@ -463,15 +463,15 @@ namespace Advantech.AdamForm
             byte[] moduleControlCmd = new byte[2];
             byte[] byMac = new byte[6];
             AdamInformation information = (AdamInformation)this.adamList[this.m_iIndex];
-            AdamInformation information2 = new AdamInformation();
-            information.CopyTo(ref information2);
-            information2.SetModuleControlCmd(moduleControlCmd);
+            AdamInformation adamCopy = new AdamInformation();
+            information.CopyTo(ref adamCopy);
+            adamCopy.SetModuleControlCmd(moduleControlCmd);
             // On success, the MAC of the module is passed to NetworkSettingChanged and the form
             // closes with OK.
-            if (UtClass.SendModuleControlCmdEx(ModuleControlCmdType.ResetPassword, this.m_iTimeout[2], information2))
+            if (UtClass.SendModuleControlCmdEx(ModuleControlCmdType.ResetPassword, this.m_iTimeout[2], adamCopy))
             {
                 UtClass.ShowMessage("RESET PASSWORD", "Please power-off the module within 10 seconds...", BtnType.BtnOk, null);
-                Array.Copy(information2.Mac, byMac, 6);
+                Array.Copy(adamCopy.Mac, byMac, 6);
                 this.NetworkSettingChanged(byMac);
                 this.DialogResult = DialogResult.OK;
             }
@@ -479,7 +479,7 @@ namespace Advantech.AdamForm
             {
                 UtClass.ShowMessage("RESET PASSWORD FAILED", "Please check the connection and try again.", BtnType.BtnOk, null);
             }
-            information2 = null;
+            adamCopy = null;
         }
 
         private void btnApplyNetwork_Click(object sender, EventArgs e)
@@ -496,18 +496,17 @@ namespace Advantech.AdamForm
 
         private void ApplyInfrastructureSetting()
         {
-            int index;
             AdamInformation information = new AdamInformation();
-            string strPwd = string.Empty;
-            string s = string.Empty;
+            string ssid = string.Empty;
+            string key = string.Empty;
             bool blnSendNetworkData = true;
             this.m_adamObject.CopyTo(ref information);
-            information.WirelessMode = 0;
-            strPwd = this.txtSsidOfAp.Text.ToString().Trim();
+            information.WirelessMode = (byte)WifiOperationModeType.Infrastructure_Mode;
+            ssid = this.txtSsidOfAp.Text.ToString().Trim();
             // Encoding.ASCII gives one byte per character, with non-ASCII characters becoming '?'.
             // The byte count therefore equals the character count the messages speak of. An SSID
             // must be 1 to 32.
-            int bytes = Encoding.ASCII.GetBytes(strPwd).Length;
+            int bytes = Encoding.ASCII.GetBytes(ssid).Length;
             if ((bytes < 1) || (bytes > 0x20))
             {
                 UtClass.ShowMessage("INVALID NETWORK NAME", "The Network Name must be 1 to 32 characters long!", BtnType.BtnOk, this);
@@ -515,19 +514,19 @@ namespace Advantech.AdamForm
             }
             else
             {
-                information.WiseWirelessInformation.InfrastructureModeSSID = strPwd;
+                information.WiseWirelessInformation.InfrastructureModeSSID = ssid;
                 information.WiseWirelessInformation.InfrastructureModeSSIDLength = (byte) bytes;
             }
             if (blnSendNetworkData)
             {
                 if (this.comboBoxSecureType.SelectedIndex == 0)
                 {
-                    information.WiseWirelessInformation.InfrastructureModeSecurityType = 0;
+                    information.WiseWirelessInformation.InfrastructureModeSecurityType = (byte)WirelessSecurityType.Security_Open;
                 }
                 else if (this.comboBoxSecureType.SelectedIndex == 1)
                 {
-                    s = this.txtSecureKey.Text.ToString().Trim();
-                    bytes = Encoding.ASCII.GetBytes(s).Length;
+                    key = this.txtSecureKey.Text.ToString().Trim();
+                    bytes = Encoding.ASCII.GetBytes(key).Length;
                     // A WPA key must be 8 to 63 characters.
                     if ((bytes < 8) || (bytes > 0x3f))
                     {
@@ -536,15 +535,15 @@ namespace Advantech.AdamForm
                     }
                     else
                     {
-                        information.WiseWirelessInformation.InfrastructureModeSecurityKey = s;
+                        information.WiseWirelessInformation.InfrastructureModeSecurityKey = key;
                         information.WiseWirelessInformation.InfrastructureModeSecurityKeyLength = (byte) bytes;
-                        information.WiseWirelessInformation.InfrastructureModeSecurityType = 2;
+                        information.WiseWirelessInformation.InfrastructureModeSecurityType = (byte)WirelessSecurityType.Security_WPA_WPA2;
                     }
                 }
                 else
                 {
-                    s = this.txtEapID.Text.ToString().Trim();
-                    bytes = Encoding.ASCII.GetBytes(s).Length;
+                    key = this.txtEapID.Text.ToString().Trim();
+                    bytes = Encoding.ASCII.GetBytes(key).Length;
                     // The EAP identity must be 8 to 32 characters on its own.
                     if ((bytes < 8) || (bytes > 0x20))
                     {
@@ -553,8 +552,8 @@ namespace Advantech.AdamForm
                     }
                     else
                     {
-                        s = this.txtEapID.Text.ToString().Trim() + ":" + this.txtSecureKey.Text.ToString().Trim();
-                        bytes = Encoding.ASCII.GetBytes(s).Length;
+                        key = this.txtEapID.Text.ToString().Trim() + ":" + this.txtSecureKey.Text.ToString().Trim();
+                        bytes = Encoding.ASCII.GetBytes(key).Length;
                         // The limit of 74 includes the colon. For example, a 32-character identity
                         // plus ':' plus a 41-character key is exactly 74. The lower bound is
                         // always met here because the identity alone is at least 8.
@@ -565,9 +564,9 @@ namespace Advantech.AdamForm
                         }
                         else
                         {
-                            information.WiseWirelessInformation.InfrastructureModeSecurityKey = s;
+                            information.WiseWirelessInformation.InfrastructureModeSecurityKey = key;
                             information.WiseWirelessInformation.InfrastructureModeSecurityKeyLength = (byte) bytes;
-                            information.WiseWirelessInformation.InfrastructureModeSecurityType = 5;
+                            information.WiseWirelessInformation.InfrastructureModeSecurityType = (byte)WirelessSecurityType.Security_WPA2_Enterprise;
                         }
                     }
                 }
@@ -585,7 +584,7 @@ namespace Advantech.AdamForm
                     }
                     else if ((information.ModuleStatus[0] == 0) && ((information.ModuleStatus[1] & 1) == 0))
                     {
-                        for (index = 0; index < information.IP.Length; index++)
+                        for (int index = 0; index < information.IP.Length; index++)
                         {
                             information.ClientIP[index] = information.IP[index];
                         }
@@ -629,9 +628,8 @@ namespace Advantech.AdamForm
                 blnSendNetworkData = false;
                 this.frmPwd = new FormPassword(information.Password.Trim());
                 this.frmPwd.ShowDialog();
-                // The default PasswordResult value is the accepted case. The other named results
-                // only show a message.
-                if (this.frmPwd.LastResult == default(PasswordResult))
+                // PasswordOK is the accepted case. The other named results only show a message.
+                if (this.frmPwd.LastResult == PasswordResult.PasswordOK)
                 {
                     Cursor.Current = Cursors.WaitCursor;
                     // The && short-circuits, so WriteToFlash is only sent once the Network command
@@ -672,12 +670,12 @@ namespace Advantech.AdamForm
         private void ApplyApSetting()
         {
             AdamInformation information = new AdamInformation();
-            string strPwd = string.Empty;
-            string s = string.Empty;
+            string ssid = string.Empty;
+            string key = string.Empty;
             bool blnSendNetworkData = true;
             this.m_adamObject.CopyTo(ref information);
             // WirelessMode 2 selects AP mode, matching the code of the AP combo item.
-            information.WirelessMode = 2;
+            information.WirelessMode = (byte)WifiOperationModeType.Ap_Mode;
             if (this.lollipopToggleSsidHidden.Checked)
             {
                 information.WiseWirelessInformation.ApModeSSIDHiddenFlag = 1;
@@ -688,19 +686,19 @@ namespace Advantech.AdamForm
             }
             if (this.comboBoxCountryCode.SelectedIndex == 0)
             {
-                information.WirelessRegion = 0L;
+                information.WirelessRegion = (long)WirelessCountryCode.US;
             }
             else if (this.comboBoxCountryCode.SelectedIndex == 1)
             {
-                information.WirelessRegion = 1L;
+                information.WirelessRegion = (long)WirelessCountryCode.JP;
             }
             else
             {
-                information.WirelessRegion = 2L;
+                information.WirelessRegion = (long)WirelessCountryCode.EU;
             }
             information.WirelessChannel = byte.Parse(this.comboBoxOpChannel.Text.ToString().Trim());
-            strPwd = this.txtSsidOfAp.Text.ToString().Trim();
-            int bytes = Encoding.ASCII.GetBytes(strPwd).Length;
+            ssid = this.txtSsidOfAp.Text.ToString().Trim();
+            int bytes = Encoding.ASCII.GetBytes(ssid).Length;
             if ((bytes < 1) || (bytes > 0x20))
             {
                 UtClass.ShowMessage("INVALID NETWORK NAME", "The Network Name must be 1 to 32 characters long!", BtnType.BtnOk, this);
@@ -708,19 +706,19 @@ namespace Advantech.AdamForm
             }
             else
             {
-                information.WiseWirelessInformation.ApModeSSID = strPwd;
+                information.WiseWirelessInformation.ApModeSSID = ssid;
                 information.WiseWirelessInformation.ApModeSSIDLength = (byte) bytes;
             }
             if (blnSendNetworkData)
             {
                 if (this.comboBoxSecureType.SelectedIndex == 0)
                 {
-                    information.WiseWirelessInformation.ApModeSecurityType = 0;
+                    information.WiseWirelessInformation.ApModeSecurityType = (byte)WirelessSecurityType.Security_Open;
                 }
                 else if (this.comboBoxSecureType.SelectedIndex == 1)
                 {
-                    s = this.txtSecureKey.Text.ToString().Trim();
-                    bytes = Encoding.ASCII.GetBytes(s).Length;
+                    key = this.txtSecureKey.Text.ToString().Trim();
+                    bytes = Encoding.ASCII.GetBytes(key).Length;
                     if ((bytes < 8) || (bytes > 0x3f))
                     {
                         UtClass.ShowMessage("INVALID SECURITY KEY", "The Security Key must be 8 to 63 characters long!", BtnType.BtnOk, this);
@@ -728,16 +726,16 @@ namespace Advantech.AdamForm
                     }
                     else
                     {
-                        information.WiseWirelessInformation.ApModeSecurityKey = s;
+                        information.WiseWirelessInformation.ApModeSecurityKey = key;
                         information.WiseWirelessInformation.ApModeSecurityKeyLength = (byte) bytes;
-                        information.WiseWirelessInformation.ApModeSecurityType = 2;
+                        information.WiseWirelessInformation.ApModeSecurityType = (byte)WirelessSecurityType.Security_WPA_WPA2;
                     }
                 }
                 else
                 {
                     // The identity and length rules are those of infrastructure mode.
-                    s = this.txtEapID.Text.ToString().Trim();
-                    bytes = Encoding.ASCII.GetBytes(s).Length;
+                    key = this.txtEapID.Text.ToString().Trim();
+                    bytes = Encoding.ASCII.GetBytes(key).Length;
                     if ((bytes < 8) || (bytes > 0x20))
                     {
                         UtClass.ShowMessage("INVALID EAP Identity", "EAP Identity is 8~32 characters long!", BtnType.BtnOk, this);
@@ -746,8 +744,8 @@ namespace Advantech.AdamForm
                     else
                     {
                         // Stored as "identity:password", the same form SplitSecurityKey reads back.
-                        s = this.txtEapID.Text.ToString().Trim() + ":" + this.txtSecureKey.Text.ToString().Trim();
-                        bytes = Encoding.ASCII.GetBytes(s).Length;
+                        key = this.txtEapID.Text.ToString().Trim() + ":" + this.txtSecureKey.Text.ToString().Trim();
+                        bytes = Encoding.ASCII.GetBytes(key).Length;
                         if ((bytes < 8) || (bytes > 74))
                         {
                             UtClass.ShowMessage("Invalid Length", "Max length of EAP Identity is 32 characters. Total length of EAP Identity and Security Key can't be more than 74 characters!", BtnType.BtnOk, this);
@@ -755,9 +753,9 @@ namespace Advantech.AdamForm
                         }
                         else
                         {
-                            information.WiseWirelessInformation.ApModeSecurityKey = s;
+                            information.WiseWirelessInformation.ApModeSecurityKey = key;
                             information.WiseWirelessInformation.ApModeSecurityKeyLength = (byte) bytes;
-                            information.WiseWirelessInformation.ApModeSecurityType = 5;
+                            information.WiseWirelessInformation.ApModeSecurityType = (byte)WirelessSecurityType.Security_WPA2_Enterprise;
                         }
                     }
                 }
@@ -773,7 +771,7 @@ namespace Advantech.AdamForm
                 blnSendNetworkData = false;
                 this.frmPwd = new FormPassword(information.Password.Trim());
                 this.frmPwd.ShowDialog();
-                if (this.frmPwd.LastResult == default(PasswordResult))
+                if (this.frmPwd.LastResult == PasswordResult.PasswordOK)
                 {
                     Cursor.Current = Cursors.WaitCursor;
                     blnSendNetworkData = UtClass.SetAdamInformationEx(AdamInfoType.Network, this.m_iTimeout[2], information) && UtClass.SetAdamInformationEx(AdamInfoType.WriteToFlash, this.m_iTimeout[2], information);
@@ -850,18 +848,17 @@ namespace Advantech.AdamForm
 
         private bool IsValidIP(string i_szIP, ref AdamInformation adamObject)
         {
-            int index;
-            string[] strArray = i_szIP.Split(new char[] { '.' });
-            if (strArray.Length == 4)
+            string[] octets = i_szIP.Split(new char[] { '.' });
+            if (octets.Length == 4)
             {
-                for (index = 0; index < 4; index++)
+                for (int index = 0; index < 4; index++)
                 {
-                    if ((strArray[index].Length > 0) && (strArray[index].Length <= 3))
+                    if ((octets[index].Length > 0) && (octets[index].Length <= 3))
                     {
-                        if (int.TryParse(strArray[index], out int num2) && (num2 >= 0) && (num2 <= 0xff))
+                        if (int.TryParse(octets[index], out int octet) && (octet >= 0) && (octet <= 0xff))
                         {
-                            adamObject.IP[index] = Convert.ToByte(num2);
-                            adamObject.WiseWirelessInformation.InfrastructureModeIP[index] = Convert.ToByte(num2);
+                            adamObject.IP[index] = Convert.ToByte(octet);
+                            adamObject.WiseWirelessInformation.InfrastructureModeIP[index] = Convert.ToByte(octet);
                         }
                         else
                         {
@@ -887,36 +884,34 @@ namespace Advantech.AdamForm
 
         private bool IsValidSubnet(string i_szSubnet, ref AdamInformation adamObject)
         {
-            int index;
-            string[] strArray;
-            bool flag = false;
-            strArray = i_szSubnet.Split(new char[] { '.' });
-            if (strArray.Length == 4)
+            bool zeroBitSeen = false;
+            string[] octets = i_szSubnet.Split(new char[] { '.' });
+            if (octets.Length == 4)
             {
-                for (index = 0; index < 4; index++)
+                for (int index = 0; index < 4; index++)
                 {
-                    if ((strArray[index].Length > 0) && (strArray[index].Length <= 3))
+                    if ((octets[index].Length > 0) && (octets[index].Length <= 3))
                     {
-                        if (int.TryParse(strArray[index], out int num2) && (num2 >= 0) && (num2 <= 0xff))
+                        if (int.TryParse(octets[index], out int octet) && (octet >= 0) && (octet <= 0xff))
                         {
-                            if ((index == 3) && (num2 == 0xff))
+                            if ((index == 3) && (octet == 0xff))
                             {
                                 return false;
                             }
-                            adamObject.Subnet[index] = Convert.ToByte(num2);
-                            adamObject.WiseWirelessInformation.InfrastructureModeSubnet[index] = Convert.ToByte(num2);
+                            adamObject.Subnet[index] = Convert.ToByte(octet);
+                            adamObject.WiseWirelessInformation.InfrastructureModeSubnet[index] = Convert.ToByte(octet);
                             for (int i = 0; i < 8; i++)
                             {
-                                if (((num2 >> (7 - i)) & 1) > 0)
+                                if (((octet >> (7 - i)) & 1) > 0)
                                 {
-                                    if (flag)
+                                    if (zeroBitSeen)
                                     {
                                         return false;
                                     }
                                 }
                                 else
                                 {
-                                    flag = true;
+                                    zeroBitSeen = true;
                                 }
                             }
                         }
@@ -943,30 +938,30 @@ namespace Advantech.AdamForm
         /// </summary>
         private bool IsValidIPClass(string i_szIP, string i_szSubnet)
         {
-            byte[] buffer = new byte[4];
-            byte[] buffer2 = new byte[4];
-            string[] strArray = i_szIP.Split(new char[] { '.' });
-            string[] strArray2 = i_szSubnet.Split(new char[] { '.' });
-            if ((strArray.Length == 4) && (strArray2.Length == 4))
+            byte[] ipBytes = new byte[4];
+            byte[] maskBytes = new byte[4];
+            string[] ipOctets = i_szIP.Split(new char[] { '.' });
+            string[] maskOctets = i_szSubnet.Split(new char[] { '.' });
+            if ((ipOctets.Length == 4) && (maskOctets.Length == 4))
             {
                 for (int i = 0; i < 4; i++)
                 {
-                    if (((strArray[i].Length > 0) && (strArray[i].Length <= 3)) && ((strArray2[i].Length > 0) && (strArray2[i].Length <= 3)))
+                    if (((ipOctets[i].Length > 0) && (ipOctets[i].Length <= 3)) && ((maskOctets[i].Length > 0) && (maskOctets[i].Length <= 3)))
                     {
-                        int num2 = Convert.ToInt32(strArray[i]);
-                        if ((num2 >= 0) && (num2 <= 0xff))
+                        int octet = Convert.ToInt32(ipOctets[i]);
+                        if ((octet >= 0) && (octet <= 0xff))
                         {
-                            buffer[i] = (byte)num2;
+                            ipBytes[i] = (byte)octet;
                         }
                         else
                         {
                             UtClass.ShowMessage("INVALID IP ADDRESS", "The number of the IP Address must be 0~255.", BtnType.BtnOk, null);
                             return false;
                         }
-                        num2 = Convert.ToInt32(strArray2[i]);
-                        if ((num2 >= 0) && (num2 <= 0xff))
+                        octet = Convert.ToInt32(maskOctets[i]);
+                        if ((octet >= 0) && (octet <= 0xff))
                         {
-                            buffer2[i] = (byte)num2;
+                            maskBytes[i] = (byte)octet;
                         }
                         else
                         {
@@ -988,65 +983,65 @@ namespace Advantech.AdamForm
             }
             // Both addresses are packed with the first octet in the low byte. The mask uses the
             // same order, so the AND below compares matching bits whatever the order.
-            uint num3 = buffer[0];
-            num3 |= (uint)(buffer[1] << 8);
-            num3 |= (uint)(buffer[2] << 0x10);
-            num3 |= (uint)(buffer[3] << 0x18);
-            uint num4 = buffer2[0];
-            num4 |= (uint)(buffer2[1] << 8);
-            num4 |= (uint)(buffer2[2] << 0x10);
-            num4 |= (uint)(buffer2[3] << 0x18);
+            uint ip = ipBytes[0];
+            ip |= (uint)(ipBytes[1] << 8);
+            ip |= (uint)(ipBytes[2] << 0x10);
+            ip |= (uint)(ipBytes[3] << 0x18);
+            uint mask = maskBytes[0];
+            mask |= (uint)(maskBytes[1] << 8);
+            mask |= (uint)(maskBytes[2] << 0x10);
+            mask |= (uint)(maskBytes[3] << 0x18);
             // Each address class requires the leading mask octets shown in its message, for
             // example 255.255.255.X for 192 to 223. Mask octets are compared as text, so "255"
             // must be typed exactly. First octets 0 and 224 and above fall to the last branch.
-            if ((buffer[0] >= 1) && (buffer[0] <= 0x7e))
+            if ((ipBytes[0] >= 1) && (ipBytes[0] <= 0x7e))
             {
-                if (buffer[0] == 10)
+                if (ipBytes[0] == 10)
                 {
-                    if (strArray2[0] != "255")
+                    if (maskOctets[0] != "255")
                     {
                         UtClass.ShowMessage("INVALID IP ADDRESS", "IP Address : 10.0.0.0 ~ 10.255.255.255" + "\n" + "Subnet Mask should be : 255.X.X.X.", BtnType.BtnOk, null);
                         return false;
                     }
                 }
-                else if (strArray2[0] != "255")
+                else if (maskOctets[0] != "255")
                 {
                     UtClass.ShowMessage("INVALID IP ADDRESS", "IP Address : 1.0.0.0 ~ 126.255.255.255" + "\n" + "Subnet Mask should be : 255.X.X.X.", BtnType.BtnOk, null);
                     return false;
                 }
             }
-            else if (buffer[0] == 0x7f)
+            else if (ipBytes[0] == 0x7f)
             {
                 UtClass.ShowMessage("INVALID IP ADDRESS", "IP Address : 127.X.X.X reserved for loopback.", BtnType.BtnOk, null);
                 return false;
             }
-            else if ((buffer[0] >= 0x80) && (buffer[0] <= 0xbf))
+            else if ((ipBytes[0] >= 0x80) && (ipBytes[0] <= 0xbf))
             {
-                if ((buffer[0] == 0xac) && ((buffer[1] >= 0x10) && (buffer[1] <= 0x1f)))
+                if ((ipBytes[0] == 0xac) && ((ipBytes[1] >= 0x10) && (ipBytes[1] <= 0x1f)))
                 {
-                    if ((strArray2[0] != "255") || (strArray2[1] != "240"))
+                    if ((maskOctets[0] != "255") || (maskOctets[1] != "240"))
                     {
                         UtClass.ShowMessage("INVALID IP ADDRESS", "IP Address : 172.16.0.0 ~ 172.31.255.255" + "\n" + "Subnet Mask should be : 255.240.X.X.", BtnType.BtnOk, null);
                         return false;
                     }
                 }
-                else if ((strArray2[0] != "255") || (strArray2[1] != "255"))
+                else if ((maskOctets[0] != "255") || (maskOctets[1] != "255"))
                 {
                     UtClass.ShowMessage("INVALID IP ADDRESS", "IP Address : 128.0.0.0 ~ 191.255.255.255" + "\n" + "Subnet Mask should be : 255.255.X.X.", BtnType.BtnOk, null);
                     return false;
                 }
             }
-            else if ((buffer[0] >= 0xc0) && (buffer[0] <= 0xdf))
+            else if ((ipBytes[0] >= 0xc0) && (ipBytes[0] <= 0xdf))
             {
-                if ((buffer[0] == 0xc0) && (buffer[1] == 0xa8))
+                if ((ipBytes[0] == 0xc0) && (ipBytes[1] == 0xa8))
                 {
-                    if ((strArray2[0] != "255") || (strArray2[1] != "255"))
+                    if ((maskOctets[0] != "255") || (maskOctets[1] != "255"))
                     {
                         UtClass.ShowMessage("INVALID IP ADDRESS", "IP Address : 192.168.0.0 ~ 192.168.255.255" + "\n" + "Subnet Mask should be : 255.255.X.X.", BtnType.BtnOk, null);
                         return false;
                     }
                 }
-                else if (((strArray2[0] != "255") || (strArray2[1] != "255")) || (strArray2[2] != "255"))
+                else if (((maskOctets[0] != "255") || (maskOctets[1] != "255")) || (maskOctets[2] != "255"))
                 {
                     UtClass.ShowMessage("INVALID IP ADDRESS", "IP Address : 192.0.0.0 ~ 223.255.255.255" + "\n" + "Subnet Mask should be : 255.255.255.X.", BtnType.BtnOk, null);
                     return false;
@@ -1057,17 +1052,17 @@ namespace Advantech.AdamForm
                 UtClass.ShowMessage("INVALID IP ADDRESS", "The IP Address classification is invalid.", BtnType.BtnOk, null);
                 return false;
             }
-            if ((num3 & ~num4) == 0)
+            if ((ip & ~mask) == 0)
             {
                 UtClass.ShowMessage("INVALID ADDRESS", "The IP Address/Subnet Mask do not fit.", BtnType.BtnOk, null);
                 return false;
             }
-            if ((num3 & ~num4) == ~num4)
+            if ((ip & ~mask) == ~mask)
             {
                 UtClass.ShowMessage("INVALID ADDRESS", "The IP Address/Subnet Mask do not fit.", BtnType.BtnOk, null);
                 return false;
             }
-            if (((buffer[0] == 0xff) && (buffer[1] == 0xff)) && ((buffer[2] == 0xff) && (buffer[3] == 0xff)))
+            if (((ipBytes[0] == 0xff) && (ipBytes[1] == 0xff)) && ((ipBytes[2] == 0xff) && (ipBytes[3] == 0xff)))
             {
                 UtClass.ShowMessage("INVALID ADDRESS", "IP Address : 255.255.255.255 is reserved for broadcast.", BtnType.BtnOk, null);
                 return false;
@@ -1077,18 +1072,17 @@ namespace Advantech.AdamForm
 
         private bool IsValidGateway(string i_szGateway, ref AdamInformation adamObject)
         {
-            int index;
-            string[] strArray = i_szGateway.Split(new char[] { '.' });
-            if (strArray.Length == 4)
+            string[] octets = i_szGateway.Split(new char[] { '.' });
+            if (octets.Length == 4)
             {
-                for (index = 0; index < 4; index++)
+                for (int index = 0; index < 4; index++)
                 {
-                    if ((strArray[index].Length > 0) && (strArray[index].Length <= 3))
+                    if ((octets[index].Length > 0) && (octets[index].Length <= 3))
                     {
-                        if (int.TryParse(strArray[index], out int num2) && (num2 >= 0) && (num2 <= 0xff))
+                        if (int.TryParse(octets[index], out int octet) && (octet >= 0) && (octet <= 0xff))
                         {
-                            adamObject.Gateway[index] = Convert.ToByte(num2);
-                            adamObject.WiseWirelessInformation.InfrastructureModeGateway[index] = Convert.ToByte(num2);
+                            adamObject.Gateway[index] = Convert.ToByte(octet);
+                            adamObject.WiseWirelessInformation.InfrastructureModeGateway[index] = Convert.ToByte(octet);
                         }
                         else
                         {
@@ -1110,19 +1104,19 @@ namespace Advantech.AdamForm
 
         private bool IsValidPortNumber(string i_szPortNumber, ref AdamInformation adamObject)
         {
-            int num;
-            bool flag = false;
+            int port;
+            bool valid = false;
             if (i_szPortNumber != string.Empty)
             {
                 // MaxLength is 5, so the number cannot overflow. An empty string, or text that is
                 // not a number (pasted past the key filter), returns false.
-                if (int.TryParse(i_szPortNumber, out num) && (num >= 1) && (num <= 0xffff))
+                if (int.TryParse(i_szPortNumber, out port) && (port >= 1) && (port <= 0xffff))
                 {
-                    adamObject.PortNumber = num;
-                    flag = true;
+                    adamObject.PortNumber = port;
+                    valid = true;
                 }
             }
-            return flag;
+            return valid;
         }
 
         private void FormWiseUDPOther_Resize(object sender, EventArgs e)
