@@ -28,7 +28,7 @@ namespace Advantech.AdamForm
         private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.Label labelPortNum;
 
-		private EthernetMode m_EthernetMode = 0;
+		private EthernetMode m_EthernetMode = EthernetMode.Static;
 		private System.ComponentModel.IContainer components = null;
 		private System.Windows.Forms.TableLayoutPanel panelNetworkSettingInfo;
 		private System.Windows.Forms.Label label4;
