@@ -582,7 +582,7 @@ namespace Advantech.AdamForm
 			//Check IP format correct or not
 			string[] szSplit = i_szIP.Split(new Char[] { '.' });
 			int i;
-			int j;
+			int octet;
 
 			if(szSplit.Length == 4)
 			{
@@ -590,9 +590,9 @@ namespace Advantech.AdamForm
 				{
 					if(szSplit[i].Length > 0 && szSplit[i].Length <= 3)
 					{
-						if(Int32.TryParse(szSplit[i], out j) && j >= 0 && j <= 255)
+						if(Int32.TryParse(szSplit[i], out octet) && octet >= 0 && octet <= 255)
 						{
-							adamObject.IP[i] = Convert.ToByte(j);
+							adamObject.IP[i] = Convert.ToByte(octet);
 						}
 						else
 						{
@@ -624,7 +624,7 @@ namespace Advantech.AdamForm
 			//Check Subnet format correct or not
 			string[] szSplit = i_szSubnet.Split(new Char[] { '.' });
 			int i;
-			int j;
+			int octet;
 			int k;
 			bool isZero = false;
 
@@ -634,9 +634,9 @@ namespace Advantech.AdamForm
 				{
 					if(szSplit[i].Length > 0 && szSplit[i].Length <= 3)
 					{
-						if(Int32.TryParse(szSplit[i], out j) && j >= 0 && j <= 255)
+						if(Int32.TryParse(szSplit[i], out octet) && octet >= 0 && octet <= 255)
 						{
-							if(i == 3 && j == 255)
+							if(i == 3 && octet == 255)
 							{
 								return false;
 							}
@@ -644,12 +644,12 @@ namespace Advantech.AdamForm
 							// Octets are stored before the bit rule is checked, so a failing mask
 							// can leave some Subnet bytes changed; callers only pass a copied
 							// object that is dropped on failure.
-							adamObject.Subnet[i] = Convert.ToByte(j);
+							adamObject.Subnet[i] = Convert.ToByte(octet);
 
 							//We have to check Subnet rule.
 							for(k = 0; k < 8; k++)
 							{
-								if(((j >> (7 - k)) & 0x01) > 0)
+								if(((octet >> (7 - k)) & 0x01) > 0)
 								{
 									if(isZero)
 									{
@@ -688,7 +688,7 @@ namespace Advantech.AdamForm
 			//Check Gateway format correct or not
 			string[] szSplit = i_szGateway.Split(new Char[] { '.' });
 			int i;
-			int j;
+			int octet;
 
 			if(szSplit.Length == 4)
 			{
@@ -696,9 +696,9 @@ namespace Advantech.AdamForm
 				{
 					if(szSplit[i].Length > 0 && szSplit[i].Length <= 3)
 					{
-						if(Int32.TryParse(szSplit[i], out j) && j >= 0 && j <= 255)
+						if(Int32.TryParse(szSplit[i], out octet) && octet >= 0 && octet <= 255)
 						{
-							adamObject.Gateway[i] = Convert.ToByte(j);
+							adamObject.Gateway[i] = Convert.ToByte(octet);
 						}
 						else
 						{
