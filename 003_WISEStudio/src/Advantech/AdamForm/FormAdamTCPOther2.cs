@@ -1194,8 +1194,7 @@ namespace Advantech.AdamForm
 
 				//We have to disconnect at first before send Mac address to client
 				//New Mac will force client to disconnect the original module
-				byte[] byMac = new byte[6];
-				byMac = tempAdam.Mac;
+				byte[] byMac = tempAdam.Mac;
 				this.NetworkSettingChanged(byMac);
 
 				this.DialogResult = System.Windows.Forms.DialogResult.OK;
