@@ -1224,7 +1224,7 @@ namespace Advantech.AdamForm
 			//locate on, Status: [0] on [1] off
 			//locate off, Status: [1] off
 
-			if(this.btnLocateFun.Text.ToString().Contains("Enable"))
+			if(this.btnLocateFun.Text.Contains("Enable"))
 			{	
 				newAdamInfo.SetModuleControlCmd(byCmd1);
 
