@@ -626,7 +626,7 @@ namespace Advantech.AdamForm
 			int i;
 			int octet;
 			int k;
-			bool isZero = false;
+			bool zeroBitSeen = false;
 
 			if(szSplit.Length == 4)
 			{
@@ -651,16 +651,16 @@ namespace Advantech.AdamForm
 							{
 								if(((octet >> (7 - k)) & 0x01) > 0)
 								{
-									if(isZero)
+									if(zeroBitSeen)
 									{
 										return false;
 									}
 								}
 								else
 								{
-									// isZero is never reset between octets; that is what makes the
+									// zeroBitSeen is never reset between octets; that is what makes the
 									// rule span the whole mask rather than each byte alone.
-									isZero = true;
+									zeroBitSeen = true;
 								}
 							}
 						}
