@@ -813,7 +813,7 @@ namespace Advantech.AdamForm
 		//Usage: Modify 5000 series
 		private void btnApplyNetwork_Click(object sender, System.EventArgs e)
 		{
-			Advantech.Adam.AdamInformation tempAdam =
+			Advantech.Adam.AdamInformation cachedAdam =
 				(Advantech.Adam.AdamInformation)this.adamList[this.m_iIndex];
 			Advantech.Adam.AdamInformation newAdamInfo =
 				new Advantech.Adam.AdamInformation();
@@ -821,7 +821,7 @@ namespace Advantech.AdamForm
 			String szConnectingIP;
 			bool isAllValid = true;
 
-			tempAdam.CopyTo(ref newAdamInfo);
+			cachedAdam.CopyTo(ref newAdamInfo);
 
 			//Backup IP before clients connect
 			szConnectingIP = this.txtIPAddress.Text;
@@ -891,13 +891,13 @@ namespace Advantech.AdamForm
 						UtClass.ShowMessage("NETWORK SETTING DONE", "Please change module mode and refresh device list.", BtnType.BtnOk);
 
 						//We have to send "Reconnect"/"NetworkSettingChanged"
-						if(newAdamInfo.IP[0] != tempAdam.IP[0] ||
-							newAdamInfo.IP[1] != tempAdam.IP[1] ||
-							newAdamInfo.IP[2] != tempAdam.IP[2] ||
-							newAdamInfo.IP[3] != tempAdam.IP[3])
+						if(newAdamInfo.IP[0] != cachedAdam.IP[0] ||
+							newAdamInfo.IP[1] != cachedAdam.IP[1] ||
+							newAdamInfo.IP[2] != cachedAdam.IP[2] ||
+							newAdamInfo.IP[3] != cachedAdam.IP[3])
 						{
 							//[Important]This case IP is changed, we let user refresh by himself
-							newAdamInfo.CopyTo(ref tempAdam);
+							newAdamInfo.CopyTo(ref cachedAdam);
 
 							// The series type is read before Disconnect so the reconnect uses the
 							// same type. The search page opens this form with no link (null).
@@ -951,13 +951,13 @@ namespace Advantech.AdamForm
 		private void btnApplyNetwork2_Click(object sender, System.EventArgs e)
 		{
 			int i;
-			Advantech.Adam.AdamInformation tempAdam =
+			Advantech.Adam.AdamInformation cachedAdam =
 				(Advantech.Adam.AdamInformation)this.adamList[this.m_iIndex];
 			Advantech.Adam.AdamInformation newAdamInfo =
 				new Advantech.Adam.AdamInformation();
 			bool isAllValid = true;
 
-			tempAdam.CopyTo(ref newAdamInfo);
+			cachedAdam.CopyTo(ref newAdamInfo);
 
 			if(this.IsValidIP(this.txtIPAddress.Text, ref newAdamInfo) == false)
 			{
@@ -1057,12 +1057,12 @@ namespace Advantech.AdamForm
 						UtClass.ShowMessage("NETWORK SETTING DONE", "Please wait for a while, then press OK.", BtnType.BtnOk);
 
 						//We have to send "NetworkSettingChanged"
-						if(newAdamInfo.IP[0] != tempAdam.IP[0] ||
-							newAdamInfo.IP[1] != tempAdam.IP[1] ||
-							newAdamInfo.IP[2] != tempAdam.IP[2] ||
-							newAdamInfo.IP[3] != tempAdam.IP[3])
+						if(newAdamInfo.IP[0] != cachedAdam.IP[0] ||
+							newAdamInfo.IP[1] != cachedAdam.IP[1] ||
+							newAdamInfo.IP[2] != cachedAdam.IP[2] ||
+							newAdamInfo.IP[3] != cachedAdam.IP[3])
 						{
-							newAdamInfo.CopyTo(ref tempAdam);
+							newAdamInfo.CopyTo(ref cachedAdam);
 						}
 						else
 						{
@@ -1078,7 +1078,7 @@ namespace Advantech.AdamForm
 							}
 							else
 							{
-								newAdamInfo.CopyTo(ref tempAdam);
+								newAdamInfo.CopyTo(ref cachedAdam);
 							}
 						}
 					}
@@ -1173,13 +1173,13 @@ namespace Advantech.AdamForm
 		private void btnResetPasswordFun_Click(object sender, System.EventArgs e)
 		{
 			byte[] byCmd = new byte[] { 0x00, 0x00 };
-			Advantech.Adam.AdamInformation tempAdam =
+			Advantech.Adam.AdamInformation cachedAdam =
 				(Advantech.Adam.AdamInformation)this.adamList[this.m_iIndex];
 
 			Advantech.Adam.AdamInformation newAdamInfo =
 				new Advantech.Adam.AdamInformation();
 
-			tempAdam.CopyTo(ref newAdamInfo);
+			cachedAdam.CopyTo(ref newAdamInfo);
 			newAdamInfo.SetModuleControlCmd(byCmd);
 
 			// Command bytes {0,0} go with RestoreFactDefault. Listeners get the MAC of the cached
@@ -1194,7 +1194,7 @@ namespace Advantech.AdamForm
 
 				//We have to disconnect at first before send Mac address to client
 				//New Mac will force client to disconnect the original module
-				byte[] byMac = tempAdam.Mac;
+				byte[] byMac = cachedAdam.Mac;
 				this.NetworkSettingChanged(byMac);
 
 				this.DialogResult = System.Windows.Forms.DialogResult.OK;
@@ -1211,13 +1211,13 @@ namespace Advantech.AdamForm
 		{
 			byte[] byCmd1 = new byte[] { 0x00, 0x01 };
 			byte[] byCmd2 = new byte[] { 0x00, 0x00 };
-			Advantech.Adam.AdamInformation tempAdam =
+			Advantech.Adam.AdamInformation cachedAdam =
 				(Advantech.Adam.AdamInformation)this.adamList[this.m_iIndex];
 			
 			Advantech.Adam.AdamInformation newAdamInfo =
 				new Advantech.Adam.AdamInformation();
 
-			tempAdam.CopyTo(ref newAdamInfo);
+			cachedAdam.CopyTo(ref newAdamInfo);
 
 			//Only for 6000 series
 
