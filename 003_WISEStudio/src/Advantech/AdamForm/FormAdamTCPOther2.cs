@@ -28,7 +28,7 @@ namespace Advantech.AdamForm
         private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.Label labelPortNum;
 
-		private EthernetMode m_EthernetMode = 0;
+		private EthernetMode m_EthernetMode = EthernetMode.Static;
 		private System.ComponentModel.IContainer components = null;
 		private System.Windows.Forms.TableLayoutPanel panelNetworkSettingInfo;
 		private System.Windows.Forms.Label label4;
@@ -582,7 +582,7 @@ namespace Advantech.AdamForm
 			//Check IP format correct or not
 			string[] szSplit = i_szIP.Split(new Char[] { '.' });
 			int i;
-			int j;
+			int octet;
 
 			if(szSplit.Length == 4)
 			{
@@ -590,9 +590,9 @@ namespace Advantech.AdamForm
 				{
 					if(szSplit[i].Length > 0 && szSplit[i].Length <= 3)
 					{
-						if(Int32.TryParse(szSplit[i], out j) && j >= 0 && j <= 255)
+						if(Int32.TryParse(szSplit[i], out octet) && octet >= 0 && octet <= 255)
 						{
-							adamObject.IP[i] = Convert.ToByte(j);
+							adamObject.IP[i] = Convert.ToByte(octet);
 						}
 						else
 						{
@@ -624,9 +624,9 @@ namespace Advantech.AdamForm
 			//Check Subnet format correct or not
 			string[] szSplit = i_szSubnet.Split(new Char[] { '.' });
 			int i;
-			int j;
+			int octet;
 			int k;
-			bool isZero = false;
+			bool zeroBitSeen = false;
 
 			if(szSplit.Length == 4)
 			{
@@ -634,9 +634,9 @@ namespace Advantech.AdamForm
 				{
 					if(szSplit[i].Length > 0 && szSplit[i].Length <= 3)
 					{
-						if(Int32.TryParse(szSplit[i], out j) && j >= 0 && j <= 255)
+						if(Int32.TryParse(szSplit[i], out octet) && octet >= 0 && octet <= 255)
 						{
-							if(i == 3 && j == 255)
+							if(i == 3 && octet == 255)
 							{
 								return false;
 							}
@@ -644,23 +644,23 @@ namespace Advantech.AdamForm
 							// Octets are stored before the bit rule is checked, so a failing mask
 							// can leave some Subnet bytes changed; callers only pass a copied
 							// object that is dropped on failure.
-							adamObject.Subnet[i] = Convert.ToByte(j);
+							adamObject.Subnet[i] = Convert.ToByte(octet);
 
 							//We have to check Subnet rule.
 							for(k = 0; k < 8; k++)
 							{
-								if(((j >> (7 - k)) & 0x01) > 0)
+								if(((octet >> (7 - k)) & 0x01) > 0)
 								{
-									if(isZero)
+									if(zeroBitSeen)
 									{
 										return false;
 									}
 								}
 								else
 								{
-									// isZero is never reset between octets; that is what makes the
+									// zeroBitSeen is never reset between octets; that is what makes the
 									// rule span the whole mask rather than each byte alone.
-									isZero = true;
+									zeroBitSeen = true;
 								}
 							}
 						}
@@ -688,7 +688,7 @@ namespace Advantech.AdamForm
 			//Check Gateway format correct or not
 			string[] szSplit = i_szGateway.Split(new Char[] { '.' });
 			int i;
-			int j;
+			int octet;
 
 			if(szSplit.Length == 4)
 			{
@@ -696,9 +696,9 @@ namespace Advantech.AdamForm
 				{
 					if(szSplit[i].Length > 0 && szSplit[i].Length <= 3)
 					{
-						if(Int32.TryParse(szSplit[i], out j) && j >= 0 && j <= 255)
+						if(Int32.TryParse(szSplit[i], out octet) && octet >= 0 && octet <= 255)
 						{
-							adamObject.Gateway[i] = Convert.ToByte(j);
+							adamObject.Gateway[i] = Convert.ToByte(octet);
 						}
 						else
 						{
@@ -813,7 +813,7 @@ namespace Advantech.AdamForm
 		//Usage: Modify 5000 series
 		private void btnApplyNetwork_Click(object sender, System.EventArgs e)
 		{
-			Advantech.Adam.AdamInformation tempAdam =
+			Advantech.Adam.AdamInformation cachedAdam =
 				(Advantech.Adam.AdamInformation)this.adamList[this.m_iIndex];
 			Advantech.Adam.AdamInformation newAdamInfo =
 				new Advantech.Adam.AdamInformation();
@@ -821,7 +821,7 @@ namespace Advantech.AdamForm
 			String szConnectingIP;
 			bool isAllValid = true;
 
-			tempAdam.CopyTo(ref newAdamInfo);
+			cachedAdam.CopyTo(ref newAdamInfo);
 
 			//Backup IP before clients connect
 			szConnectingIP = this.txtIPAddress.Text;
@@ -891,13 +891,13 @@ namespace Advantech.AdamForm
 						UtClass.ShowMessage("NETWORK SETTING DONE", "Please change module mode and refresh device list.", BtnType.BtnOk);
 
 						//We have to send "Reconnect"/"NetworkSettingChanged"
-						if(newAdamInfo.IP[0] != tempAdam.IP[0] ||
-							newAdamInfo.IP[1] != tempAdam.IP[1] ||
-							newAdamInfo.IP[2] != tempAdam.IP[2] ||
-							newAdamInfo.IP[3] != tempAdam.IP[3])
+						if(newAdamInfo.IP[0] != cachedAdam.IP[0] ||
+							newAdamInfo.IP[1] != cachedAdam.IP[1] ||
+							newAdamInfo.IP[2] != cachedAdam.IP[2] ||
+							newAdamInfo.IP[3] != cachedAdam.IP[3])
 						{
 							//[Important]This case IP is changed, we let user refresh by himself
-							newAdamInfo.CopyTo(ref tempAdam);
+							newAdamInfo.CopyTo(ref cachedAdam);
 
 							// The series type is read before Disconnect so the reconnect uses the
 							// same type. The search page opens this form with no link (null).
@@ -951,13 +951,13 @@ namespace Advantech.AdamForm
 		private void btnApplyNetwork2_Click(object sender, System.EventArgs e)
 		{
 			int i;
-			Advantech.Adam.AdamInformation tempAdam =
+			Advantech.Adam.AdamInformation cachedAdam =
 				(Advantech.Adam.AdamInformation)this.adamList[this.m_iIndex];
 			Advantech.Adam.AdamInformation newAdamInfo =
 				new Advantech.Adam.AdamInformation();
 			bool isAllValid = true;
 
-			tempAdam.CopyTo(ref newAdamInfo);
+			cachedAdam.CopyTo(ref newAdamInfo);
 
 			if(this.IsValidIP(this.txtIPAddress.Text, ref newAdamInfo) == false)
 			{
@@ -1057,12 +1057,12 @@ namespace Advantech.AdamForm
 						UtClass.ShowMessage("NETWORK SETTING DONE", "Please wait for a while, then press OK.", BtnType.BtnOk);
 
 						//We have to send "NetworkSettingChanged"
-						if(newAdamInfo.IP[0] != tempAdam.IP[0] ||
-							newAdamInfo.IP[1] != tempAdam.IP[1] ||
-							newAdamInfo.IP[2] != tempAdam.IP[2] ||
-							newAdamInfo.IP[3] != tempAdam.IP[3])
+						if(newAdamInfo.IP[0] != cachedAdam.IP[0] ||
+							newAdamInfo.IP[1] != cachedAdam.IP[1] ||
+							newAdamInfo.IP[2] != cachedAdam.IP[2] ||
+							newAdamInfo.IP[3] != cachedAdam.IP[3])
 						{
-							newAdamInfo.CopyTo(ref tempAdam);
+							newAdamInfo.CopyTo(ref cachedAdam);
 						}
 						else
 						{
@@ -1078,7 +1078,7 @@ namespace Advantech.AdamForm
 							}
 							else
 							{
-								newAdamInfo.CopyTo(ref tempAdam);
+								newAdamInfo.CopyTo(ref cachedAdam);
 							}
 						}
 					}
@@ -1173,13 +1173,13 @@ namespace Advantech.AdamForm
 		private void btnResetPasswordFun_Click(object sender, System.EventArgs e)
 		{
 			byte[] byCmd = new byte[] { 0x00, 0x00 };
-			Advantech.Adam.AdamInformation tempAdam =
+			Advantech.Adam.AdamInformation cachedAdam =
 				(Advantech.Adam.AdamInformation)this.adamList[this.m_iIndex];
 
 			Advantech.Adam.AdamInformation newAdamInfo =
 				new Advantech.Adam.AdamInformation();
 
-			tempAdam.CopyTo(ref newAdamInfo);
+			cachedAdam.CopyTo(ref newAdamInfo);
 			newAdamInfo.SetModuleControlCmd(byCmd);
 
 			// Command bytes {0,0} go with RestoreFactDefault. Listeners get the MAC of the cached
@@ -1194,8 +1194,7 @@ namespace Advantech.AdamForm
 
 				//We have to disconnect at first before send Mac address to client
 				//New Mac will force client to disconnect the original module
-				byte[] byMac = new byte[6];
-				byMac = tempAdam.Mac;
+				byte[] byMac = cachedAdam.Mac;
 				this.NetworkSettingChanged(byMac);
 
 				this.DialogResult = System.Windows.Forms.DialogResult.OK;
@@ -1212,20 +1211,20 @@ namespace Advantech.AdamForm
 		{
 			byte[] byCmd1 = new byte[] { 0x00, 0x01 };
 			byte[] byCmd2 = new byte[] { 0x00, 0x00 };
-			Advantech.Adam.AdamInformation tempAdam =
+			Advantech.Adam.AdamInformation cachedAdam =
 				(Advantech.Adam.AdamInformation)this.adamList[this.m_iIndex];
 			
 			Advantech.Adam.AdamInformation newAdamInfo =
 				new Advantech.Adam.AdamInformation();
 
-			tempAdam.CopyTo(ref newAdamInfo);
+			cachedAdam.CopyTo(ref newAdamInfo);
 
 			//Only for 6000 series
 
 			//locate on, Status: [0] on [1] off
 			//locate off, Status: [1] off
 
-			if(this.btnLocateFun.Text.ToString().Contains("Enable"))
+			if(this.btnLocateFun.Text.Contains("Enable"))
 			{	
 				newAdamInfo.SetModuleControlCmd(byCmd1);
 
