@@ -99,15 +99,13 @@ namespace WISEStudio
 
         private void btnChangeMode_Click(object sender, EventArgs e)
         {
-            int ModbusAddr = m_ModbusAddr;
-
             if (m_bComOpened || m_adamCom.OpenComPort())
             {
                 // Polling stops before the write so no tick uses the port during it; the port is
                 // then closed and the module is reconnected through Connect.
                 timerQuery.Enabled = false;
 
-                if (m_adamCom.Modbus(ModbusAddr).PresetSingleReg(5501, 21930))
+                if (m_adamCom.Modbus(m_ModbusAddr).PresetSingleReg(5501, 21930))
                 {
                     UtClass.ShowModalDialog("Setting OK", "Please press Connect button to connect to module.", BtnType.BtnOk, this);
                 }
@@ -173,14 +171,13 @@ namespace WISEStudio
         private void timerQuery_Tick(object sender, EventArgs e)
         {
             int startAddress = 1;
-            int num = this.m_channelNumber;
             try
             {
                 int[] refsValue;
-                // Reads num * 2 = 16 holding registers from address 1, two per channel.
-                if (m_adamCom.Modbus(this.m_ModbusAddr).ReadHoldingRegs(startAddress, num * 2, out refsValue))
+                // Reads m_channelNumber * 2 = 16 holding registers from address 1, two per channel.
+                if (m_adamCom.Modbus(this.m_ModbusAddr).ReadHoldingRegs(startAddress, m_channelNumber * 2, out refsValue))
                 {
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < m_channelNumber; i++)
                     {
                         // Each channel is a low register followed by its high register; [0x5678,
                         // 0x1234] is shown as 0x12345678. The rows must already exist, which
