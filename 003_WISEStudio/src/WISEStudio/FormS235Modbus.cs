@@ -242,15 +242,15 @@ namespace WISEStudio
             try
             {
                 Modbus.ReadFileSubRequest[] read = new Modbus.ReadFileSubRequest[1];
-                byte[] access;
+                byte[] lengthReply;
                 List<byte> dataList = new List<byte>();
 
                 // read fileLength
-                Modbus.ReadFileSubRequest temp = new Modbus.ReadFileSubRequest();
-                temp.FileNumber = 0x02;
-                temp.RecordLength = 2;
-                read[0] = temp;
-                if (!m_adamCom.Modbus(m_ModbusAddr).ReadFileRecord(read, out access))
+                Modbus.ReadFileSubRequest lengthRequest = new Modbus.ReadFileSubRequest();
+                lengthRequest.FileNumber = 0x02;
+                lengthRequest.RecordLength = 2;
+                read[0] = lengthRequest;
+                if (!m_adamCom.Modbus(m_ModbusAddr).ReadFileRecord(read, out lengthReply))
                 {
                     throw new Exception("Get File Length Failed. Modbus : "
                         + m_adamCom.Modbus(m_ModbusAddr).LastError.ToString());
@@ -258,7 +258,7 @@ namespace WISEStudio
                 // The length arrives after a two-byte sub-response header as two registers, low
                 // word first, each big-endian: bytes [h, h, 0x01, 0x09, 0x00, 0x00] give 265.
                 // Import writes it in this order.
-                fileLength = (access[4] << 24) | (access[5] << 16) | (access[2] << 8) | (access[3]);
+                fileLength = (lengthReply[4] << 24) | (lengthReply[5] << 16) | (lengthReply[2] << 8) | (lengthReply[3]);
                 // Registers hold two bytes, so the byte count is rounded up: 265 bytes need 133
                 // registers.
                 dataLength = (fileLength + 1) >> 1;
@@ -336,10 +336,10 @@ namespace WISEStudio
             if(DialogResult.OK != openFileDialog.ShowDialog())
                 return;
 
-            ushort start_file_number = 0;
+            ushort recordNumber = 0;
             // 0x70 is 112 registers (224 bytes) per write, fewer than the 124 the export reads per
             // record.
-            ushort records = 0x70;
+            ushort recordLength = 0x70;
             try
             {
                 byte[] cfg = System.IO.File.ReadAllBytes(openFileDialog.FileName);
@@ -347,42 +347,42 @@ namespace WISEStudio
 
                 byte[] cfg_size_byte = BitConverter.GetBytes(cfg.Length);
 
-                Modbus.WriteFileSubRequest temp = new Modbus.WriteFileSubRequest();
-                temp.FileNumber = 2;
-                temp.RecordNumber = 0;
-                temp.RecordLength = 2;
+                Modbus.WriteFileSubRequest lengthRequest = new Modbus.WriteFileSubRequest();
+                lengthRequest.FileNumber = 2;
+                lengthRequest.RecordNumber = 0;
+                lengthRequest.RecordLength = 2;
                 // Same layout the export decodes. BitConverter is little-endian here, so 265
                 // (bytes 09 01 00 00) is sent as 01 09 00 00.
-                temp.RecordData = new byte[4] { cfg_size_byte[1], cfg_size_byte[0], cfg_size_byte[3], cfg_size_byte[2] };
-                write[0] = temp;
+                lengthRequest.RecordData = new byte[4] { cfg_size_byte[1], cfg_size_byte[0], cfg_size_byte[3], cfg_size_byte[2] };
+                write[0] = lengthRequest;
                 if (!m_adamCom.Modbus(m_ModbusAddr).WriteFileRecord(write))
                 {
                     throw new Exception("Modbus Error : " + m_adamCom.Modbus(m_ModbusAddr).LastError.ToString());
                 }
 
                 int leftCfgLength = (cfg.Length + 1) >> 1;
-                ushort trimFour = 0;
+                ushort paddingBytes = 0;
 
-                for (; leftCfgLength > 0; start_file_number += 1, leftCfgLength -= records)
+                for (; leftCfgLength > 0; recordNumber += 1, leftCfgLength -= recordLength)
                 {
                     Modbus.WriteFileSubRequest req = new Modbus.WriteFileSubRequest();
                     req.FileNumber = 1;
-                    req.RecordNumber = (ushort)(start_file_number * records);                    
-                    req.RecordLength = records;
+                    req.RecordNumber = (ushort)(recordNumber * recordLength);                    
+                    req.RecordLength = recordLength;
 
-                    if (leftCfgLength <= records)
+                    if (leftCfgLength <= recordLength)
                     {                        
                         req.RecordLength = (ushort)leftCfgLength;
                         // For an odd file the last chunk copies one byte fewer, so its final
                         // register ends in a zero padding byte. Only the last pass has 112
-                        // registers or fewer left, so only it sets trimFour.
-                        trimFour = (byte)((cfg.Length & 0x1) == 1 ? 1 : 0);
+                        // registers or fewer left, so only it sets paddingBytes.
+                        paddingBytes = (byte)((cfg.Length & 0x1) == 1 ? 1 : 0);
                     }
 
                     req.RecordData = new byte[(req.RecordLength * 2)];
                     // RecordNumber is a register offset; doubling it gives the byte offset into
                     // cfg.
-                    Array.Copy(cfg, req.RecordNumber * 2, req.RecordData, 0, (req.RecordLength * 2) - trimFour);
+                    Array.Copy(cfg, req.RecordNumber * 2, req.RecordData, 0, (req.RecordLength * 2) - paddingBytes);
                     write[0] = req;
 
                     if (!m_adamCom.Modbus(m_ModbusAddr).WriteFileRecord(write))
