@@ -555,7 +555,7 @@ namespace Advantech.AdamForm
             int nSerialPortAmount = 0;
             System.Collections.ArrayList arSerial = new System.Collections.ArrayList();
 
-            int count;
+            int selectorWidth;
             int i;
             try
             {
@@ -574,19 +574,19 @@ namespace Advantech.AdamForm
                             strDeviceID = strDeviceID.Replace("(", null);
                             strDeviceID = strDeviceID.Replace(")", null);
                             strDeviceID = strDeviceID.Replace("COM", null);
-                            SerialPortInfom comInfo1;
-                            string s = serial["PNPDeviceID"]?.ToString();
-                            comInfo1 = new SerialPortInfom();
+                            SerialPortInfom comInfo;
+                            string pnpDeviceId = serial["PNPDeviceID"]?.ToString();
+                            comInfo = new SerialPortInfom();
 
                             // A PNP id containing "USB" marks a virtual port. Its tab is labelled
                             // "(VCOM)" and counted as wider.
-                            if (s.IndexOf("USB") > -1)
+                            if (pnpDeviceId.IndexOf("USB") > -1)
                             {
-                                comInfo1.bIsUsb = true;
+                                comInfo.bIsUsb = true;
                             }
                             else
                             {
-                                comInfo1.bIsUsb = false;
+                                comInfo.bIsUsb = false;
                             }
                             // A failed parse or a duplicate key skips only this port; the loop
                             // goes on.
@@ -594,9 +594,9 @@ namespace Advantech.AdamForm
                             {
                                 arSerial.Add(int.Parse(strDeviceID));
 
-                                comInfo1.comIndex = int.Parse(strDeviceID);
-                                comInfo1.comName = strCom;
-                                serialPortInfo.Add(strDeviceID, comInfo1);
+                                comInfo.comIndex = int.Parse(strDeviceID);
+                                comInfo.comName = strCom;
+                                serialPortInfo.Add(strDeviceID, comInfo);
                                 nSerialPortAmount++;
 
                             }
@@ -612,25 +612,23 @@ namespace Advantech.AdamForm
                 }
 
                 string[] ports = SerialPort.GetPortNames();
-                count = 65;
+                selectorWidth = 65;
 
                 foreach (string port in ports)
                 {
-                    string strDeviceID;
                     try
                     {
-                        SerialPortInfom comInfo2 = new SerialPortInfom();
-                        strDeviceID = port;
-                        i = int.Parse(strDeviceID.Replace("COM", null));
+                        SerialPortInfom comInfo = new SerialPortInfom();
+                        int portNumber = int.Parse(port.Replace("COM", null));
                         // arSerial already holds the WMI numbers, so a port found by both sources
                         // gets one tab.
-                        if (arSerial.IndexOf(i) == -1)
+                        if (arSerial.IndexOf(portNumber) == -1)
                         {
-                            arSerial.Add(i);
-                            comInfo2.comIndex = i;
-                            comInfo2.comName = strDeviceID;
-                            comInfo2.bIsUsb = false;
-                            serialPortInfo.Add(i.ToString(), comInfo2);
+                            arSerial.Add(portNumber);
+                            comInfo.comIndex = portNumber;
+                            comInfo.comName = port;
+                            comInfo.bIsUsb = false;
+                            serialPortInfo.Add(portNumber.ToString(), comInfo);
                             nSerialPortAmount++;
                         }
                     }
@@ -663,11 +661,11 @@ namespace Advantech.AdamForm
                         serialInfom = (SerialPortInfom)serialPortInfo[strCom];
                         if (serialInfom.bIsUsb == true)
                         {
-                            count += 150;
+                            selectorWidth += 150;
                         }
                         else
                         {
-                            count += 90;
+                            selectorWidth += 90;
                         }
                         // The first port reuses the designer's tab; later ports add new tabs.
                         if (i == 0)
@@ -702,8 +700,8 @@ namespace Advantech.AdamForm
                 }
                 // Selector width is 65, plus 150 per USB port and 90 per other port, plus 215. For
                 // example, one USB port and two plain ports give 65 + 150 + 180 + 215 = 610.
-                count += 215;
-                SerialSelector.Width = count;
+                selectorWidth += 215;
+                SerialSelector.Width = selectorWidth;
             }
             catch
             {
