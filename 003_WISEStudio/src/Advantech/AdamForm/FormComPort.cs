@@ -827,7 +827,7 @@ namespace Advantech.AdamForm
                 btnConnect.Text = "Connect";
                 btnConnect.TextAlign = ContentAlignment.MiddleCenter;
 
-                foreach (Control c in ItemTabControl.TabPages[0].Controls)
+                foreach (Control c in ItemTabControl.TabPages[(int)ComTab.WebUtility].Controls)
                 {
                     Form f = (c as Form);
                     if (f.Name != "FormLTEHtml")
@@ -865,7 +865,7 @@ namespace Advantech.AdamForm
             // A Form must not be top-level to be added as a child control.
             LTEUtility.TopLevel = false;
 
-            ItemTabControl.TabPages[0].Controls.Add(LTEUtility);
+            ItemTabControl.TabPages[(int)ComTab.WebUtility].Controls.Add(LTEUtility);
             LTEUtility.Show();
 
             bVComFormReady = true;
@@ -908,7 +908,7 @@ namespace Advantech.AdamForm
         {
             // Does nothing while ComIdx is 0 or negative.
             if (ComIdx <= 0) return;
-            foreach (Control c in ItemTabControl.TabPages[0].Controls)
+            foreach (Control c in ItemTabControl.TabPages[(int)ComTab.WebUtility].Controls)
             {
                 Form f = (c as Form);
                 if (f.Name != "FormLTEHtml")
@@ -940,7 +940,7 @@ namespace Advantech.AdamForm
             if (LTEUtility != null) LTEUtility.CloseVComPort();
             if (m_frmS235 != null && !m_frmS235.IsDisposed)
                 m_frmS235.CloseComPort();
-            ItemTabControl.TabPages[0].Controls.Clear();
+            ItemTabControl.TabPages[(int)ComTab.WebUtility].Controls.Clear();
 
             m_serialDeviceList.Clear();
             panelDeviceList.Controls.Clear();
@@ -999,7 +999,7 @@ namespace Advantech.AdamForm
                 i_ComIndex = (int)this.SerialTabControl.TabPages[SerialTabControl.SelectedIndex].Tag;
                 i_address = int.Parse((string)btn.Tag);
 
-                ItemTabControl.TabPages[0].Controls.Clear();
+                ItemTabControl.TabPages[(int)ComTab.WebUtility].Controls.Clear();
 
 
 
@@ -1011,8 +1011,8 @@ namespace Advantech.AdamForm
                 }
 
 
-                ItemTabControl.TabPages[0].Controls.Clear();
-                ItemTabControl.TabPages[0].Controls.Add(m_frmS235);
+                ItemTabControl.TabPages[(int)ComTab.WebUtility].Controls.Clear();
+                ItemTabControl.TabPages[(int)ComTab.WebUtility].Controls.Add(m_frmS235);
                 m_frmS235.Show();
                 m_frmS235.StartModbusQuery(i_address);
             }
@@ -1102,7 +1102,7 @@ namespace Advantech.AdamForm
             if (LTEUtility != null) LTEUtility.CloseVComPort();
             if (m_frmS235 != null && !m_frmS235.IsDisposed)
                 m_frmS235.CloseComPort();
-            ItemTabControl.TabPages[0].Controls.Clear();
+            ItemTabControl.TabPages[(int)ComTab.WebUtility].Controls.Clear();
 
             m_serialDeviceList.Clear();
             panelDeviceList.Controls.Clear();
@@ -1155,7 +1155,7 @@ namespace Advantech.AdamForm
                 i_ComIndex = (int)this.SerialTabControl.TabPages[SerialTabControl.SelectedIndex].Tag;
                 i_address = int.Parse((string)btn.Tag);
 
-                foreach (Control c in ItemTabControl.TabPages[0].Controls)
+                foreach (Control c in ItemTabControl.TabPages[(int)ComTab.WebUtility].Controls)
                 {
                     Form f = (c as Form);
                     if (f.Name != "FormLTEHtml")
