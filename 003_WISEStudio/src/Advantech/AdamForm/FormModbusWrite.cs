@@ -21,7 +21,7 @@ namespace Advantech.AdamForm
         private Label label15;
         private Label label1;
         private Container components;
-        private Timer m_timer1;
+        private Timer m_pollTimer;
         private int m_iType;
         private AdamCom adamCom;
         private Panel panel1;
@@ -53,7 +53,7 @@ namespace Advantech.AdamForm
         public FormModbusWrite(ref Timer i_timer, ref AdamCom adamCom, int i_iType, int i_iSlave, int i_iAddr, int i_iVal)
         {
             InitializeComponent();
-            m_timer1 = i_timer;
+            m_pollTimer = i_timer;
             this.adamCom = adamCom;
             adamModbus = null;
             m_iType = i_iType;
@@ -98,7 +98,7 @@ namespace Advantech.AdamForm
             materialSkinManager.AddFormToManage(this);
             // Reapplies the current size after the skin manager has taken over the form.
             SetSize(Width, Height);
-            m_timer1 = i_timer;
+            m_pollTimer = i_timer;
             adamCom = null;
             this.adamModbus = adamModbus;
             m_iType = i_iType;
@@ -415,7 +415,7 @@ namespace Advantech.AdamForm
         /// </summary>
         private void btnUpdate_Click(object sender, EventArgs e)
         {
-            m_timer1.Enabled = false;
+            m_pollTimer.Enabled = false;
             // The text fields are parsed here without clamping. Their values are kept in range
             // only by the KeyPress, Leave and Scroll handlers below.
             int i_iSlave = int.Parse(numUpdownID.Text);
@@ -449,7 +449,7 @@ namespace Advantech.AdamForm
                         UtClass.ShowMessage("WRITE FAILED", "Failed to write register.", BtnType.BtnOk, null);
                 }
             }
-            m_timer1.Enabled = true;
+            m_pollTimer.Enabled = true;
             Close();
         }
 
