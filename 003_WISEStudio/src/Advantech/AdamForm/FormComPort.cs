@@ -555,7 +555,7 @@ namespace Advantech.AdamForm
             int nSerialPortAmount = 0;
             System.Collections.ArrayList arSerial = new System.Collections.ArrayList();
 
-            int count;
+            int selectorWidth;
             int i;
             try
             {
@@ -574,19 +574,19 @@ namespace Advantech.AdamForm
                             strDeviceID = strDeviceID.Replace("(", null);
                             strDeviceID = strDeviceID.Replace(")", null);
                             strDeviceID = strDeviceID.Replace("COM", null);
-                            SerialPortInfom comInfo1;
-                            string s = serial["PNPDeviceID"]?.ToString();
-                            comInfo1 = new SerialPortInfom();
+                            SerialPortInfom comInfo;
+                            string pnpDeviceId = serial["PNPDeviceID"]?.ToString();
+                            comInfo = new SerialPortInfom();
 
                             // A PNP id containing "USB" marks a virtual port. Its tab is labelled
                             // "(VCOM)" and counted as wider.
-                            if (s.IndexOf("USB") > -1)
+                            if (pnpDeviceId.IndexOf("USB") > -1)
                             {
-                                comInfo1.bIsUsb = true;
+                                comInfo.bIsUsb = true;
                             }
                             else
                             {
-                                comInfo1.bIsUsb = false;
+                                comInfo.bIsUsb = false;
                             }
                             // A failed parse or a duplicate key skips only this port; the loop
                             // goes on.
@@ -594,9 +594,9 @@ namespace Advantech.AdamForm
                             {
                                 arSerial.Add(int.Parse(strDeviceID));
 
-                                comInfo1.comIndex = int.Parse(strDeviceID);
-                                comInfo1.comName = strCom;
-                                serialPortInfo.Add(strDeviceID, comInfo1);
+                                comInfo.comIndex = int.Parse(strDeviceID);
+                                comInfo.comName = strCom;
+                                serialPortInfo.Add(strDeviceID, comInfo);
                                 nSerialPortAmount++;
 
                             }
@@ -612,25 +612,23 @@ namespace Advantech.AdamForm
                 }
 
                 string[] ports = SerialPort.GetPortNames();
-                count = 65;
+                selectorWidth = 65;
 
                 foreach (string port in ports)
                 {
-                    string strDeviceID;
                     try
                     {
-                        SerialPortInfom comInfo2 = new SerialPortInfom();
-                        strDeviceID = port;
-                        i = int.Parse(strDeviceID.Replace("COM", null));
+                        SerialPortInfom comInfo = new SerialPortInfom();
+                        int portNumber = int.Parse(port.Replace("COM", null));
                         // arSerial already holds the WMI numbers, so a port found by both sources
                         // gets one tab.
-                        if (arSerial.IndexOf(i) == -1)
+                        if (arSerial.IndexOf(portNumber) == -1)
                         {
-                            arSerial.Add(i);
-                            comInfo2.comIndex = i;
-                            comInfo2.comName = strDeviceID;
-                            comInfo2.bIsUsb = false;
-                            serialPortInfo.Add(i.ToString(), comInfo2);
+                            arSerial.Add(portNumber);
+                            comInfo.comIndex = portNumber;
+                            comInfo.comName = port;
+                            comInfo.bIsUsb = false;
+                            serialPortInfo.Add(portNumber.ToString(), comInfo);
                             nSerialPortAmount++;
                         }
                     }
@@ -663,11 +661,11 @@ namespace Advantech.AdamForm
                         serialInfom = (SerialPortInfom)serialPortInfo[strCom];
                         if (serialInfom.bIsUsb == true)
                         {
-                            count += 150;
+                            selectorWidth += 150;
                         }
                         else
                         {
-                            count += 90;
+                            selectorWidth += 90;
                         }
                         // The first port reuses the designer's tab; later ports add new tabs.
                         if (i == 0)
@@ -702,8 +700,8 @@ namespace Advantech.AdamForm
                 }
                 // Selector width is 65, plus 150 per USB port and 90 per other port, plus 215. For
                 // example, one USB port and two plain ports give 65 + 150 + 180 + 215 = 610.
-                count += 215;
-                SerialSelector.Width = count;
+                selectorWidth += 215;
+                SerialSelector.Width = selectorWidth;
             }
             catch
             {
@@ -829,7 +827,7 @@ namespace Advantech.AdamForm
                 btnConnect.Text = "Connect";
                 btnConnect.TextAlign = ContentAlignment.MiddleCenter;
 
-                foreach (Control c in ItemTabControl.TabPages[0].Controls)
+                foreach (Control c in ItemTabControl.TabPages[(int)ComTab.WebUtility].Controls)
                 {
                     Form f = (c as Form);
                     if (f.Name != "FormLTEHtml")
@@ -867,7 +865,7 @@ namespace Advantech.AdamForm
             // A Form must not be top-level to be added as a child control.
             LTEUtility.TopLevel = false;
 
-            ItemTabControl.TabPages[0].Controls.Add(LTEUtility);
+            ItemTabControl.TabPages[(int)ComTab.WebUtility].Controls.Add(LTEUtility);
             LTEUtility.Show();
 
             bVComFormReady = true;
@@ -910,7 +908,7 @@ namespace Advantech.AdamForm
         {
             // Does nothing while ComIdx is 0 or negative.
             if (ComIdx <= 0) return;
-            foreach (Control c in ItemTabControl.TabPages[0].Controls)
+            foreach (Control c in ItemTabControl.TabPages[(int)ComTab.WebUtility].Controls)
             {
                 Form f = (c as Form);
                 if (f.Name != "FormLTEHtml")
@@ -942,7 +940,7 @@ namespace Advantech.AdamForm
             if (LTEUtility != null) LTEUtility.CloseVComPort();
             if (m_frmS235 != null && !m_frmS235.IsDisposed)
                 m_frmS235.CloseComPort();
-            ItemTabControl.TabPages[0].Controls.Clear();
+            ItemTabControl.TabPages[(int)ComTab.WebUtility].Controls.Clear();
 
             m_serialDeviceList.Clear();
             panelDeviceList.Controls.Clear();
@@ -1001,7 +999,7 @@ namespace Advantech.AdamForm
                 i_ComIndex = (int)this.SerialTabControl.TabPages[SerialTabControl.SelectedIndex].Tag;
                 i_address = int.Parse((string)btn.Tag);
 
-                ItemTabControl.TabPages[0].Controls.Clear();
+                ItemTabControl.TabPages[(int)ComTab.WebUtility].Controls.Clear();
 
 
 
@@ -1013,8 +1011,8 @@ namespace Advantech.AdamForm
                 }
 
 
-                ItemTabControl.TabPages[0].Controls.Clear();
-                ItemTabControl.TabPages[0].Controls.Add(m_frmS235);
+                ItemTabControl.TabPages[(int)ComTab.WebUtility].Controls.Clear();
+                ItemTabControl.TabPages[(int)ComTab.WebUtility].Controls.Add(m_frmS235);
                 m_frmS235.Show();
                 m_frmS235.StartModbusQuery(i_address);
             }
@@ -1104,7 +1102,7 @@ namespace Advantech.AdamForm
             if (LTEUtility != null) LTEUtility.CloseVComPort();
             if (m_frmS235 != null && !m_frmS235.IsDisposed)
                 m_frmS235.CloseComPort();
-            ItemTabControl.TabPages[0].Controls.Clear();
+            ItemTabControl.TabPages[(int)ComTab.WebUtility].Controls.Clear();
 
             m_serialDeviceList.Clear();
             panelDeviceList.Controls.Clear();
@@ -1157,7 +1155,7 @@ namespace Advantech.AdamForm
                 i_ComIndex = (int)this.SerialTabControl.TabPages[SerialTabControl.SelectedIndex].Tag;
                 i_address = int.Parse((string)btn.Tag);
 
-                foreach (Control c in ItemTabControl.TabPages[0].Controls)
+                foreach (Control c in ItemTabControl.TabPages[(int)ComTab.WebUtility].Controls)
                 {
                     Form f = (c as Form);
                     if (f.Name != "FormLTEHtml")
