@@ -717,7 +717,7 @@ namespace Advantech.AdamForm
             mSiteSurveryInprogress = false;
             try
             {
-                // 3. Send module back to original port
+                // Send module back to original port
                 if (!this.SendUdpASCIICommand(STOP_SITE_SURVEY_CMD))
                 {
                     MessageBox.Show("Failed to stop site survey process!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -800,7 +800,7 @@ namespace Advantech.AdamForm
                     }
                     else
                     {
-                        // step 7: Count the number of lost packets
+                        // Count the number of lost packets
                         Fail_count++;
                         // Each timeout lasts iTimeout ms, so with the default of 5 the survey
                         // stops after about 5 s of silence. The stop is posted once, when the
