@@ -882,12 +882,12 @@ namespace Advantech.AdamForm
             int iTestTime = BitConverter.ToInt32(byTestTime, 0);
             int iTotalCompleteRounds = BitConverter.ToInt32(byTotalCompleteRounds, 0);
             int iRecvFail = iTestTime - iTotalCompleteRounds;
-            Int16 tCurrChannel = BitConverter.ToInt16(byAvgDataCtrlRssi, 0);
+            Int16 iAvgDataCtrlRssi = BitConverter.ToInt16(byAvgDataCtrlRssi, 0);
             // A zero value means no usable data yet. Skipping it keeps zeros out of the signal
             // average and avoids dividing by zero.
-            if (iTestTime != 0 && tCurrChannel != 0)
+            if (iTestTime != 0 && iAvgDataCtrlRssi != 0)
             {
-                m_SumOfAvgSignalStrength += (int)tCurrChannel;
+                m_SumOfAvgSignalStrength += iAvgDataCtrlRssi;
                 m_TimerCount++;
                 // This is the ratio of the two counters. For example, 100 and 95 give 5 / 100 =
                 // 0.05, which the label shows as "5 %".
