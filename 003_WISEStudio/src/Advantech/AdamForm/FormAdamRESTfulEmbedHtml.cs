@@ -867,9 +867,9 @@ namespace Advantech.AdamForm
                 url = "https://" + szIpAddress + ":" + port;
             }
 
-            FormQRCoder Frm7 = new FormQRCoder(m_WiseObject.DeviceName, url);
-            Frm7.ShowDialog();
-            Frm7.Dispose();
+            FormQRCoder frmQRCoder = new FormQRCoder(m_WiseObject.DeviceName, url);
+            frmQRCoder.ShowDialog();
+            frmQRCoder.Dispose();
         }
 
         private void toolStripBtnWifiSiteSurvey_Click(object sender, EventArgs e)
@@ -908,9 +908,9 @@ namespace Advantech.AdamForm
 
             if (ssid_exist)
             {
-                Form Frm8 = new FormWiseSiteSurvey(m_WiseObject);
-                Frm8.StartPosition = FormStartPosition.CenterScreen;
-                Frm8.ShowDialog();
+                Form frmSiteSurvey = new FormWiseSiteSurvey(m_WiseObject);
+                frmSiteSurvey.StartPosition = FormStartPosition.CenterScreen;
+                frmSiteSurvey.ShowDialog();
             }
             else
             {
