@@ -106,8 +106,7 @@ namespace Advantech.AdamForm
             }
             if (sensor_item != null)
             {
-                Dictionary<System.Windows.Forms.ToolStripMenuItem, IMenuItemProvider> shortcut_proivder = m_shortcut_proivder;
-                foreach (ToolStripMenuItem item in shortcut_proivder[sensor_item].GetMenuItems())
+                foreach (ToolStripMenuItem item in m_shortcut_proivder[sensor_item].GetMenuItems())
                 {
                     sensor_item.DropDownItems.Add(item);
                 }
