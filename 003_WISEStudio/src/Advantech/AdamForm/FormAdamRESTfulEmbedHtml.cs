@@ -930,7 +930,7 @@ namespace Advantech.AdamForm
         {
             // Port 502 is the standard Modbus/TCP port; a failed connect throws out of the click
             // handler before any menu is changed.
-            AdamSocket client = new AdamSocket(default(AdamType));
+            AdamSocket client = new AdamSocket(AdamType.Adam5000TCP);
             if (client.Connect(m_szDeviceIP, System.Net.Sockets.ProtocolType.Tcp, 502) == false)
             {
                 throw new Exception("Can not connect to device.");
