@@ -282,10 +282,8 @@ namespace Advantech.AdamForm
         {
             int wait_second = 10000; // 10 secs
             web_resource.wlan_config parameters = new web_resource.wlan_config();
-            // flag is true when parsing fails or the reply belongs to another module's MAC; only a
-            // parsed reply for this module raises the network-changed event.
-            bool flag = !web_resource.GetHttpUrlProfile<web_resource.wlan_config>(strResourceXml, out parameters) || !this.CheckMacAddr(parameters.MAC, WiseObject);
-            if (!flag)
+            // Only a parsed reply for this module's MAC raises the network-changed event.
+            if (web_resource.GetHttpUrlProfile<web_resource.wlan_config>(strResourceXml, out parameters) && this.CheckMacAddr(parameters.MAC, WiseObject))
             {
                 this.InvokeUdpSearchWithMacInfo(WiseObject, wait_second);
             }
