@@ -410,7 +410,7 @@ namespace Advantech.AdamForm
             
             // The IP is cloned before the updates so a change can be detected afterwards;
             // UpdateIPInfo writes into the same array in place.
-            byte[] szIPAddress = (byte[])WiseObject.IP.Clone();
+            byte[] szOldIPAddress = (byte[])WiseObject.IP.Clone();
             int i_iTimeout = 10000;//10 seconds
             web_resource.net_basic parameters = new web_resource.net_basic();
             if (web_resource.GetHttpUrlProfile<web_resource.net_basic>(strResourceXml, out parameters))
@@ -442,9 +442,9 @@ namespace Advantech.AdamForm
                 {
                     ((AdamInformation)(WiseList[m_iIndex])).Gateway = WiseObject.Gateway;
                 }
-                byte[] szIPAddress2 = WiseObject.IP;
+                byte[] szNewIPAddress = WiseObject.IP;
                 // Listeners are notified only when the static IP actually changed.
-                if ((szIPAddress2[0] != szIPAddress[0]) || (szIPAddress2[1] != szIPAddress[1]) || (szIPAddress2[2] != szIPAddress[2]) || (szIPAddress2[3] != szIPAddress[3]))
+                if ((szNewIPAddress[0] != szOldIPAddress[0]) || (szNewIPAddress[1] != szOldIPAddress[1]) || (szNewIPAddress[2] != szOldIPAddress[2]) || (szNewIPAddress[3] != szOldIPAddress[3]))
                 {
                     InvokeUdpSearchWithMacInfo(WiseObject, i_iTimeout);
                 }
@@ -837,21 +837,21 @@ namespace Advantech.AdamForm
 
         private void toolStripBtnShowQR_Click(object sender, EventArgs e)
         {
-            byte[] szMacTemp;
+            byte[] szIpTemp;
             string szIpAddress = string.Empty;
             string url = string.Empty;
             int port;
             if ((m_WiseObject.ModuleStatus[1] & 0x01) == 0x01)
             {
-                szMacTemp = m_WiseObject.ClientIP;
+                szIpTemp = m_WiseObject.ClientIP;
                 port = 80;
             }
             else
             {
-                szMacTemp = m_WiseObject.IP;
+                szIpTemp = m_WiseObject.IP;
                 port = m_WiseObject.PortNumber;
             }
-            szIpAddress = szMacTemp[0] + "." + szMacTemp[1] + "." + szMacTemp[2] + "." + szMacTemp[3];
+            szIpAddress = szIpTemp[0] + "." + szIpTemp[1] + "." + szIpTemp[2] + "." + szIpTemp[3];
 
             // Unlike the config link, IDs 102 and 112 use m_http_protocol here and no path is
             // appended.
