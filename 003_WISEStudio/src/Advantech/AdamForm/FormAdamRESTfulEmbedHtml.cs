@@ -343,8 +343,8 @@ namespace Advantech.AdamForm
                         szFwVer = szFwVer.Substring(0, szFwVer.Length - 3);
                         szFwVerTemp[2] = Convert.ToByte(szFwVer.Substring(szFwVer.Length - 2, 2), 16);
                         szFwVer = szFwVer.Substring(0, szFwVer.Length - 3);
-                        char[] szFwVerTemp2 = szFwVer.Substring(0, 1).ToCharArray();
-                        szFwVerTemp[0] = Convert.ToByte(szFwVerTemp2[0]);
+                        char[] szFwVerPrefix = szFwVer.Substring(0, 1).ToCharArray();
+                        szFwVerTemp[0] = Convert.ToByte(szFwVerPrefix[0]);
                         szFwVer = szFwVer.Substring(1);
                         szFwVerTemp[1] = Convert.ToByte(szFwVer, 16);
                         WISEObject.FwVer = szFwVerTemp;
