@@ -107,7 +107,7 @@ namespace Advantech.IOUserCtl
         private int m_TotalEmbedFileinPayload = 0;
         private int HTMLTotal;
         private int BarStep;
-        private double S;
+        private double ProgressPercent;
 
         private string m_SourceFolderPath = string.Empty;
         public FormHtmlFilesPackager()
@@ -186,10 +186,10 @@ namespace Advantech.IOUserCtl
                 // Each status call adds 100 / BarStep. BarStep is four steps per packed file, so
                 // the bar reaches 100 after the last "Done". For example, 5 files give BarStep 20
                 // and 5% per call.
-                S += 100.000 / BarStep;
+                ProgressPercent += 100.000 / BarStep;
                 // Rounding can push the accumulated double past 100, so the value is capped at 100
                 // before it is assigned.
-                CompressProgress.Value = Math.Round(S ,0,MidpointRounding.AwayFromZero) >= 100.000 ? 100 : (int)Math.Round(S ,0,MidpointRounding.AwayFromZero) ;
+                CompressProgress.Value = Math.Round(ProgressPercent ,0,MidpointRounding.AwayFromZero) >= 100.000 ? 100 : (int)Math.Round(ProgressPercent ,0,MidpointRounding.AwayFromZero) ;
                 Progress.Text = iVal + " " + ((ListViewItem)dgvFileList.Items[iRow]).SubItems[m_ClmFilePath].Text + "(" + CompressProgress.Value.ToString() + "%)";
                 // Packaging runs synchronously on the UI thread and blocks the message loop, so
                 // Refresh and Update force the label, bar and form to repaint right away.
@@ -340,7 +340,7 @@ namespace Advantech.IOUserCtl
             // These fields are reset on each Apply, because CreateEncapsulatedFile sizes the
             // header from m_TotalEmbedFileinPayload.
             m_TotalEmbedFileinPayload = 0;
-            S = 0;
+            ProgressPercent = 0;
             m_ListToDo = new List<int>();
             if (txtSavePath.Text.Length == 0)
             {
