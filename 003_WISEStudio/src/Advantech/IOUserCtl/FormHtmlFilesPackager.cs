@@ -172,7 +172,7 @@ namespace Advantech.IOUserCtl
             }
             else
             {
-                ((ListViewItem)dgvFileList.Items[iRow]).SubItems[iClm].Text = iVal;
+                dgvFileList.Items[iRow].SubItems[iClm].Text = iVal;
             }
         }
         private void dataGridViewStatusUpdate(int iRow, string iVal)
@@ -190,7 +190,7 @@ namespace Advantech.IOUserCtl
                 // Rounding can push the accumulated double past 100, so the value is capped at 100
                 // before it is assigned.
                 CompressProgress.Value = Math.Round(ProgressPercent ,0,MidpointRounding.AwayFromZero) >= 100.000 ? 100 : (int)Math.Round(ProgressPercent ,0,MidpointRounding.AwayFromZero) ;
-                Progress.Text = iVal + " " + ((ListViewItem)dgvFileList.Items[iRow]).SubItems[m_ClmFilePath].Text + "(" + CompressProgress.Value.ToString() + "%)";
+                Progress.Text = iVal + " " + dgvFileList.Items[iRow].SubItems[m_ClmFilePath].Text + "(" + CompressProgress.Value.ToString() + "%)";
                 // Packaging runs synchronously on the UI thread and blocks the message loop, so
                 // Refresh and Update force the label, bar and form to repaint right away.
                 Progress.Refresh();
@@ -448,7 +448,7 @@ namespace Advantech.IOUserCtl
                 nChecksum += byData[i];
             // BitConverter uses the machine's byte order, which is little-endian on the Windows
             // platforms this targets.
-            byChecksum = BitConverter.GetBytes((Int32)nChecksum);
+            byChecksum = BitConverter.GetBytes(nChecksum);
         }
         private void CreateEncapsulatedFile()
         { 
