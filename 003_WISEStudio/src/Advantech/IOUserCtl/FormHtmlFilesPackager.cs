@@ -283,8 +283,8 @@ namespace Advantech.IOUserCtl
             foreach (string file in m_SourceFolderFilesAry)
             {
                 HTMLTotal++;
-                ListViewItem i = new ListViewItem(new string[] { "",HTMLTotal.ToString(), "", "", Path.GetExtension(file), Path.GetFileName(file), Path.GetFullPath(file) });
-                dgvFileList.Items.Add(i);        
+                ListViewItem item = new ListViewItem(new string[] { "",HTMLTotal.ToString(), "", "", Path.GetExtension(file), Path.GetFileName(file), Path.GetFullPath(file) });
+                dgvFileList.Items.Add(item);        
             }
     
             for (int i = 0; i < m_SourceFolderFilesAry.Length; i++)
@@ -530,7 +530,7 @@ namespace Advantech.IOUserCtl
                         byaTmp = null;
                         string strFileName;
                         string strFileFullPath;
-                        Byte[] byaA = null;
+                        Byte[] byaFileName = null;
                         //get file property from data grid view
                         strFileName = item.FileName;
                         strFileFullPath = item.FileFullPath;
@@ -545,10 +545,10 @@ namespace Advantech.IOUserCtl
 
                         //source represent byte array
                         byaTmp = new Byte[m_EmbedFileNameLength];
-                        byaA = System.Text.Encoding.ASCII.GetBytes(strFileName);
+                        byaFileName = System.Text.Encoding.ASCII.GetBytes(strFileName);
                         // The remaining bytes of the 16-byte slot stay zero, which pads short
                         // names.
-                        Array.Copy(byaA, 0, byaTmp, 0, byaA.Length);
+                        Array.Copy(byaFileName, 0, byaTmp, 0, byaFileName.Length);
 
                         bwOut.Write(byaTmp);
 
