@@ -387,7 +387,7 @@ namespace Advantech.IOUserCtl
                     
                     // The limit matches m_EmbedFileNameLength. The name is ASCII-encoded at one
                     // byte per character, so 16 characters always fit the 16-byte slot.
-                    if (strFileName == string.Empty || strFileName.Length > 16)
+                    if (strFileName == string.Empty || strFileName.Length > m_EmbedFileNameLength)
                     {
                         MsgBox mg = new MsgBox("File name is empty or too long", "Please limit file names to 16 characters before pressing 'Apply'!", BtnType.BtnOk, this);
                         mg.ShowDialog();
@@ -467,8 +467,8 @@ namespace Advantech.IOUserCtl
             int iHeaderPos = 12;                                            // EmbedVersionArea (4B) + EmbedHeader (2B) + EmbedFlags (1B) + EmbedReserved (3B) + EmbedSegments (2B)
             // Table size is 12 + 20 per file, and iFileSizePos ends up as the full header length.
             // For example, 3 files give 12 + 48 + 12 = 72 bytes.
-            int iFileNamePos = iHeaderPos + m_TotalEmbedFileinPayload * 16; // 16 bytes for file name
-            int iFileSizePos = iFileNamePos + m_TotalEmbedFileinPayload * 4;// 4 bytes for file size
+            int iFileNamePos = iHeaderPos + m_TotalEmbedFileinPayload * m_EmbedFileNameLength; // 16 bytes for file name
+            int iFileSizePos = iFileNamePos + m_TotalEmbedFileinPayload * m_EmbedDataSizeLength;// 4 bytes for file size
             int iPos;
 
             #region write encapsulated content : header area
