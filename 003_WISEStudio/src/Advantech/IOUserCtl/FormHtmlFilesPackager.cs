@@ -98,8 +98,8 @@ namespace Advantech.IOUserCtl
         private EmbedItem[] m_EmbedItemAry = null;
         delegate void dataGridViewUpdateInfoCallback(int iRow, string iVal);
         dataGridViewUpdateInfoCallback DataGridViewStatusUpdate = null;
-        delegate void dataGridViewUpdateInfoCallback2(int iRow, int iClm, string iVal);
-        dataGridViewUpdateInfoCallback2 DataGridViewCellInfoUpdate = null;
+        delegate void dataGridViewCellInfoCallback(int iRow, int iClm, string iVal);
+        dataGridViewCellInfoCallback DataGridViewCellInfoUpdate = null;
         delegate void dataGridViewFocusOnRowCallback(int iRow);
         dataGridViewFocusOnRowCallback DataGridViewFocusOnRow = null;
         delegate void buttonTxtInfoCallback(string iVal);
@@ -168,7 +168,7 @@ namespace Advantech.IOUserCtl
             {
                 // Invoke blocks until the UI thread has run the same method, where InvokeRequired
                 // is then false.
-                Invoke(new dataGridViewUpdateInfoCallback2(dataGridViewFileSizeUpdate), new object[] { iRow, iClm, iVal });
+                Invoke(new dataGridViewCellInfoCallback(dataGridViewFileSizeUpdate), new object[] { iRow, iClm, iVal });
             }
             else
             {
