@@ -280,12 +280,12 @@ namespace Advantech.AdamForm
         }
         private void UpdateAdamObjectWlanConfig(string strResourceXml, ref AdamInformation WiseObject)
         {
-            int wait_second = 10000; // 10 secs
+            int i_iTimeout = 10000; // 10 secs
             web_resource.wlan_config parameters = new web_resource.wlan_config();
             // Only a parsed reply for this module's MAC raises the network-changed event.
             if (web_resource.GetHttpUrlProfile<web_resource.wlan_config>(strResourceXml, out parameters) && this.CheckMacAddr(parameters.MAC, WiseObject))
             {
-                this.InvokeUdpSearchWithMacInfo(WiseObject, wait_second);
+                this.InvokeUdpSearchWithMacInfo(WiseObject, i_iTimeout);
             }
         }
         private void UpdateAdamObjectSysControl(string strResourceXml, ref AdamInformation adamObject)
@@ -450,7 +450,7 @@ namespace Advantech.AdamForm
                 }
             }
         }
-        private void InvokeUdpSearchWithMacInfo(AdamInformation WiseObject, int i_intWaitSecond)
+        private void InvokeUdpSearchWithMacInfo(AdamInformation WiseObject, int i_iTimeout)
         {
             byte[] szMacAddr = new byte[6];
             Array.Copy(WiseObject.Mac, szMacAddr, 6);
