@@ -418,14 +418,12 @@ namespace Advantech.AdamForm
             }
 
             // Convert to new signal meter
-            double fSSPercent = i_iAvgSignalStrength;
-
             // These terms reduce to 181 + 2 * dBm. For example, -60 dBm gives 61, and -87 dBm
             // gives 7. The result reaches 0 at -90.5 dBm and 100 at -40.5 dBm, and the clamps
             // below keep it within 0 to 100.
-            double fSSForPercentageResult = (87 + fSSPercent) / 8 * 16;
-            double fSSForPercentageButNotValid = (10 - (87 + fSSPercent) / 8) * 8;
-            float fNewWifiDisplaySignal = (float)(fSSForPercentageResult + (-fSSPercent - fSSForPercentageButNotValid));
+            double fSSForPercentageResult = (87 + i_iAvgSignalStrength) / 8 * 16;
+            double fSSForPercentageButNotValid = (10 - (87 + i_iAvgSignalStrength) / 8) * 8;
+            float fNewWifiDisplaySignal = (float)(fSSForPercentageResult + (-i_iAvgSignalStrength - fSSForPercentageButNotValid));
 
             if (fNewWifiDisplaySignal > 100)
                 fNewWifiDisplaySignal = 100;
@@ -835,9 +833,7 @@ namespace Advantech.AdamForm
         {
             // The whole buffer is sent. Its size matches the packet length given to the module in
             // the start command, not the received length.
-            int iSend = i_bySend.Length;
-
-            if (i_adamUDP.Send(i_bySend, iSend))
+            if (i_adamUDP.Send(i_bySend, i_bySend.Length))
             {
                 return true;
             }
