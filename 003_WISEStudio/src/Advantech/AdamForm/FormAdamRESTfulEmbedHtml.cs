@@ -106,8 +106,7 @@ namespace Advantech.AdamForm
             }
             if (sensor_item != null)
             {
-                Dictionary<System.Windows.Forms.ToolStripMenuItem, IMenuItemProvider> shortcut_proivder = m_shortcut_proivder;
-                foreach (ToolStripMenuItem item in shortcut_proivder[sensor_item].GetMenuItems())
+                foreach (ToolStripMenuItem item in m_shortcut_proivder[sensor_item].GetMenuItems())
                 {
                     sensor_item.DropDownItems.Add(item);
                 }
@@ -281,14 +280,12 @@ namespace Advantech.AdamForm
         }
         private void UpdateAdamObjectWlanConfig(string strResourceXml, ref AdamInformation WiseObject)
         {
-            int wait_second = 10000; // 10 secs
+            int i_iTimeout = 10000; // 10 secs
             web_resource.wlan_config parameters = new web_resource.wlan_config();
-            // flag is true when parsing fails or the reply belongs to another module's MAC; only a
-            // parsed reply for this module raises the network-changed event.
-            bool flag = !web_resource.GetHttpUrlProfile<web_resource.wlan_config>(strResourceXml, out parameters) || !this.CheckMacAddr(parameters.MAC, WiseObject);
-            if (!flag)
+            // Only a parsed reply for this module's MAC raises the network-changed event.
+            if (web_resource.GetHttpUrlProfile<web_resource.wlan_config>(strResourceXml, out parameters) && this.CheckMacAddr(parameters.MAC, WiseObject))
             {
-                this.InvokeUdpSearchWithMacInfo(WiseObject, wait_second);
+                this.InvokeUdpSearchWithMacInfo(WiseObject, i_iTimeout);
             }
         }
         private void UpdateAdamObjectSysControl(string strResourceXml, ref AdamInformation adamObject)
@@ -346,8 +343,8 @@ namespace Advantech.AdamForm
                         szFwVer = szFwVer.Substring(0, szFwVer.Length - 3);
                         szFwVerTemp[2] = Convert.ToByte(szFwVer.Substring(szFwVer.Length - 2, 2), 16);
                         szFwVer = szFwVer.Substring(0, szFwVer.Length - 3);
-                        char[] szFwVerTemp2 = szFwVer.Substring(0, 1).ToCharArray();
-                        szFwVerTemp[0] = Convert.ToByte(szFwVerTemp2[0]);
+                        char[] szFwVerPrefix = szFwVer.Substring(0, 1).ToCharArray();
+                        szFwVerTemp[0] = Convert.ToByte(szFwVerPrefix[0]);
                         szFwVer = szFwVer.Substring(1);
                         szFwVerTemp[1] = Convert.ToByte(szFwVer, 16);
                         WISEObject.FwVer = szFwVerTemp;
@@ -413,7 +410,7 @@ namespace Advantech.AdamForm
             
             // The IP is cloned before the updates so a change can be detected afterwards;
             // UpdateIPInfo writes into the same array in place.
-            byte[] szIPAddress = (byte[])WiseObject.IP.Clone();
+            byte[] szOldIPAddress = (byte[])WiseObject.IP.Clone();
             int i_iTimeout = 10000;//10 seconds
             web_resource.net_basic parameters = new web_resource.net_basic();
             if (web_resource.GetHttpUrlProfile<web_resource.net_basic>(strResourceXml, out parameters))
@@ -445,15 +442,15 @@ namespace Advantech.AdamForm
                 {
                     ((AdamInformation)(WiseList[m_iIndex])).Gateway = WiseObject.Gateway;
                 }
-                byte[] szIPAddress2 = WiseObject.IP;
+                byte[] szNewIPAddress = WiseObject.IP;
                 // Listeners are notified only when the static IP actually changed.
-                if ((szIPAddress2[0] != szIPAddress[0]) || (szIPAddress2[1] != szIPAddress[1]) || (szIPAddress2[2] != szIPAddress[2]) || (szIPAddress2[3] != szIPAddress[3]))
+                if ((szNewIPAddress[0] != szOldIPAddress[0]) || (szNewIPAddress[1] != szOldIPAddress[1]) || (szNewIPAddress[2] != szOldIPAddress[2]) || (szNewIPAddress[3] != szOldIPAddress[3]))
                 {
                     InvokeUdpSearchWithMacInfo(WiseObject, i_iTimeout);
                 }
             }
         }
-        private void InvokeUdpSearchWithMacInfo(AdamInformation WiseObject, int i_intWaitSecond)
+        private void InvokeUdpSearchWithMacInfo(AdamInformation WiseObject, int i_iTimeout)
         {
             byte[] szMacAddr = new byte[6];
             Array.Copy(WiseObject.Mac, szMacAddr, 6);
@@ -840,21 +837,21 @@ namespace Advantech.AdamForm
 
         private void toolStripBtnShowQR_Click(object sender, EventArgs e)
         {
-            byte[] szMacTemp;
+            byte[] szIpTemp;
             string szIpAddress = string.Empty;
             string url = string.Empty;
             int port;
             if ((m_WiseObject.ModuleStatus[1] & 0x01) == 0x01)
             {
-                szMacTemp = m_WiseObject.ClientIP;
+                szIpTemp = m_WiseObject.ClientIP;
                 port = 80;
             }
             else
             {
-                szMacTemp = m_WiseObject.IP;
+                szIpTemp = m_WiseObject.IP;
                 port = m_WiseObject.PortNumber;
             }
-            szIpAddress = szMacTemp[0] + "." + szMacTemp[1] + "." + szMacTemp[2] + "." + szMacTemp[3];
+            szIpAddress = szIpTemp[0] + "." + szIpTemp[1] + "." + szIpTemp[2] + "." + szIpTemp[3];
 
             // Unlike the config link, IDs 102 and 112 use m_http_protocol here and no path is
             // appended.
@@ -867,9 +864,9 @@ namespace Advantech.AdamForm
                 url = "https://" + szIpAddress + ":" + port;
             }
 
-            FormQRCoder Frm7 = new FormQRCoder(m_WiseObject.DeviceName, url);
-            Frm7.ShowDialog();
-            Frm7.Dispose();
+            FormQRCoder frmQRCoder = new FormQRCoder(m_WiseObject.DeviceName, url);
+            frmQRCoder.ShowDialog();
+            frmQRCoder.Dispose();
         }
 
         private void toolStripBtnWifiSiteSurvey_Click(object sender, EventArgs e)
@@ -908,9 +905,9 @@ namespace Advantech.AdamForm
 
             if (ssid_exist)
             {
-                Form Frm8 = new FormWiseSiteSurvey(m_WiseObject);
-                Frm8.StartPosition = FormStartPosition.CenterScreen;
-                Frm8.ShowDialog();
+                Form frmSiteSurvey = new FormWiseSiteSurvey(m_WiseObject);
+                frmSiteSurvey.StartPosition = FormStartPosition.CenterScreen;
+                frmSiteSurvey.ShowDialog();
             }
             else
             {
@@ -931,7 +928,7 @@ namespace Advantech.AdamForm
         {
             // Port 502 is the standard Modbus/TCP port; a failed connect throws out of the click
             // handler before any menu is changed.
-            AdamSocket client = new AdamSocket(default(AdamType));
+            AdamSocket client = new AdamSocket(AdamType.Adam5000TCP);
             if (client.Connect(m_szDeviceIP, System.Net.Sockets.ProtocolType.Tcp, 502) == false)
             {
                 throw new Exception("Can not connect to device.");

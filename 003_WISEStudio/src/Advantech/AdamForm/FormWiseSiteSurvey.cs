@@ -418,14 +418,12 @@ namespace Advantech.AdamForm
             }
 
             // Convert to new signal meter
-            double fSSPercent = i_iAvgSignalStrength;
-
             // These terms reduce to 181 + 2 * dBm. For example, -60 dBm gives 61, and -87 dBm
             // gives 7. The result reaches 0 at -90.5 dBm and 100 at -40.5 dBm, and the clamps
             // below keep it within 0 to 100.
-            double fSSForPercentageResult = (87 + fSSPercent) / 8 * 16;
-            double fSSForPercentageButNotValid = (10 - (87 + fSSPercent) / 8) * 8;
-            float fNewWifiDisplaySignal = (float)(fSSForPercentageResult + (-fSSPercent - fSSForPercentageButNotValid));
+            double fSSForPercentageResult = (87 + i_iAvgSignalStrength) / 8 * 16;
+            double fSSForPercentageButNotValid = (10 - (87 + i_iAvgSignalStrength) / 8) * 8;
+            float fNewWifiDisplaySignal = (float)(fSSForPercentageResult + (-i_iAvgSignalStrength - fSSForPercentageButNotValid));
 
             if (fNewWifiDisplaySignal > 100)
                 fNewWifiDisplaySignal = 100;
@@ -717,7 +715,7 @@ namespace Advantech.AdamForm
             mSiteSurveryInprogress = false;
             try
             {
-                // 3. Send module back to original port
+                // Send module back to original port
                 if (!this.SendUdpASCIICommand(STOP_SITE_SURVEY_CMD))
                 {
                     MessageBox.Show("Failed to stop site survey process!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -800,7 +798,7 @@ namespace Advantech.AdamForm
                     }
                     else
                     {
-                        // step 7: Count the number of lost packets
+                        // Count the number of lost packets
                         Fail_count++;
                         // Each timeout lasts iTimeout ms, so with the default of 5 the survey
                         // stops after about 5 s of silence. The stop is posted once, when the
@@ -835,9 +833,7 @@ namespace Advantech.AdamForm
         {
             // The whole buffer is sent. Its size matches the packet length given to the module in
             // the start command, not the received length.
-            int iSend = i_bySend.Length;
-
-            if (i_adamUDP.Send(i_bySend, iSend))
+            if (i_adamUDP.Send(i_bySend, i_bySend.Length))
             {
                 return true;
             }
@@ -882,12 +878,12 @@ namespace Advantech.AdamForm
             int iTestTime = BitConverter.ToInt32(byTestTime, 0);
             int iTotalCompleteRounds = BitConverter.ToInt32(byTotalCompleteRounds, 0);
             int iRecvFail = iTestTime - iTotalCompleteRounds;
-            Int16 tCurrChannel = BitConverter.ToInt16(byAvgDataCtrlRssi, 0);
+            Int16 iAvgDataCtrlRssi = BitConverter.ToInt16(byAvgDataCtrlRssi, 0);
             // A zero value means no usable data yet. Skipping it keeps zeros out of the signal
             // average and avoids dividing by zero.
-            if (iTestTime != 0 && tCurrChannel != 0)
+            if (iTestTime != 0 && iAvgDataCtrlRssi != 0)
             {
-                m_SumOfAvgSignalStrength += (int)tCurrChannel;
+                m_SumOfAvgSignalStrength += iAvgDataCtrlRssi;
                 m_TimerCount++;
                 // This is the ratio of the two counters. For example, 100 and 95 give 5 / 100 =
                 // 0.05, which the label shows as "5 %".

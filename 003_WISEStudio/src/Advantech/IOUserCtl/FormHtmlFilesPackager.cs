@@ -98,8 +98,8 @@ namespace Advantech.IOUserCtl
         private EmbedItem[] m_EmbedItemAry = null;
         delegate void dataGridViewUpdateInfoCallback(int iRow, string iVal);
         dataGridViewUpdateInfoCallback DataGridViewStatusUpdate = null;
-        delegate void dataGridViewUpdateInfoCallback2(int iRow, int iClm, string iVal);
-        dataGridViewUpdateInfoCallback2 DataGridViewCellInfoUpdate = null;
+        delegate void dataGridViewCellInfoCallback(int iRow, int iClm, string iVal);
+        dataGridViewCellInfoCallback DataGridViewCellInfoUpdate = null;
         delegate void dataGridViewFocusOnRowCallback(int iRow);
         dataGridViewFocusOnRowCallback DataGridViewFocusOnRow = null;
         delegate void buttonTxtInfoCallback(string iVal);
@@ -107,7 +107,7 @@ namespace Advantech.IOUserCtl
         private int m_TotalEmbedFileinPayload = 0;
         private int HTMLTotal;
         private int BarStep;
-        private double S;
+        private double ProgressPercent;
 
         private string m_SourceFolderPath = string.Empty;
         public FormHtmlFilesPackager()
@@ -168,11 +168,11 @@ namespace Advantech.IOUserCtl
             {
                 // Invoke blocks until the UI thread has run the same method, where InvokeRequired
                 // is then false.
-                Invoke(new dataGridViewUpdateInfoCallback2(dataGridViewFileSizeUpdate), new object[] { iRow, iClm, iVal });
+                Invoke(new dataGridViewCellInfoCallback(dataGridViewFileSizeUpdate), new object[] { iRow, iClm, iVal });
             }
             else
             {
-                ((ListViewItem)dgvFileList.Items[iRow]).SubItems[iClm].Text = iVal;
+                dgvFileList.Items[iRow].SubItems[iClm].Text = iVal;
             }
         }
         private void dataGridViewStatusUpdate(int iRow, string iVal)
@@ -186,11 +186,11 @@ namespace Advantech.IOUserCtl
                 // Each status call adds 100 / BarStep. BarStep is four steps per packed file, so
                 // the bar reaches 100 after the last "Done". For example, 5 files give BarStep 20
                 // and 5% per call.
-                S += 100.000 / BarStep;
+                ProgressPercent += 100.000 / BarStep;
                 // Rounding can push the accumulated double past 100, so the value is capped at 100
                 // before it is assigned.
-                CompressProgress.Value = Math.Round(S ,0,MidpointRounding.AwayFromZero) >= 100.000 ? 100 : (int)Math.Round(S ,0,MidpointRounding.AwayFromZero) ;
-                Progress.Text = iVal + " " + ((ListViewItem)dgvFileList.Items[iRow]).SubItems[m_ClmFilePath].Text + "(" + CompressProgress.Value.ToString() + "%)";
+                CompressProgress.Value = Math.Round(ProgressPercent ,0,MidpointRounding.AwayFromZero) >= 100.000 ? 100 : (int)Math.Round(ProgressPercent ,0,MidpointRounding.AwayFromZero) ;
+                Progress.Text = iVal + " " + dgvFileList.Items[iRow].SubItems[m_ClmFilePath].Text + "(" + CompressProgress.Value.ToString() + "%)";
                 // Packaging runs synchronously on the UI thread and blocks the message loop, so
                 // Refresh and Update force the label, bar and form to repaint right away.
                 Progress.Refresh();
@@ -283,8 +283,8 @@ namespace Advantech.IOUserCtl
             foreach (string file in m_SourceFolderFilesAry)
             {
                 HTMLTotal++;
-                ListViewItem i = new ListViewItem(new string[] { "",HTMLTotal.ToString(), "", "", Path.GetExtension(file), Path.GetFileName(file), Path.GetFullPath(file) });
-                dgvFileList.Items.Add(i);        
+                ListViewItem item = new ListViewItem(new string[] { "",HTMLTotal.ToString(), "", "", Path.GetExtension(file), Path.GetFileName(file), Path.GetFullPath(file) });
+                dgvFileList.Items.Add(item);        
             }
     
             for (int i = 0; i < m_SourceFolderFilesAry.Length; i++)
@@ -340,7 +340,7 @@ namespace Advantech.IOUserCtl
             // These fields are reset on each Apply, because CreateEncapsulatedFile sizes the
             // header from m_TotalEmbedFileinPayload.
             m_TotalEmbedFileinPayload = 0;
-            S = 0;
+            ProgressPercent = 0;
             m_ListToDo = new List<int>();
             if (txtSavePath.Text.Length == 0)
             {
@@ -387,7 +387,7 @@ namespace Advantech.IOUserCtl
                     
                     // The limit matches m_EmbedFileNameLength. The name is ASCII-encoded at one
                     // byte per character, so 16 characters always fit the 16-byte slot.
-                    if (strFileName == string.Empty || strFileName.Length > 16)
+                    if (strFileName == string.Empty || strFileName.Length > m_EmbedFileNameLength)
                     {
                         MsgBox mg = new MsgBox("File name is empty or too long", "Please limit file names to 16 characters before pressing 'Apply'!", BtnType.BtnOk, this);
                         mg.ShowDialog();
@@ -448,7 +448,7 @@ namespace Advantech.IOUserCtl
                 nChecksum += byData[i];
             // BitConverter uses the machine's byte order, which is little-endian on the Windows
             // platforms this targets.
-            byChecksum = BitConverter.GetBytes((Int32)nChecksum);
+            byChecksum = BitConverter.GetBytes(nChecksum);
         }
         private void CreateEncapsulatedFile()
         { 
@@ -467,8 +467,8 @@ namespace Advantech.IOUserCtl
             int iHeaderPos = 12;                                            // EmbedVersionArea (4B) + EmbedHeader (2B) + EmbedFlags (1B) + EmbedReserved (3B) + EmbedSegments (2B)
             // Table size is 12 + 20 per file, and iFileSizePos ends up as the full header length.
             // For example, 3 files give 12 + 48 + 12 = 72 bytes.
-            int iFileNamePos = iHeaderPos + m_TotalEmbedFileinPayload * 16; // 16 bytes for file name
-            int iFileSizePos = iFileNamePos + m_TotalEmbedFileinPayload * 4;// 4 bytes for file size
+            int iFileNamePos = iHeaderPos + m_TotalEmbedFileinPayload * m_EmbedFileNameLength; // 16 bytes for file name
+            int iFileSizePos = iFileNamePos + m_TotalEmbedFileinPayload * m_EmbedDataSizeLength;// 4 bytes for file size
             int iPos;
 
             #region write encapsulated content : header area
@@ -530,7 +530,7 @@ namespace Advantech.IOUserCtl
                         byaTmp = null;
                         string strFileName;
                         string strFileFullPath;
-                        Byte[] byaA = null;
+                        Byte[] byaFileName = null;
                         //get file property from data grid view
                         strFileName = item.FileName;
                         strFileFullPath = item.FileFullPath;
@@ -545,10 +545,10 @@ namespace Advantech.IOUserCtl
 
                         //source represent byte array
                         byaTmp = new Byte[m_EmbedFileNameLength];
-                        byaA = System.Text.Encoding.ASCII.GetBytes(strFileName);
+                        byaFileName = System.Text.Encoding.ASCII.GetBytes(strFileName);
                         // The remaining bytes of the 16-byte slot stay zero, which pads short
                         // names.
-                        Array.Copy(byaA, 0, byaTmp, 0, byaA.Length);
+                        Array.Copy(byaFileName, 0, byaTmp, 0, byaFileName.Length);
 
                         bwOut.Write(byaTmp);
 
