@@ -655,18 +655,18 @@ namespace WISEStudio
             bool Changed = false;
             WISEwlanvalue wlanvalue = new WISEwlanvalue();
 
-            string[] MyGateWay;
+            string[] localAddresses;
             GObject GChange = new GObject();
             // Polling happens only if HostIPAddr is one of the addresses
             // AdamSocket.GetLocalNetwork reports. Otherwise no device is touched and Changed stays
             // false, so nothing is redrawn.
-            if (AdamSocket.GetLocalNetwork(out MyGateWay) == true)
+            if (AdamSocket.GetLocalNetwork(out localAddresses) == true)
             {
                 // One pass at a time: the chain's worker and Refresh both poll the map.
                 lock (GNetwork)
-                foreach (string Gay in MyGateWay)
+                foreach (string address in localAddresses)
                 {
-                    if (Gay == HostIPAddr)
+                    if (address == HostIPAddr)
                     {
                         //Start to query wifi command
                         Cursor.Current = Cursors.WaitCursor;
