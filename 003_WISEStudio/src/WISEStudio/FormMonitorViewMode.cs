@@ -650,7 +650,7 @@ namespace WISEStudio
         /// </summary>
         private void StartTopology()
         {
-            int no_link;
+            int objIndex;
             // Crate a topology
             bool Changed = false;
             WISEwlanvalue wlanvalue = new WISEwlanvalue();
@@ -673,24 +673,24 @@ namespace WISEStudio
                         // Each pass starts again from the fallback credentials.
                         account = "root";
                         password = "00000000";
-                        for (no_link = 0; no_link < Obj.Total; no_link++)
+                        for (objIndex = 0; objIndex < Obj.Total; objIndex++)
                         {
                             wlanvalue.Rssi = 0;
                             // A device that gives no wlan value keeps its own root.
-                            wlanvalue.ISSID = GNetwork.GObjects[no_link].root;
+                            wlanvalue.ISSID = GNetwork.GObjects[objIndex].root;
 
                             // Router and Root entries are drawn but never polled.
-                            if (GNetwork.GObjects[no_link].Series == "Router" || GNetwork.GObjects[no_link].Series == "Root")
+                            if (GNetwork.GObjects[objIndex].Series == "Router" || GNetwork.GObjects[objIndex].Series == "Root")
                                 continue;
 
                             // any wifi device will response fast : default 250 ms
-                            string web_ip = GNetwork.GObjects[no_link].IPAddress;
+                            string web_ip = GNetwork.GObjects[objIndex].IPAddress;
 
                             // check connect status
                             if (ConnectionCheck(web_ip) == false)
                             {
                                 wlanvalue.Rssi = 5;
-                                GChange = GNetwork.GObjects[no_link];
+                                GChange = GNetwork.GObjects[objIndex];
                             }
                             else
                             {
@@ -704,46 +704,46 @@ namespace WISEStudio
                                         //use in case device is busy with other web interface connection
 
                                         //use new username and password if user change the profile, to solve the password change request issue
-                                        if (GNetwork.GObjects[no_link].UserName != "")
+                                        if (GNetwork.GObjects[objIndex].UserName != "")
                                         {
-                                            account = GNetwork.GObjects[no_link].UserName;
+                                            account = GNetwork.GObjects[objIndex].UserName;
                                         }
-                                        if (GNetwork.GObjects[no_link].Password != "")
+                                        if (GNetwork.GObjects[objIndex].Password != "")
                                         {
-                                            password = GNetwork.GObjects[no_link].Password;
+                                            password = GNetwork.GObjects[objIndex].Password;
                                         }
 
 
-                                        if (GetProfile(web_ip, ref GNetwork.GObjects[no_link], account, password) == true)
+                                        if (GetProfile(web_ip, ref GNetwork.GObjects[objIndex], account, password) == true)
                                         {
                                             if (GetWlan(web_ip, ref wlanvalue, account, password) == true)
                                             {
                                                 // net_basic is fetched only while the mask is still
                                                 // empty, so it runs once per device after a success.
-                                                if (GNetwork.GObjects[no_link].SubnetMask == string.Empty)
+                                                if (GNetwork.GObjects[objIndex].SubnetMask == string.Empty)
                                                 {
                                                     //get new subnet, use with retry 
                                                     for (int q = 0; q < RESTful_Retry; q++)
                                                     {
-                                                        if (GetNetBasic(web_ip, ref GNetwork.GObjects[no_link], account, password) == true)
+                                                        if (GetNetBasic(web_ip, ref GNetwork.GObjects[objIndex], account, password) == true)
                                                         {
                                                             break;
                                                         }
                                                     }
                                                 }
 
-                                                GChange = GNetwork.GObjects[no_link];
+                                                GChange = GNetwork.GObjects[objIndex];
                                                 break;
                                             }
                                             else
                                             {
-                                                GChange = GNetwork.GObjects[no_link];
+                                                GChange = GNetwork.GObjects[objIndex];
                                             }
                                         }
                                         else
                                         {
                                             wlanvalue.Rssi = 5;
-                                            GChange = GNetwork.GObjects[no_link];
+                                            GChange = GNetwork.GObjects[objIndex];
                                         }
                                     }
                                 }
