@@ -1140,13 +1140,13 @@ namespace WISEStudio
             Ydown = e.Y;
 
             GObject GHover = new GObject();
-            int x = GNetwork.FindContainerObject(Xdown, Ydown, ref GHover, false);
+            int ObjIndx = GNetwork.FindContainerObject(Xdown, Ydown, ref GHover, false);
 
-            if (x > -1 && GHover.Series != "Router" && GHover.Series != "Receiver")
+            if (ObjIndx > -1 && GHover.Series != "Router" && GHover.Series != "Receiver")
             {
                 Cursor.Current = Cursors.Hand;
                 // Records the hovered object's index even though this view does no dragging.
-                CurrObjDragIndx = x;
+                CurrObjDragIndx = ObjIndx;
                 return;
             }
 
