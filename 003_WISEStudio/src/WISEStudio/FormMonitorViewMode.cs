@@ -839,7 +839,7 @@ namespace WISEStudio
             g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.High;
 
             // Add Perser AP
-            GObject TempGobjct = new GObject();
+            GObject RootObject = new GObject();
             Pen BluePen = new Pen(Color.Blue);
             string Msg;
 
@@ -872,11 +872,11 @@ namespace WISEStudio
 
             // link to the access point
             if (GNetwork.GObjects[index].Signal != 5 && GNetwork.GObjects[index].root != null && GNetwork.GObjects[index].root.Length > 0
-                && GNetwork.FindGObjectByName(GNetwork.GObjects[index].root, ref TempGobjct))
+                && GNetwork.FindGObjectByName(GNetwork.GObjects[index].root, ref RootObject))
             {
                 g.DrawLine(BluePen,
-                    GNetwork.FindGObjectPosX(GNetwork.GObjects[index], TempGobjct), GNetwork.FindGObjectPoxY(GNetwork.GObjects[index], TempGobjct),
-                    GNetwork.FindGObjectPosX(TempGobjct, GNetwork.GObjects[index]), GNetwork.FindGObjectPoxY(TempGobjct, GNetwork.GObjects[index]));
+                    GNetwork.FindGObjectPosX(GNetwork.GObjects[index], RootObject), GNetwork.FindGObjectPoxY(GNetwork.GObjects[index], RootObject),
+                    GNetwork.FindGObjectPosX(RootObject, GNetwork.GObjects[index]), GNetwork.FindGObjectPoxY(RootObject, GNetwork.GObjects[index]));
             }
             BluePen.Dispose();
             g.Dispose();
