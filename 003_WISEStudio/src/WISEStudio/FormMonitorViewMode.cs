@@ -889,7 +889,7 @@ namespace WISEStudio
             Rectangle ObjImg = new Rectangle();
             Image img;
             // Create pen.
-            Pen RedPen = new Pen(Color.Blue);
+            Pen BluePen = new Pen(Color.Blue);
             if (ObjType == "Line")
             {
                 int Xc, Yc;
