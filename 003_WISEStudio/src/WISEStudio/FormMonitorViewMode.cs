@@ -1122,9 +1122,7 @@ namespace WISEStudio
                 adamInfo.FwVer[3] = (byte)Convert.ToUInt32(szFWVer.Substring(5, 2), 16);
             }
 
-            string ipParsing = IPAddr.Text;
-            int portNumber = 80; // default port number
-            adamInfo.PortNumber = portNumber; // Web Port
+            adamInfo.PortNumber = DefaultPort; // Web Port
 
             FormAdamRESTfulEmbedHtml fEmbedForm = new FormAdamRESTfulEmbedHtml(adamInfo, szNetInfo, 0);
             fEmbedForm.Text = adamInfo.DeviceName + " Web Utility";
