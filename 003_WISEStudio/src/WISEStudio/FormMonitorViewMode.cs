@@ -1063,14 +1063,14 @@ namespace WISEStudio
             // Acts on the object last clicked on the panel, not the one under the mouse now.
             GObject GObj = GContainer;
             AdamInformation adamInfo = new AdamInformation();
-            AdamNetInfo szNetInfo = new AdamNetInfo();
+            AdamNetInfo netInfo = new AdamNetInfo();
 
             if (GObj.UserName == "root")
             {
-                szNetInfo.UserType = AdamNetUserType.root;
+                netInfo.UserType = AdamNetUserType.root;
             }
 
-            szNetInfo.Password = GObj.Password;
+            netInfo.Password = GObj.Password;
             if (GObj.IPAddress.Length > 0)
             {
                 adamInfo.IP = System.Net.IPAddress.Parse(GObj.IPAddress).GetAddressBytes();
@@ -1124,7 +1124,7 @@ namespace WISEStudio
 
             adamInfo.PortNumber = DefaultPort; // Web Port
 
-            FormAdamRESTfulEmbedHtml fEmbedForm = new FormAdamRESTfulEmbedHtml(adamInfo, szNetInfo, 0);
+            FormAdamRESTfulEmbedHtml fEmbedForm = new FormAdamRESTfulEmbedHtml(adamInfo, netInfo, 0);
             fEmbedForm.Text = adamInfo.DeviceName + " Web Utility";
             fEmbedForm.Focus();
             fEmbedForm.Show();
