@@ -521,8 +521,8 @@ namespace WISEStudio
                     System.Xml.XmlDocument xmldoc = new System.Xml.XmlDocument();
                     xmldoc.XmlResolver = null;
                     xmldoc.Load(openFileDialog1.FileName);
-                    System.Xml.XmlNodeList Resolutions_PictureNode = xmldoc.GetElementsByTagName("Background");
-                    string background = Resolutions_PictureNode[0].InnerXml.Replace("&lt;![CDATA[", "").Replace("]]&gt;", "");
+                    System.Xml.XmlNodeList backgroundNodes = xmldoc.GetElementsByTagName("Background");
+                    string background = backgroundNodes[0].InnerXml.Replace("&lt;![CDATA[", "").Replace("]]&gt;", "");
                     PanelTopology.BackgroundImage = Image.FromFile(background);
                     PanelTopology.BackgroundImageLayout = ImageLayout.None;
                     ImgPath = background;
@@ -574,9 +574,9 @@ namespace WISEStudio
                     xmldoc.Load(memoryStream);
 
                     System.Xml.Linq.XCData data = new System.Xml.Linq.XCData(ImgPath);
-                    System.Xml.XmlNode Resolutions_Picture_Autosize = xmldoc.CreateNode(System.Xml.XmlNodeType.Element, "Background", null);
-                    Resolutions_Picture_Autosize.InnerText = data.ToString();
-                    xmldoc.DocumentElement.AppendChild(Resolutions_Picture_Autosize);
+                    System.Xml.XmlNode backgroundNode = xmldoc.CreateNode(System.Xml.XmlNodeType.Element, "Background", null);
+                    backgroundNode.InnerText = data.ToString();
+                    xmldoc.DocumentElement.AppendChild(backgroundNode);
 
                     xmldoc.Save(stream);
                     stream.Close();
