@@ -88,9 +88,9 @@ namespace WISEStudio
 
         private void StartTopology()
         {
-            int j = 0;
+            int devicesFound = 0;
             bool Added = false;
-            int k2 = 0;
+            int routersAdded = 0;
             int startX = 280;
             int startY = 200;
             bool pw = false;
@@ -128,7 +128,7 @@ namespace WISEStudio
                                     long tt;
                                     string device;
                                     bool NoWlanRoot;
-                                    if (j == 0)
+                                    if (devicesFound == 0)
                                     {
                                         FormMonitorLoginCheck Dlg = new FormMonitorLoginCheck();
                                         if (Dlg.ShowDialog() == DialogResult.OK)
@@ -157,11 +157,11 @@ namespace WISEStudio
                                             {
                                                 if (!GNetwork.FindGObjectExistByMacOrName(value.ISSID, 1) && value.ISSID != null)
                                                 {
-                                                    AddGObject(startX + 120, startY + 120 * k2,
+                                                    AddGObject(startX + 120, startY + 120 * routersAdded,
                                                         "Router", null, value.ISSID
                                                         , null, null, root, null);
                                                     Added = true;
-                                                    k2++;
+                                                    routersAdded++;
                                                 }
                                                 NoWlanRoot = false;
                                                 break;
@@ -192,13 +192,13 @@ namespace WISEStudio
                                             }
                                         }
                                         Console.WriteLine(Adam.DeviceName);
-                                        if (!pw && j == 0)
+                                        if (!pw && devicesFound == 0)
                                         {
                                             account = string.Empty;
                                             password = string.Empty;
                                         }
 
-                                        j++;
+                                        devicesFound++;
                                     }
                                 }
                             }
