@@ -93,7 +93,7 @@ namespace WISEStudio
             int routersAdded = 0;
             int startX = 280;
             int startY = 200;
-            bool pw = false;
+            bool useForAll = false;
             AdamInformation Adam = new AdamInformation();
             GObject NewDrawObj = new GObject();
             WISEwlanvalue value = new WISEwlanvalue();
@@ -135,7 +135,7 @@ namespace WISEStudio
                                         {
                                             account = Dlg.UsrValue;
                                             password = Dlg.PwdValue;
-                                            pw = Dlg.Use;
+                                            useForAll = Dlg.Use;
                                         }
                                     }
 
@@ -192,7 +192,7 @@ namespace WISEStudio
                                             }
                                         }
                                         Console.WriteLine(Adam.DeviceName);
-                                        if (!pw && devicesFound == 0)
+                                        if (!useForAll && devicesFound == 0)
                                         {
                                             account = string.Empty;
                                             password = string.Empty;
