@@ -125,7 +125,7 @@ namespace WISEStudio
                                 if (Adam.DeviceID[0] == 0x6A || Adam.DeviceID[0] == 0x6B || Adam.DeviceID[0] == 0x6C)
                                 {
                                     String MAC, IPStr, ISSID, Model;
-                                    long tt;
+                                    long moduleType;
                                     string device;
                                     bool NoWlanRoot;
                                     if (devicesFound == 0)
@@ -147,9 +147,9 @@ namespace WISEStudio
 
                                     String FW_VerStr = ((char)Adam.FwVer[0]).ToString() + String.Format("{0:X}.{1:X2} B{2:X2}", Adam.FwVer[1], Adam.FwVer[2], Adam.FwVer[3]);
                                     {
-                                        tt = Convert.ToInt32(Adam.DeviceID[0].ToString(), 10) * (long)Math.Pow(2, 8) + Convert.ToInt32(Adam.DeviceID[1].ToString(), 10);
-                                        Console.WriteLine(tt.ToString());
-                                        device = Common.GetWise4000ModuleString((CommonControl.Wise4000Type)tt);
+                                        moduleType = Convert.ToInt32(Adam.DeviceID[0].ToString(), 10) * (long)Math.Pow(2, 8) + Convert.ToInt32(Adam.DeviceID[1].ToString(), 10);
+                                        Console.WriteLine(moduleType.ToString());
+                                        device = Common.GetWise4000ModuleString((CommonControl.Wise4000Type)moduleType);
                                         NoWlanRoot = true;
                                         for (int i = 0; i < RESTful_Retry; i++)
                                         {
