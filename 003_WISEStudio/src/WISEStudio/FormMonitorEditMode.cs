@@ -250,11 +250,9 @@ namespace WISEStudio
             Graphics g = PanelTopology.CreateGraphics();
             GObject CurrObject = new GObject();
 
-            Rectangle currRect;
-            currRect = new Rectangle();
+            Rectangle currRect = new Rectangle();
             Pen curPen = new Pen(Color.Blue);
-            Image curImg;
-            curImg = FindGObjectTypeImage(ObjType);
+            Image curImg = FindGObjectTypeImage(ObjType);
 
             currRect.X = x1;
             currRect.Y = y1;
@@ -351,8 +349,7 @@ namespace WISEStudio
             g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.High;
             GObject RootObject = new GObject();
 
-            Rectangle currRect;
-            currRect = new Rectangle();
+            Rectangle currRect = new Rectangle();
             Pen curPen = new Pen(Color.Blue);
 
             currRect.X = GNetwork.GObjects[index].x1;
@@ -420,12 +417,9 @@ namespace WISEStudio
             int objW = 0;
             int objH = 0;
             GObject CandidateLinked = new GObject();
-            GObject Selecteded = new GObject();
-            Selecteded = GNetwork.GObjects[CurrObjDragIndx];
+            GObject Selecteded = GNetwork.GObjects[CurrObjDragIndx];
             double PrevD = 0;
-            TimeSpan span;
-            span = new TimeSpan();
-            span = System.DateTime.Now.Subtract(Tdown);
+            TimeSpan span = System.DateTime.Now.Subtract(Tdown);
 
             if (Dragging && (span.TotalMilliseconds > DragTimeMin))
             {
