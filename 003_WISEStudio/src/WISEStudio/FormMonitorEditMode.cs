@@ -418,17 +418,17 @@ namespace WISEStudio
             int objH = 0;
             GObject CandidateLinked = new GObject();
             GObject Selecteded = GNetwork.GObjects[CurrObjDragIndx];
-            double PrevD = 0;
+            double DistEnd2 = 0;
             TimeSpan span = System.DateTime.Now.Subtract(Tdown);
 
             if (Dragging && (span.TotalMilliseconds > DragTimeMin))
             {
                 if (GNetwork.GObjects[CurrObjDragIndx].Model == "Line" && GNetwork.FindContainerObject(e.X, e.Y, ref CandidateLinked, true) > -1)
                 {
-                    Double CurrD = GScenario.distance(Xdown, Ydown, Selecteded.x1, Selecteded.y1);
-                    PrevD = GScenario.distance(Xdown, Ydown, Selecteded.x2, Selecteded.y2);
+                    Double DistEnd1 = GScenario.distance(Xdown, Ydown, Selecteded.x1, Selecteded.y1);
+                    DistEnd2 = GScenario.distance(Xdown, Ydown, Selecteded.x2, Selecteded.y2);
 
-                    if (CurrD <= PrevD)
+                    if (DistEnd1 <= DistEnd2)
                     {
                         Selecteded.x1 = (CandidateLinked.x1 + CandidateLinked.x2) / 2;
                         Selecteded.y1 = (CandidateLinked.y1 + CandidateLinked.y2) / 2;
