@@ -417,7 +417,7 @@ namespace WISEStudio
             int objW = 0;
             int objH = 0;
             GObject CandidateLinked = new GObject();
-            GObject Selecteded = GNetwork.GObjects[CurrObjDragIndx];
+            GObject Selected = GNetwork.GObjects[CurrObjDragIndx];
             double DistEnd2 = 0;
             TimeSpan span = System.DateTime.Now.Subtract(Tdown);
 
@@ -425,31 +425,31 @@ namespace WISEStudio
             {
                 if (GNetwork.GObjects[CurrObjDragIndx].Model == "Line" && GNetwork.FindContainerObject(e.X, e.Y, ref CandidateLinked, true) > -1)
                 {
-                    Double DistEnd1 = GScenario.distance(Xdown, Ydown, Selecteded.x1, Selecteded.y1);
-                    DistEnd2 = GScenario.distance(Xdown, Ydown, Selecteded.x2, Selecteded.y2);
+                    Double DistEnd1 = GScenario.distance(Xdown, Ydown, Selected.x1, Selected.y1);
+                    DistEnd2 = GScenario.distance(Xdown, Ydown, Selected.x2, Selected.y2);
 
                     if (DistEnd1 <= DistEnd2)
                     {
-                        Selecteded.x1 = (CandidateLinked.x1 + CandidateLinked.x2) / 2;
-                        Selecteded.y1 = (CandidateLinked.y1 + CandidateLinked.y2) / 2;
-                        Selecteded.Lnk1 = CandidateLinked.Name;
+                        Selected.x1 = (CandidateLinked.x1 + CandidateLinked.x2) / 2;
+                        Selected.y1 = (CandidateLinked.y1 + CandidateLinked.y2) / 2;
+                        Selected.Lnk1 = CandidateLinked.Name;
                     }
                     else
                     {
-                        Selecteded.x2 = (CandidateLinked.x1 + CandidateLinked.x2) / 2;
-                        Selecteded.y2 = (CandidateLinked.y1 + CandidateLinked.y2) / 2;
-                        Selecteded.Lnk2 = CandidateLinked.Name;
+                        Selected.x2 = (CandidateLinked.x1 + CandidateLinked.x2) / 2;
+                        Selected.y2 = (CandidateLinked.y1 + CandidateLinked.y2) / 2;
+                        Selected.Lnk2 = CandidateLinked.Name;
                     }
                 }
                 else
                 {
-                    objW = Selecteded.x2 - Selecteded.x1; //get Width
-                    objH = Selecteded.y2 - Selecteded.y1; //get Height
-                    Selecteded.x1 = e.X;
-                    Selecteded.y1 = e.Y;
-                    Selecteded.x2 = e.X + objW;
-                    Selecteded.y2 = e.Y + objH;
-                    GNetwork.AdjustLinkedTo(Selecteded.Name);
+                    objW = Selected.x2 - Selected.x1; //get Width
+                    objH = Selected.y2 - Selected.y1; //get Height
+                    Selected.x1 = e.X;
+                    Selected.y1 = e.Y;
+                    Selected.x2 = e.X + objW;
+                    Selected.y2 = e.Y + objH;
+                    GNetwork.AdjustLinkedTo(Selected.Name);
                 }
                 System.Windows.Forms.Cursor.Current = Cursors.Default;
                 this.Refresh();
