@@ -745,8 +745,8 @@ namespace WISEStudio
 
         public static T ParserJsonToObj<T>(string jsonifyString)
         {
-            JavaScriptSerializer jss1 = new JavaScriptSerializer();
-            return jss1.Deserialize<T>(jsonifyString);
+            JavaScriptSerializer jsonSerializer = new JavaScriptSerializer();
+            return jsonSerializer.Deserialize<T>(jsonifyString);
         }
 
         private string GetURL(string ip, int port, string requestUri)
