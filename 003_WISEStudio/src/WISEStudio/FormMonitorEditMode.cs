@@ -672,7 +672,6 @@ namespace WISEStudio
         private void BackGroundBtn_Click(object sender, EventArgs e)
         {
             OpenFileDialog openFileDialog1 = new OpenFileDialog();
-            GScenario newScenario = new GScenario();
 
             string Path = "c:\\";
             openFileDialog1.InitialDirectory = Path;
