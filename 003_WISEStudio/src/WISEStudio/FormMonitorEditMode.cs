@@ -617,14 +617,14 @@ namespace WISEStudio
             return true;
         }
 
-        private bool SetxmlFileInitialPath(string szState)
+        private bool SetxmlFileInitialPath(string szPath)
         {
             string GENERIC_KEY = @"Software\Advantech\WISE Studio";
 
             Microsoft.Win32.RegistryKey rkMode = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(GENERIC_KEY, true);
             if (rkMode != null)
             {
-                rkMode.SetValue("xmlFileInitialPath", szState);
+                rkMode.SetValue("xmlFileInitialPath", szPath);
                 return true;
             }
 
@@ -632,7 +632,7 @@ namespace WISEStudio
             rkMode = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(GENERIC_KEY, true);
             if (rkMode != null)
             {
-                rkMode.SetValue("xmlFileInitialPath", szState);
+                rkMode.SetValue("xmlFileInitialPath", szPath);
                 return true;
             }
             return false;

@@ -338,7 +338,7 @@ namespace WISEStudio
             return true;
         }
 
-        private bool SetxmlFileInitialPath(string szState)
+        private bool SetxmlFileInitialPath(string szPath)
         {
             string szAppKey = @"Software\Advantech\WISE Studio";
             RegistryKey wisekey;
@@ -346,7 +346,7 @@ namespace WISEStudio
             wisekey = Registry.CurrentUser.OpenSubKey(szAppKey, true);
             if (wisekey != null)
             {
-                wisekey.SetValue("xmlFileInitialPath", szState);
+                wisekey.SetValue("xmlFileInitialPath", szPath);
                 return true;
             }
             else
@@ -357,7 +357,7 @@ namespace WISEStudio
                 wisekey = Registry.CurrentUser.OpenSubKey(szAppKey, true);
                 if (wisekey != null)
                 {
-                    wisekey.SetValue("xmlFileInitialPath", szState);
+                    wisekey.SetValue("xmlFileInitialPath", szPath);
                     return true;
                 }
                 else
