@@ -370,9 +370,9 @@ namespace WISEStudio
             if ((GNetwork.GObjects[index].root != null) && GNetwork.GObjects[index].root.Length > 0 &&
                 GNetwork.FindGObjectByName(GNetwork.GObjects[index].root, ref RootObject))
                 g.DrawLine(curPen, GNetwork.FindGObjectPosX(GNetwork.GObjects[index], RootObject)
-                                 , GNetwork.FindGObjectPoxY(GNetwork.GObjects[index], RootObject)
+                                 , GNetwork.FindGObjectPosY(GNetwork.GObjects[index], RootObject)
                                  , GNetwork.FindGObjectPosX(RootObject, GNetwork.GObjects[index])
-                                 , GNetwork.FindGObjectPoxY(RootObject, GNetwork.GObjects[index]));
+                                 , GNetwork.FindGObjectPosY(RootObject, GNetwork.GObjects[index]));
             curPen.Dispose();
             g.Dispose();
 

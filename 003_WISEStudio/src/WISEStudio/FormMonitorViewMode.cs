@@ -875,8 +875,8 @@ namespace WISEStudio
                 && GNetwork.FindGObjectByName(GNetwork.GObjects[index].root, ref RootObject))
             {
                 g.DrawLine(BluePen,
-                    GNetwork.FindGObjectPosX(GNetwork.GObjects[index], RootObject), GNetwork.FindGObjectPoxY(GNetwork.GObjects[index], RootObject),
-                    GNetwork.FindGObjectPosX(RootObject, GNetwork.GObjects[index]), GNetwork.FindGObjectPoxY(RootObject, GNetwork.GObjects[index]));
+                    GNetwork.FindGObjectPosX(GNetwork.GObjects[index], RootObject), GNetwork.FindGObjectPosY(GNetwork.GObjects[index], RootObject),
+                    GNetwork.FindGObjectPosX(RootObject, GNetwork.GObjects[index]), GNetwork.FindGObjectPosY(RootObject, GNetwork.GObjects[index]));
             }
             BluePen.Dispose();
             g.Dispose();

@@ -112,7 +112,7 @@ namespace WISEStudio
         }
 
         /// <summary>Y of the same point as FindGObjectPosX.</summary>
-        public int FindGObjectPoxY(GObject obj, GObject other)
+        public int FindGObjectPosY(GObject obj, GObject other)
         {
             int dx = (other.x1 + other.x2) / 2 - (obj.x1 + obj.x2) / 2;
             int dy = (other.y1 + other.y2) / 2 - (obj.y1 + obj.y2) / 2;
