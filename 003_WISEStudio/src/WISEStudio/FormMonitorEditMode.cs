@@ -95,7 +95,6 @@ namespace WISEStudio
             int startY = 200;
             bool useForAll = false;
             AdamInformation Adam = new AdamInformation();
-            GObject NewDrawObj = new GObject();
             WISEwlanvalue value = new WISEwlanvalue();
 
             if (!GNetwork.FindGObjectExistByMacOrName(root, 1))
