@@ -697,7 +697,7 @@ namespace WISEStudio
 
             requestGet1.Method = "GET";
             requestGet1.Headers.Add("Authorization", "Basic " + Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(account + ":" + password)));
-            requestGet1.ContentType = string.Format("application/json");
+            requestGet1.ContentType = "application/json";
             requestGet1.KeepAlive = false;
             requestGet1.Credentials = CredentialCache.DefaultCredentials;
             requestGet1.ReadWriteTimeout = HTTPTimeout;

@@ -385,7 +385,7 @@ namespace WISEStudio
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(GetURL(WebIP, DefaultPort, "wlan_value"));
             request.Method = "GET";
             request.Headers.Add("Authorization", "Basic " + System.Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(login + ":" + pwd)));
-            request.ContentType = string.Format("application/json"); ;
+            request.ContentType = "application/json";
             request.KeepAlive = false; // do not keep alive for distributed scan
             request.Credentials = CredentialCache.DefaultCredentials;
 
@@ -473,7 +473,7 @@ namespace WISEStudio
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(GetURL(web_ip, DefaultPort, "profile"));
             request.Method = "GET";
             request.Headers.Add("Authorization", "Basic " + System.Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(account + ":" + pwd)));
-            request.ContentType = string.Format("application/json"); ;
+            request.ContentType = "application/json";
             request.KeepAlive = true;
             request.Credentials = CredentialCache.DefaultCredentials;
 
@@ -557,7 +557,7 @@ namespace WISEStudio
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(GetURL(web_ip, DefaultPort, "net_basic"));
             request.Method = "GET";
             request.Headers.Add("Authorization", "Basic " + System.Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(account + ":" + pwd)));
-            request.ContentType = string.Format("application/json"); ;
+            request.ContentType = "application/json";
             request.KeepAlive = true;
             request.Credentials = CredentialCache.DefaultCredentials;
 
