@@ -88,14 +88,13 @@ namespace WISEStudio
 
         private void StartTopology()
         {
-            int j = 0;
+            int devicesFound = 0;
             bool Added = false;
-            int k2 = 0;
+            int routersAdded = 0;
             int startX = 280;
             int startY = 200;
-            bool pw = false;
+            bool useForAll = false;
             AdamInformation Adam = new AdamInformation();
-            GObject NewDrawObj = new GObject();
             WISEwlanvalue value = new WISEwlanvalue();
 
             if (!GNetwork.FindGObjectExistByMacOrName(root, 1))
@@ -125,17 +124,17 @@ namespace WISEStudio
                                 if (Adam.DeviceID[0] == 0x6A || Adam.DeviceID[0] == 0x6B || Adam.DeviceID[0] == 0x6C)
                                 {
                                     String MAC, IPStr, ISSID, Model;
-                                    long tt;
+                                    long moduleType;
                                     string device;
                                     bool NoWlanRoot;
-                                    if (j == 0)
+                                    if (devicesFound == 0)
                                     {
                                         FormMonitorLoginCheck Dlg = new FormMonitorLoginCheck();
                                         if (Dlg.ShowDialog() == DialogResult.OK)
                                         {
                                             account = Dlg.UsrValue;
                                             password = Dlg.PwdValue;
-                                            pw = Dlg.Use;
+                                            useForAll = Dlg.Use;
                                         }
                                     }
 
@@ -147,9 +146,9 @@ namespace WISEStudio
 
                                     String FW_VerStr = ((char)Adam.FwVer[0]).ToString() + String.Format("{0:X}.{1:X2} B{2:X2}", Adam.FwVer[1], Adam.FwVer[2], Adam.FwVer[3]);
                                     {
-                                        tt = Convert.ToInt32(Adam.DeviceID[0].ToString(), 10) * (long)Math.Pow(2, 8) + Convert.ToInt32(Adam.DeviceID[1].ToString(), 10);
-                                        Console.WriteLine(tt.ToString());
-                                        device = Common.GetWise4000ModuleString((CommonControl.Wise4000Type)tt);
+                                        moduleType = Convert.ToInt32(Adam.DeviceID[0].ToString(), 10) * (long)Math.Pow(2, 8) + Convert.ToInt32(Adam.DeviceID[1].ToString(), 10);
+                                        Console.WriteLine(moduleType.ToString());
+                                        device = Common.GetWise4000ModuleString((CommonControl.Wise4000Type)moduleType);
                                         NoWlanRoot = true;
                                         for (int i = 0; i < RESTful_Retry; i++)
                                         {
@@ -157,11 +156,11 @@ namespace WISEStudio
                                             {
                                                 if (!GNetwork.FindGObjectExistByMacOrName(value.ISSID, 1) && value.ISSID != null)
                                                 {
-                                                    AddGObject(startX + 120, startY + 120 * k2,
+                                                    AddGObject(startX + 120, startY + 120 * routersAdded,
                                                         "Router", null, value.ISSID
                                                         , null, null, root, null);
                                                     Added = true;
-                                                    k2++;
+                                                    routersAdded++;
                                                 }
                                                 NoWlanRoot = false;
                                                 break;
@@ -192,13 +191,13 @@ namespace WISEStudio
                                             }
                                         }
                                         Console.WriteLine(Adam.DeviceName);
-                                        if (!pw && j == 0)
+                                        if (!useForAll && devicesFound == 0)
                                         {
                                             account = string.Empty;
                                             password = string.Empty;
                                         }
 
-                                        j++;
+                                        devicesFound++;
                                     }
                                 }
                             }
@@ -250,11 +249,9 @@ namespace WISEStudio
             Graphics g = PanelTopology.CreateGraphics();
             GObject CurrObject = new GObject();
 
-            Rectangle currRect;
-            currRect = new Rectangle();
+            Rectangle currRect = new Rectangle();
             Pen curPen = new Pen(Color.Blue);
-            Image curImg;
-            curImg = FindGObjectTypeImage(ObjType);
+            Image curImg = FindGObjectTypeImage(ObjType);
 
             currRect.X = x1;
             currRect.Y = y1;
@@ -351,8 +348,7 @@ namespace WISEStudio
             g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.High;
             GObject RootObject = new GObject();
 
-            Rectangle currRect;
-            currRect = new Rectangle();
+            Rectangle currRect = new Rectangle();
             Pen curPen = new Pen(Color.Blue);
 
             currRect.X = GNetwork.GObjects[index].x1;
@@ -373,9 +369,9 @@ namespace WISEStudio
             if ((GNetwork.GObjects[index].root != null) && GNetwork.GObjects[index].root.Length > 0 &&
                 GNetwork.FindGObjectByName(GNetwork.GObjects[index].root, ref RootObject))
                 g.DrawLine(curPen, GNetwork.FindGObjectPosX(GNetwork.GObjects[index], RootObject)
-                                 , GNetwork.FindGObjectPoxY(GNetwork.GObjects[index], RootObject)
+                                 , GNetwork.FindGObjectPosY(GNetwork.GObjects[index], RootObject)
                                  , GNetwork.FindGObjectPosX(RootObject, GNetwork.GObjects[index])
-                                 , GNetwork.FindGObjectPoxY(RootObject, GNetwork.GObjects[index]));
+                                 , GNetwork.FindGObjectPosY(RootObject, GNetwork.GObjects[index]));
             curPen.Dispose();
             g.Dispose();
 
@@ -420,42 +416,39 @@ namespace WISEStudio
             int objW = 0;
             int objH = 0;
             GObject CandidateLinked = new GObject();
-            GObject Selecteded = new GObject();
-            Selecteded = GNetwork.GObjects[CurrObjDragIndx];
-            double PrevD = 0;
-            TimeSpan span;
-            span = new TimeSpan();
-            span = System.DateTime.Now.Subtract(Tdown);
+            GObject Selected = GNetwork.GObjects[CurrObjDragIndx];
+            double DistEnd2 = 0;
+            TimeSpan span = System.DateTime.Now.Subtract(Tdown);
 
             if (Dragging && (span.TotalMilliseconds > DragTimeMin))
             {
                 if (GNetwork.GObjects[CurrObjDragIndx].Model == "Line" && GNetwork.FindContainerObject(e.X, e.Y, ref CandidateLinked, true) > -1)
                 {
-                    Double CurrD = GScenario.distance(Xdown, Ydown, Selecteded.x1, Selecteded.y1);
-                    PrevD = GScenario.distance(Xdown, Ydown, Selecteded.x2, Selecteded.y2);
+                    Double DistEnd1 = GScenario.distance(Xdown, Ydown, Selected.x1, Selected.y1);
+                    DistEnd2 = GScenario.distance(Xdown, Ydown, Selected.x2, Selected.y2);
 
-                    if (CurrD <= PrevD)
+                    if (DistEnd1 <= DistEnd2)
                     {
-                        Selecteded.x1 = (CandidateLinked.x1 + CandidateLinked.x2) / 2;
-                        Selecteded.y1 = (CandidateLinked.y1 + CandidateLinked.y2) / 2;
-                        Selecteded.Lnk1 = CandidateLinked.Name;
+                        Selected.x1 = (CandidateLinked.x1 + CandidateLinked.x2) / 2;
+                        Selected.y1 = (CandidateLinked.y1 + CandidateLinked.y2) / 2;
+                        Selected.Lnk1 = CandidateLinked.Name;
                     }
                     else
                     {
-                        Selecteded.x2 = (CandidateLinked.x1 + CandidateLinked.x2) / 2;
-                        Selecteded.y2 = (CandidateLinked.y1 + CandidateLinked.y2) / 2;
-                        Selecteded.Lnk2 = CandidateLinked.Name;
+                        Selected.x2 = (CandidateLinked.x1 + CandidateLinked.x2) / 2;
+                        Selected.y2 = (CandidateLinked.y1 + CandidateLinked.y2) / 2;
+                        Selected.Lnk2 = CandidateLinked.Name;
                     }
                 }
                 else
                 {
-                    objW = Selecteded.x2 - Selecteded.x1; //get Width
-                    objH = Selecteded.y2 - Selecteded.y1; //get Height
-                    Selecteded.x1 = e.X;
-                    Selecteded.y1 = e.Y;
-                    Selecteded.x2 = e.X + objW;
-                    Selecteded.y2 = e.Y + objH;
-                    GNetwork.AdjustLinkedTo(Selecteded.Name);
+                    objW = Selected.x2 - Selected.x1; //get Width
+                    objH = Selected.y2 - Selected.y1; //get Height
+                    Selected.x1 = e.X;
+                    Selected.y1 = e.Y;
+                    Selected.x2 = e.X + objW;
+                    Selected.y2 = e.Y + objH;
+                    GNetwork.AdjustLinkedTo(Selected.Name);
                 }
                 System.Windows.Forms.Cursor.Current = Cursors.Default;
                 this.Refresh();
@@ -521,8 +514,8 @@ namespace WISEStudio
                     System.Xml.XmlDocument xmldoc = new System.Xml.XmlDocument();
                     xmldoc.XmlResolver = null;
                     xmldoc.Load(openFileDialog1.FileName);
-                    System.Xml.XmlNodeList Resolutions_PictureNode = xmldoc.GetElementsByTagName("Background");
-                    string background = Resolutions_PictureNode[0].InnerXml.Replace("&lt;![CDATA[", "").Replace("]]&gt;", "");
+                    System.Xml.XmlNodeList backgroundNodes = xmldoc.GetElementsByTagName("Background");
+                    string background = backgroundNodes[0].InnerXml.Replace("&lt;![CDATA[", "").Replace("]]&gt;", "");
                     PanelTopology.BackgroundImage = Image.FromFile(background);
                     PanelTopology.BackgroundImageLayout = ImageLayout.None;
                     ImgPath = background;
@@ -574,9 +567,9 @@ namespace WISEStudio
                     xmldoc.Load(memoryStream);
 
                     System.Xml.Linq.XCData data = new System.Xml.Linq.XCData(ImgPath);
-                    System.Xml.XmlNode Resolutions_Picture_Autosize = xmldoc.CreateNode(System.Xml.XmlNodeType.Element, "Background", null);
-                    Resolutions_Picture_Autosize.InnerText = data.ToString();
-                    xmldoc.DocumentElement.AppendChild(Resolutions_Picture_Autosize);
+                    System.Xml.XmlNode backgroundNode = xmldoc.CreateNode(System.Xml.XmlNodeType.Element, "Background", null);
+                    backgroundNode.InnerText = data.ToString();
+                    xmldoc.DocumentElement.AppendChild(backgroundNode);
 
                     xmldoc.Save(stream);
                     stream.Close();
@@ -623,14 +616,14 @@ namespace WISEStudio
             return true;
         }
 
-        private bool SetxmlFileInitialPath(string szState)
+        private bool SetxmlFileInitialPath(string szPath)
         {
             string GENERIC_KEY = @"Software\Advantech\WISE Studio";
 
             Microsoft.Win32.RegistryKey rkMode = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(GENERIC_KEY, true);
             if (rkMode != null)
             {
-                rkMode.SetValue("xmlFileInitialPath", szState);
+                rkMode.SetValue("xmlFileInitialPath", szPath);
                 return true;
             }
 
@@ -638,7 +631,7 @@ namespace WISEStudio
             rkMode = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(GENERIC_KEY, true);
             if (rkMode != null)
             {
-                rkMode.SetValue("xmlFileInitialPath", szState);
+                rkMode.SetValue("xmlFileInitialPath", szPath);
                 return true;
             }
             return false;
@@ -678,7 +671,6 @@ namespace WISEStudio
         private void BackGroundBtn_Click(object sender, EventArgs e)
         {
             OpenFileDialog openFileDialog1 = new OpenFileDialog();
-            GScenario newScenario = new GScenario();
 
             string Path = "c:\\";
             openFileDialog1.InitialDirectory = Path;
@@ -705,7 +697,7 @@ namespace WISEStudio
 
             requestGet1.Method = "GET";
             requestGet1.Headers.Add("Authorization", "Basic " + Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(account + ":" + password)));
-            requestGet1.ContentType = string.Format("application/json");
+            requestGet1.ContentType = "application/json";
             requestGet1.KeepAlive = false;
             requestGet1.Credentials = CredentialCache.DefaultCredentials;
             requestGet1.ReadWriteTimeout = HTTPTimeout;
@@ -751,8 +743,8 @@ namespace WISEStudio
 
         public static T ParserJsonToObj<T>(string jsonifyString)
         {
-            JavaScriptSerializer jss1 = new JavaScriptSerializer();
-            return jss1.Deserialize<T>(jsonifyString);
+            JavaScriptSerializer jsonSerializer = new JavaScriptSerializer();
+            return jsonSerializer.Deserialize<T>(jsonifyString);
         }
 
         private string GetURL(string ip, int port, string requestUri)

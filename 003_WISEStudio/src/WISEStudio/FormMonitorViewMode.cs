@@ -338,7 +338,7 @@ namespace WISEStudio
             return true;
         }
 
-        private bool SetxmlFileInitialPath(string szState)
+        private bool SetxmlFileInitialPath(string szPath)
         {
             string szAppKey = @"Software\Advantech\WISE Studio";
             RegistryKey wisekey;
@@ -346,7 +346,7 @@ namespace WISEStudio
             wisekey = Registry.CurrentUser.OpenSubKey(szAppKey, true);
             if (wisekey != null)
             {
-                wisekey.SetValue("xmlFileInitialPath", szState);
+                wisekey.SetValue("xmlFileInitialPath", szPath);
                 return true;
             }
             else
@@ -357,7 +357,7 @@ namespace WISEStudio
                 wisekey = Registry.CurrentUser.OpenSubKey(szAppKey, true);
                 if (wisekey != null)
                 {
-                    wisekey.SetValue("xmlFileInitialPath", szState);
+                    wisekey.SetValue("xmlFileInitialPath", szPath);
                     return true;
                 }
                 else
@@ -385,7 +385,7 @@ namespace WISEStudio
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(GetURL(WebIP, DefaultPort, "wlan_value"));
             request.Method = "GET";
             request.Headers.Add("Authorization", "Basic " + System.Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(login + ":" + pwd)));
-            request.ContentType = string.Format("application/json"); ;
+            request.ContentType = "application/json";
             request.KeepAlive = false; // do not keep alive for distributed scan
             request.Credentials = CredentialCache.DefaultCredentials;
 
@@ -473,7 +473,7 @@ namespace WISEStudio
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(GetURL(web_ip, DefaultPort, "profile"));
             request.Method = "GET";
             request.Headers.Add("Authorization", "Basic " + System.Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(account + ":" + pwd)));
-            request.ContentType = string.Format("application/json"); ;
+            request.ContentType = "application/json";
             request.KeepAlive = true;
             request.Credentials = CredentialCache.DefaultCredentials;
 
@@ -557,7 +557,7 @@ namespace WISEStudio
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(GetURL(web_ip, DefaultPort, "net_basic"));
             request.Method = "GET";
             request.Headers.Add("Authorization", "Basic " + System.Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(account + ":" + pwd)));
-            request.ContentType = string.Format("application/json"); ;
+            request.ContentType = "application/json";
             request.KeepAlive = true;
             request.Credentials = CredentialCache.DefaultCredentials;
 
@@ -650,47 +650,47 @@ namespace WISEStudio
         /// </summary>
         private void StartTopology()
         {
-            int no_link;
+            int objIndex;
             // Crate a topology
             bool Changed = false;
             WISEwlanvalue wlanvalue = new WISEwlanvalue();
 
-            string[] MyGateWay;
+            string[] localAddresses;
             GObject GChange = new GObject();
             // Polling happens only if HostIPAddr is one of the addresses
             // AdamSocket.GetLocalNetwork reports. Otherwise no device is touched and Changed stays
             // false, so nothing is redrawn.
-            if (AdamSocket.GetLocalNetwork(out MyGateWay) == true)
+            if (AdamSocket.GetLocalNetwork(out localAddresses) == true)
             {
                 // One pass at a time: the chain's worker and Refresh both poll the map.
                 lock (GNetwork)
-                foreach (string Gay in MyGateWay)
+                foreach (string address in localAddresses)
                 {
-                    if (Gay == HostIPAddr)
+                    if (address == HostIPAddr)
                     {
                         //Start to query wifi command
                         Cursor.Current = Cursors.WaitCursor;
                         // Each pass starts again from the fallback credentials.
                         account = "root";
                         password = "00000000";
-                        for (no_link = 0; no_link < Obj.Total; no_link++)
+                        for (objIndex = 0; objIndex < Obj.Total; objIndex++)
                         {
                             wlanvalue.Rssi = 0;
                             // A device that gives no wlan value keeps its own root.
-                            wlanvalue.ISSID = GNetwork.GObjects[no_link].root;
+                            wlanvalue.ISSID = GNetwork.GObjects[objIndex].root;
 
                             // Router and Root entries are drawn but never polled.
-                            if (GNetwork.GObjects[no_link].Series == "Router" || GNetwork.GObjects[no_link].Series == "Root")
+                            if (GNetwork.GObjects[objIndex].Series == "Router" || GNetwork.GObjects[objIndex].Series == "Root")
                                 continue;
 
                             // any wifi device will response fast : default 250 ms
-                            string web_ip = GNetwork.GObjects[no_link].IPAddress;
+                            string web_ip = GNetwork.GObjects[objIndex].IPAddress;
 
                             // check connect status
                             if (ConnectionCheck(web_ip) == false)
                             {
                                 wlanvalue.Rssi = 5;
-                                GChange = GNetwork.GObjects[no_link];
+                                GChange = GNetwork.GObjects[objIndex];
                             }
                             else
                             {
@@ -704,46 +704,46 @@ namespace WISEStudio
                                         //use in case device is busy with other web interface connection
 
                                         //use new username and password if user change the profile, to solve the password change request issue
-                                        if (GNetwork.GObjects[no_link].UserName != "")
+                                        if (GNetwork.GObjects[objIndex].UserName != "")
                                         {
-                                            account = GNetwork.GObjects[no_link].UserName;
+                                            account = GNetwork.GObjects[objIndex].UserName;
                                         }
-                                        if (GNetwork.GObjects[no_link].Password != "")
+                                        if (GNetwork.GObjects[objIndex].Password != "")
                                         {
-                                            password = GNetwork.GObjects[no_link].Password;
+                                            password = GNetwork.GObjects[objIndex].Password;
                                         }
 
 
-                                        if (GetProfile(web_ip, ref GNetwork.GObjects[no_link], account, password) == true)
+                                        if (GetProfile(web_ip, ref GNetwork.GObjects[objIndex], account, password) == true)
                                         {
                                             if (GetWlan(web_ip, ref wlanvalue, account, password) == true)
                                             {
                                                 // net_basic is fetched only while the mask is still
                                                 // empty, so it runs once per device after a success.
-                                                if (GNetwork.GObjects[no_link].SubnetMask == string.Empty)
+                                                if (GNetwork.GObjects[objIndex].SubnetMask == string.Empty)
                                                 {
                                                     //get new subnet, use with retry 
                                                     for (int q = 0; q < RESTful_Retry; q++)
                                                     {
-                                                        if (GetNetBasic(web_ip, ref GNetwork.GObjects[no_link], account, password) == true)
+                                                        if (GetNetBasic(web_ip, ref GNetwork.GObjects[objIndex], account, password) == true)
                                                         {
                                                             break;
                                                         }
                                                     }
                                                 }
 
-                                                GChange = GNetwork.GObjects[no_link];
+                                                GChange = GNetwork.GObjects[objIndex];
                                                 break;
                                             }
                                             else
                                             {
-                                                GChange = GNetwork.GObjects[no_link];
+                                                GChange = GNetwork.GObjects[objIndex];
                                             }
                                         }
                                         else
                                         {
                                             wlanvalue.Rssi = 5;
-                                            GChange = GNetwork.GObjects[no_link];
+                                            GChange = GNetwork.GObjects[objIndex];
                                         }
                                     }
                                 }
@@ -839,7 +839,7 @@ namespace WISEStudio
             g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.High;
 
             // Add Perser AP
-            GObject TempGobjct = new GObject();
+            GObject RootObject = new GObject();
             Pen BluePen = new Pen(Color.Blue);
             string Msg;
 
@@ -872,11 +872,11 @@ namespace WISEStudio
 
             // link to the access point
             if (GNetwork.GObjects[index].Signal != 5 && GNetwork.GObjects[index].root != null && GNetwork.GObjects[index].root.Length > 0
-                && GNetwork.FindGObjectByName(GNetwork.GObjects[index].root, ref TempGobjct))
+                && GNetwork.FindGObjectByName(GNetwork.GObjects[index].root, ref RootObject))
             {
                 g.DrawLine(BluePen,
-                    GNetwork.FindGObjectPosX(GNetwork.GObjects[index], TempGobjct), GNetwork.FindGObjectPoxY(GNetwork.GObjects[index], TempGobjct),
-                    GNetwork.FindGObjectPosX(TempGobjct, GNetwork.GObjects[index]), GNetwork.FindGObjectPoxY(TempGobjct, GNetwork.GObjects[index]));
+                    GNetwork.FindGObjectPosX(GNetwork.GObjects[index], RootObject), GNetwork.FindGObjectPosY(GNetwork.GObjects[index], RootObject),
+                    GNetwork.FindGObjectPosX(RootObject, GNetwork.GObjects[index]), GNetwork.FindGObjectPosY(RootObject, GNetwork.GObjects[index]));
             }
             BluePen.Dispose();
             g.Dispose();
@@ -889,7 +889,7 @@ namespace WISEStudio
             Rectangle ObjImg = new Rectangle();
             Image img;
             // Create pen.
-            Pen RedPen = new Pen(Color.Blue);
+            Pen BluePen = new Pen(Color.Blue);
             if (ObjType == "Line")
             {
                 int Xc, Yc;
@@ -1063,14 +1063,14 @@ namespace WISEStudio
             // Acts on the object last clicked on the panel, not the one under the mouse now.
             GObject GObj = GContainer;
             AdamInformation adamInfo = new AdamInformation();
-            AdamNetInfo szNetInfo = new AdamNetInfo();
+            AdamNetInfo netInfo = new AdamNetInfo();
 
             if (GObj.UserName == "root")
             {
-                szNetInfo.UserType = AdamNetUserType.root;
+                netInfo.UserType = AdamNetUserType.root;
             }
 
-            szNetInfo.Password = GObj.Password;
+            netInfo.Password = GObj.Password;
             if (GObj.IPAddress.Length > 0)
             {
                 adamInfo.IP = System.Net.IPAddress.Parse(GObj.IPAddress).GetAddressBytes();
@@ -1122,11 +1122,9 @@ namespace WISEStudio
                 adamInfo.FwVer[3] = (byte)Convert.ToUInt32(szFWVer.Substring(5, 2), 16);
             }
 
-            string ipParsing = IPAddr.Text;
-            int portNumber = 80; // default port number
-            adamInfo.PortNumber = portNumber; // Web Port
+            adamInfo.PortNumber = DefaultPort; // Web Port
 
-            FormAdamRESTfulEmbedHtml fEmbedForm = new FormAdamRESTfulEmbedHtml(adamInfo, szNetInfo, 0);
+            FormAdamRESTfulEmbedHtml fEmbedForm = new FormAdamRESTfulEmbedHtml(adamInfo, netInfo, 0);
             fEmbedForm.Text = adamInfo.DeviceName + " Web Utility";
             fEmbedForm.Focus();
             fEmbedForm.Show();
@@ -1140,13 +1138,13 @@ namespace WISEStudio
             Ydown = e.Y;
 
             GObject GHover = new GObject();
-            int x = GNetwork.FindContainerObject(Xdown, Ydown, ref GHover, false);
+            int ObjIndx = GNetwork.FindContainerObject(Xdown, Ydown, ref GHover, false);
 
-            if (x > -1 && GHover.Series != "Router" && GHover.Series != "Receiver")
+            if (ObjIndx > -1 && GHover.Series != "Router" && GHover.Series != "Receiver")
             {
                 Cursor.Current = Cursors.Hand;
                 // Records the hovered object's index even though this view does no dragging.
-                CurrObjDragIndx = x;
+                CurrObjDragIndx = ObjIndx;
                 return;
             }
 
