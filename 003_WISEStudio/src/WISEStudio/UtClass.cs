@@ -737,8 +737,6 @@ namespace WISEStudio
 
                                 string strStream = httpResponse.Content.ReadAsStringAsync().GetAwaiter().GetResult();
 
-                                string message = string.Empty;
-
                                 int iErr = JObject.Parse(strStream)["Err"].Value<int>();
 
                                 if (iErr == 1000)
@@ -819,8 +817,6 @@ namespace WISEStudio
                                         ShowMessage("FAILED.", httpResponse.ReasonPhrase ?? "", BtnType.BtnOk, null);
                                         return false;
                                     }
-
-                                    string message = string.Empty;
 
                                     int iErr = JObject.Parse(strStream)["Err"].Value<int>();
 
@@ -907,8 +903,6 @@ namespace WISEStudio
                                         ShowMessage("FAILED.", httpResponse.ReasonPhrase ?? "", BtnType.BtnOk, null);
                                         return false;
                                     }
-
-                                    string message = string.Empty;
 
                                     int iErr = JObject.Parse(strStream)["Err"].Value<int>();
 
