@@ -135,15 +135,15 @@ namespace WISEStudio
         ///	<param name="i_szTableName">	Name of the i sz table. </param>
         ///	<param name="i_szItemName ">	Name of the i sz item. </param>
         ///	<param name="i_emQueryType">	Type of the i em query. </param>
-        ///	<param name="i_intReturnInfo">	[in,out] Information describing the integer return. </param>
+        ///	<param name="o_intReturnInfo">	[out] Information describing the integer return. </param>
         ///
         ///	<returns>	True if it succeeds, false if it fails. </returns>
         ///----------------------------------------------------------------------------
 
-        public static bool GetFlexibleModbusAddressInfo(string i_szXml, string i_szTableName, string i_szItemName, FlexibleModbusAddr_QueryType i_emQueryType, out int i_intReturnInfo)
+        public static bool GetFlexibleModbusAddressInfo(string i_szXml, string i_szTableName, string i_szItemName, FlexibleModbusAddr_QueryType i_emQueryType, out int o_intReturnInfo)
         {
             bool bRet = false;
-            i_intReturnInfo = 0;
+            o_intReturnInfo = 0;
             string szXmlTable = "/Modbus/";
             szXmlTable += i_szTableName;
             System.Xml.XmlDocument xmlDoc = new System.Xml.XmlDocument();
@@ -155,9 +155,9 @@ namespace WISEStudio
                     if (node.FirstChild.InnerText == i_szItemName)
                     {
                         if (i_emQueryType == FlexibleModbusAddr_QueryType.Length)
-                        { i_intReturnInfo = int.Parse(node.ChildNodes[1].InnerText); }
+                        { o_intReturnInfo = int.Parse(node.ChildNodes[1].InnerText); }
                         else
-                        { i_intReturnInfo = int.Parse(node.ChildNodes[2].InnerText); }
+                        { o_intReturnInfo = int.Parse(node.ChildNodes[2].InnerText); }
                         bRet = true;
                         break;
 
