@@ -163,7 +163,7 @@ namespace WISEStudio
 
                     }
                 }
-                catch (Exception exc)
+                catch (Exception)
                 {
                     bRet = false;
                     return bRet;
