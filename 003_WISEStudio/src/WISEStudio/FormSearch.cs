@@ -224,19 +224,19 @@ namespace WISEStudio
                             // Reset here because the 0x00 pass sets it, and that alone decides
                             // whether the 0x41 query is sent.
                             m_bWirelessFound = false;
-                            bRet = GetAdamInformation(item, 0x10, ref m_WiseList);
+                            bRet = GetAdamInformation(item, (int)UdpSearchCommandType.GetNetworkConfiguration, ref m_WiseList);
                             if (bRet)
                             {
-                                bRet = GetAdamInformation(item, 0, ref m_WiseList);
+                                bRet = GetAdamInformation(item, (int)UdpSearchCommandType.ClientDeviceInfoQuery, ref m_WiseList);
                             }
                             if (bRet)
                             {
-                                bRet = GetAdamInformation(item, 0x20, ref m_WiseList);
+                                bRet = GetAdamInformation(item, (int)UdpSearchCommandType.GetPortConfiguration, ref m_WiseList);
                             }
                             
                             if (bRet && m_bWirelessFound)
                             {
-                                GetAdamInformation(item, 0x41, ref m_WiseList);
+                                GetAdamInformation(item, (int)UdpSearchCommandType.GetWiseWirelessConfiguration, ref m_WiseList);
                             }
                             break;
                         }
