@@ -723,7 +723,7 @@ namespace WISEStudio
 
                 for (i = 0; i < list.Count; i++)
                 {
-                    tmpList.Add((AdamInformation)list[i]);
+                    tmpList.Add(list[i]);
                 }
 
                 ListIP = new ulong[list.Count];
@@ -763,7 +763,7 @@ namespace WISEStudio
 
                 for (i = 0; i < indexList.Count; i++)
                 {
-                    list.Add((AdamInformation)tmpList[(int)indexList[i]]);
+                    list.Add(tmpList[(int)indexList[i]]);
                 }
 
                 tmpList.Clear();
