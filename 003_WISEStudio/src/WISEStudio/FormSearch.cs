@@ -790,7 +790,6 @@ namespace WISEStudio
         {
             if (listView1.SelectedIndices.Count > 0)
             {
-                string szModuleName = listView1.Items[listView1.SelectedIndices[0]].SubItems[1].Text;
                 int index = listView1.SelectedItems[0].Index;
                 AdamInformation listAdamInfo = (AdamInformation)m_WiseList[index];
                 DialogResult Ret;
@@ -839,7 +838,6 @@ namespace WISEStudio
         {
             if (listView1.SelectedIndices.Count > 0)
             {
-                string szModuleName = listView1.Items[listView1.SelectedIndices[0]].SubItems[1].Text;
                 int index = listView1.SelectedItems[0].Index;
                 DialogResult Ret;
                 FormAdamRESTfulEmbedHtml fAW = new FormAdamRESTfulEmbedHtml((AdamInformation)m_WiseList[index], (AdamNetInfo)m_WiseNetList[index], index);
