@@ -66,11 +66,11 @@ namespace WISEStudio
             // Clear ARP cache
             try
             {
-                ProcessStartInfo shortcutInfo = new ProcessStartInfo();
-                shortcutInfo.FileName = "arp.exe";
-                shortcutInfo.Arguments = "-d";
-                shortcutInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                Process.Start(shortcutInfo);
+                ProcessStartInfo arpInfo = new ProcessStartInfo();
+                arpInfo.FileName = "arp.exe";
+                arpInfo.Arguments = "-d";
+                arpInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                Process.Start(arpInfo);
             }
             catch { }
 
@@ -177,11 +177,11 @@ namespace WISEStudio
             {
                 try
                 {
-                    ProcessStartInfo shortcutInfo = new ProcessStartInfo();
-                    shortcutInfo.FileName = "arp.exe";
-                    shortcutInfo.Arguments = "-d";
-                    shortcutInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                    Process.Start(shortcutInfo).Dispose();
+                    ProcessStartInfo arpInfo = new ProcessStartInfo();
+                    arpInfo.FileName = "arp.exe";
+                    arpInfo.Arguments = "-d";
+                    arpInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                    Process.Start(arpInfo).Dispose();
                 }
                 catch { }
             }
