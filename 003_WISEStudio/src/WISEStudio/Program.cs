@@ -50,15 +50,13 @@ namespace WISEStudio
 
         private static void GlobalUnhandledExceptionHandler(object sender, UnhandledExceptionEventArgs e)
         {
-            System.Exception ex = null;
-            ex = (Exception)e.ExceptionObject;
+            System.Exception ex = (Exception)e.ExceptionObject;
             System.Windows.Forms.MessageBox.Show(ex.Message + "\n" + ex.StackTrace);
         } // GlobalUnhandledExceptionHandler
         
         private static void GlobalThreadExceptionHandler(object sender, ThreadExceptionEventArgs e)
         {
-            System.Exception ex = null;
-            ex = e.Exception;
+            System.Exception ex = e.Exception;
             System.Windows.Forms.MessageBox.Show(ex.Message + "\n" + ex.StackTrace);
         } // GlobalThreadExceptionHandler      
         
