@@ -135,20 +135,19 @@ namespace WISEStudio
 		/// </summary>
 		public void CheckHostIP()
 		{
-			ArrayList etherlist = new ArrayList();
-			etherlist = MainF.EthernetList;
+			ArrayList etherlist = MainF.EthernetList;
 			for (int i = 0; i < etherlist.Count; i++)
 			{
-				CommonControl.EthInfo etherfinder = (CommonControl.EthInfo)etherlist[i];
-				if (etherfinder.MACAddress == MACAddress)
+				CommonControl.EthInfo eth = (CommonControl.EthInfo)etherlist[i];
+				if (eth.MACAddress == MACAddress)
 				{
 					// The loop stops only when the address already agrees. After an update it goes
 					// on, so a later entry with the same MAC can replace it.
-					if (HostAddr.ToString() == etherfinder.IPAddress)
+					if (HostAddr.ToString() == eth.IPAddress)
 					{
 						break;
 					}
-					HostAddr = IPAddress.Parse(etherfinder.IPAddress);
+					HostAddr = IPAddress.Parse(eth.IPAddress);
 				}
 			}
 		}
