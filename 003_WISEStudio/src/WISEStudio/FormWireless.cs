@@ -214,7 +214,7 @@ namespace WISEStudio
 		{
 			
 			// Indexes follow the designer order: 0 is EditMode and 1 is ViewMode.
-			if (MonitorTab.SelectedIndex == 0)
+			if (MonitorTab.SelectedIndex == (int)MonitorMode.EditMode)
 			{
 				EditMode.Controls.Clear();
 				WISEEditMonitor = new FormMonitorEditMode(HostAddr);
@@ -223,7 +223,7 @@ namespace WISEStudio
 				EditMode.Controls.Add(WISEEditMonitor);
 				WISEEditMonitor.Show();
 			}
-			else if (MonitorTab.SelectedIndex == 1)
+			else if (MonitorTab.SelectedIndex == (int)MonitorMode.ViewMode)
 			{
 				ViewMode.Controls.Clear();
 				WISEViewMonitor = new FormMonitorViewMode(HostAddr);
