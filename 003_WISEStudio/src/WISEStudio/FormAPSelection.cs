@@ -126,7 +126,7 @@ namespace WISEStudio
                     foreach (Wlan.WlanAvailableNetwork network in wlanNetworks)
                     {
                         Wlan.Dot11Ssid ssid = network.dot11Ssid;
-                        bool Securityed = false;
+                        bool connectable = false;
                         // Only the first SSIDLength bytes of the SSID buffer belong to the name,
                         // read as UTF-8, the encoding StringToHex turns it back into bytes with.
                         string networkKey = Encoding.UTF8.GetString(ssid.SSID, 0, (int)ssid.SSIDLength);
@@ -153,16 +153,16 @@ namespace WISEStudio
                             // Checked marks a connectable entry: open, or secured but with a saved
                             // profile. BtnConnect_Click refuses unchecked items.
                             if (!network.securityEnabled || network.profileName != string.Empty)
-                                Securityed = true;
+                                connectable = true;
                             else
-                                Securityed = false;
+                                connectable = false;
 
                             string Status;
                             if ((network.flags & Wlan.WlanAvailableNetworkFlags.Connected) == Wlan.WlanAvailableNetworkFlags.Connected)
                                 Status = "Connected";
                             else
                             {
-                                if (Securityed == true)
+                                if (connectable == true)
                                     Status = ""; // Connectible
                                 else
                                     Status = "(X)";
@@ -184,7 +184,7 @@ namespace WISEStudio
                             Apinfo.Name = SSIDinfo;
                             Apinfo.ToolTipText = networkKey;
 
-                            Apinfo.Checked = Securityed;
+                            Apinfo.Checked = connectable;
 
                             listView1.Items.Add(Apinfo);
                         }
