@@ -129,21 +129,21 @@ namespace WISEStudio
                         bool connectable = false;
                         // Only the first SSIDLength bytes of the SSID buffer belong to the name,
                         // read as UTF-8, the encoding StringToHex turns it back into bytes with.
-                        string networkKey = Encoding.UTF8.GetString(ssid.SSID, 0, (int)ssid.SSIDLength);
+                        string ssidName = Encoding.UTF8.GetString(ssid.SSID, 0, (int)ssid.SSIDLength);
                         string key = network.profileName;
                         string SSIDinfo;
 
                         // profileName is empty when Windows holds no profile for the network; then
                         // the item is keyed by its SSID.
-                        if (key != string.Empty && key != networkKey)
+                        if (key != string.Empty && key != ssidName)
                         {
                             SSIDinfo = key;
-                            key = key + " (SSID : " + networkKey + ")";
+                            key = key + " (SSID : " + ssidName + ")";
                         }
                         else
                         {
-                            key = networkKey;
-                            SSIDinfo = networkKey;
+                            key = ssidName;
+                            SSIDinfo = ssidName;
                         }
 
                         // The available-network list can report the same network more than once,
@@ -182,7 +182,7 @@ namespace WISEStudio
                             // Name carries the profile name used by ConnectAP; ToolTipText keeps
                             // the raw SSID for the display text and the hex SSID.
                             Apinfo.Name = SSIDinfo;
-                            Apinfo.ToolTipText = networkKey;
+                            Apinfo.ToolTipText = ssidName;
 
                             Apinfo.Checked = connectable;
 
