@@ -24,7 +24,7 @@ namespace WISEStudio
         bool ScanStart;
         bool ConnectWISE;
         int privousStatus = -1;
-        int EthTotal = -1;
+        int pendingScans = -1;
 
         private IContainer components = null;
         private MaterialFlatButton BtnConnect;
@@ -78,19 +78,19 @@ namespace WISEStudio
             }
             else if (notifyData.notificationCode == (int)Wlan.WlanNotificationCodeAcm.ScanComplete)
             {
-                // EthTotal counts down the ScanComplete notifications still expected after ListAP
+                // pendingScans counts down the ScanComplete notifications still expected after ListAP
                 // sets it to the number of interfaces it scans (the first only).
-                if (EthTotal > 0)
+                if (pendingScans > 0)
                 {
-                    EthTotal--;
+                    pendingScans--;
                 }
-                if (EthTotal == 0)
+                if (pendingScans == 0)
                 {
                     if (ScanStart == true)
                     {
                         // Resetting to -1 stops later ScanComplete notifications from filling the
                         // list again until ListAP starts a new scan.
-                        EthTotal = -1;
+                        pendingScans = -1;
                         FinishScan(notifyData);
                     }
                 }
@@ -246,7 +246,7 @@ namespace WISEStudio
             Cursor = Cursors.WaitCursor;
 
             // Only the first interface is scanned below, so one ScanComplete is expected.
-            EthTotal = 1;
+            pendingScans = 1;
 
             // Update repaints the cleared list at once, so old entries are gone while the scan
             // runs.
