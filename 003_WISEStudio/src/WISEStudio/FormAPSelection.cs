@@ -287,10 +287,10 @@ namespace WISEStudio
             }
 
             WlanClient client = new WlanClient();
-            foreach (WlanClient.WlanInterface j in client.Interfaces)
+            foreach (WlanClient.WlanInterface wlanIface in client.Interfaces)
             {
                 System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
-                ConnectAP(j);
+                ConnectAP(wlanIface);
                 return;
             }
         }
