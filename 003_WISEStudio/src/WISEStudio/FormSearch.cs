@@ -260,7 +260,7 @@ namespace WISEStudio
             ListViewItem selectedItem = null;
             string szIP, szGW, szSubnet, szVersion;
 
-            string Name = string.Empty;
+            string szName = string.Empty;
             
             listView1.BeginUpdate();
             for (int i = 0; i < m_WiseList.Count; i++)
@@ -305,20 +305,20 @@ namespace WISEStudio
                     // character and the rest in hex.
                     szVersion = String.Format("{0}{1:X}.{2:X2} B{3:X2}", Convert.ToChar(adamInfo.FwVer[0]), adamInfo.FwVer[1], adamInfo.FwVer[2], adamInfo.FwVer[3]);
 
-                    Name = adamInfo.DeviceName;
+                    szName = adamInfo.DeviceName;
                     if ((adamInfo.ModuleStatus[1] & 1) == 1)
                     {
-                        Name += " (*Init)";
+                        szName += " (*Init)";
                     }
                     else
                     {
                         if (adamInfo.ModuleStatus[1] == 2)
                         {
-                            Name += " (*Security)";
+                            szName += " (*Security)";
                         }
                     }
 
-                    item = new ListViewItem(new string[] { Name, szIP, szGW, szSubnet, BitConverter.ToString(adamInfo.Mac), szVersion ,"≡"});
+                    item = new ListViewItem(new string[] { szName, szIP, szGW, szSubnet, BitConverter.ToString(adamInfo.Mac), szVersion ,"≡"});
                     listView1.Items.Add(item);
                     if (m_szDeviceMac == BitConverter.ToString(adamInfo.Mac))
                     {
