@@ -119,10 +119,10 @@ namespace WISEStudio
 			// them back shows them without further setup.
 			WirelessTabControl.TabPages.Remove(Monitor);
 			WirelessTabControl.TabPages.Remove(Config);
-			WirelessTabSelector.ForeColor = MaterialSkin.ColorExtension.ToColor(4545124);
-			ConfigTabSelector.ForeColor = MaterialSkin.ColorExtension.ToColor(5533306);
-			MonitorTabSelector.ForeColor = MaterialSkin.ColorExtension.ToColor(5533306);
-			NetSettingTabSelector.ForeColor = MaterialSkin.ColorExtension.ToColor(5533306);
+			WirelessTabSelector.ForeColor = MaterialSkin.ColorExtension.ToColor(0x455A64);
+			ConfigTabSelector.ForeColor = MaterialSkin.ColorExtension.ToColor(0x546E7A);
+			MonitorTabSelector.ForeColor = MaterialSkin.ColorExtension.ToColor(0x546E7A);
+			NetSettingTabSelector.ForeColor = MaterialSkin.ColorExtension.ToColor(0x546E7A);
 			// The designer selects index 0, which is the Setting page, so the access-point forms
 			// are built on first display.
 			ShowWirelessTab();
