@@ -24,7 +24,7 @@ namespace WISEStudio
         bool ScanStart;
         bool ConnectWISE;
         int privousStatus = -1;
-        int EthTotal = -1;
+        int pendingScans = -1;
 
         private IContainer components = null;
         private MaterialFlatButton BtnConnect;
@@ -78,19 +78,19 @@ namespace WISEStudio
             }
             else if (notifyData.notificationCode == (int)Wlan.WlanNotificationCodeAcm.ScanComplete)
             {
-                // EthTotal counts down the ScanComplete notifications still expected after ListAP
+                // pendingScans counts down the ScanComplete notifications still expected after ListAP
                 // sets it to the number of interfaces it scans (the first only).
-                if (EthTotal > 0)
+                if (pendingScans > 0)
                 {
-                    EthTotal--;
+                    pendingScans--;
                 }
-                if (EthTotal == 0)
+                if (pendingScans == 0)
                 {
                     if (ScanStart == true)
                     {
                         // Resetting to -1 stops later ScanComplete notifications from filling the
                         // list again until ListAP starts a new scan.
-                        EthTotal = -1;
+                        pendingScans = -1;
                         FinishScan(notifyData);
                     }
                 }
@@ -126,24 +126,24 @@ namespace WISEStudio
                     foreach (Wlan.WlanAvailableNetwork network in wlanNetworks)
                     {
                         Wlan.Dot11Ssid ssid = network.dot11Ssid;
-                        bool Securityed = false;
+                        bool connectable = false;
                         // Only the first SSIDLength bytes of the SSID buffer belong to the name,
                         // read as UTF-8, the encoding StringToHex turns it back into bytes with.
-                        string networkKey = Encoding.UTF8.GetString(ssid.SSID, 0, (int)ssid.SSIDLength);
+                        string ssidName = Encoding.UTF8.GetString(ssid.SSID, 0, (int)ssid.SSIDLength);
                         string key = network.profileName;
                         string SSIDinfo;
 
                         // profileName is empty when Windows holds no profile for the network; then
                         // the item is keyed by its SSID.
-                        if (key != string.Empty && key != networkKey)
+                        if (key != string.Empty && key != ssidName)
                         {
                             SSIDinfo = key;
-                            key = key + " (SSID : " + networkKey + ")";
+                            key = key + " (SSID : " + ssidName + ")";
                         }
                         else
                         {
-                            key = networkKey;
-                            SSIDinfo = networkKey;
+                            key = ssidName;
+                            SSIDinfo = ssidName;
                         }
 
                         // The available-network list can report the same network more than once,
@@ -153,16 +153,16 @@ namespace WISEStudio
                             // Checked marks a connectable entry: open, or secured but with a saved
                             // profile. BtnConnect_Click refuses unchecked items.
                             if (!network.securityEnabled || network.profileName != string.Empty)
-                                Securityed = true;
+                                connectable = true;
                             else
-                                Securityed = false;
+                                connectable = false;
 
                             string Status;
                             if ((network.flags & Wlan.WlanAvailableNetworkFlags.Connected) == Wlan.WlanAvailableNetworkFlags.Connected)
                                 Status = "Connected";
                             else
                             {
-                                if (Securityed == true)
+                                if (connectable == true)
                                     Status = ""; // Connectible
                                 else
                                     Status = "(X)";
@@ -182,9 +182,9 @@ namespace WISEStudio
                             // Name carries the profile name used by ConnectAP; ToolTipText keeps
                             // the raw SSID for the display text and the hex SSID.
                             Apinfo.Name = SSIDinfo;
-                            Apinfo.ToolTipText = networkKey;
+                            Apinfo.ToolTipText = ssidName;
 
-                            Apinfo.Checked = Securityed;
+                            Apinfo.Checked = connectable;
 
                             listView1.Items.Add(Apinfo);
                         }
@@ -246,7 +246,7 @@ namespace WISEStudio
             Cursor = Cursors.WaitCursor;
 
             // Only the first interface is scanned below, so one ScanComplete is expected.
-            EthTotal = 1;
+            pendingScans = 1;
 
             // Update repaints the cleared list at once, so old entries are gone while the scan
             // runs.
@@ -287,10 +287,10 @@ namespace WISEStudio
             }
 
             WlanClient client = new WlanClient();
-            foreach (WlanClient.WlanInterface j in client.Interfaces)
+            foreach (WlanClient.WlanInterface wlanIface in client.Interfaces)
             {
                 System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
-                ConnectAP(j);
+                ConnectAP(wlanIface);
                 return;
             }
         }

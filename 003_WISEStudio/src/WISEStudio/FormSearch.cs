@@ -66,11 +66,11 @@ namespace WISEStudio
             // Clear ARP cache
             try
             {
-                ProcessStartInfo shortcutInfo = new ProcessStartInfo();
-                shortcutInfo.FileName = "arp.exe";
-                shortcutInfo.Arguments = "-d";
-                shortcutInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                Process.Start(shortcutInfo);
+                ProcessStartInfo arpInfo = new ProcessStartInfo();
+                arpInfo.FileName = "arp.exe";
+                arpInfo.Arguments = "-d";
+                arpInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                Process.Start(arpInfo);
             }
             catch { }
 
@@ -177,11 +177,11 @@ namespace WISEStudio
             {
                 try
                 {
-                    ProcessStartInfo shortcutInfo = new ProcessStartInfo();
-                    shortcutInfo.FileName = "arp.exe";
-                    shortcutInfo.Arguments = "-d";
-                    shortcutInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                    Process.Start(shortcutInfo).Dispose();
+                    ProcessStartInfo arpInfo = new ProcessStartInfo();
+                    arpInfo.FileName = "arp.exe";
+                    arpInfo.Arguments = "-d";
+                    arpInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                    Process.Start(arpInfo).Dispose();
                 }
                 catch { }
             }
@@ -224,19 +224,19 @@ namespace WISEStudio
                             // Reset here because the 0x00 pass sets it, and that alone decides
                             // whether the 0x41 query is sent.
                             m_bWirelessFound = false;
-                            bRet = GetAdamInformation(item, 0x10, ref m_WiseList);
+                            bRet = GetAdamInformation(item, (int)UdpSearchCommandType.GetNetworkConfiguration, ref m_WiseList);
                             if (bRet)
                             {
-                                bRet = GetAdamInformation(item, 0, ref m_WiseList);
+                                bRet = GetAdamInformation(item, (int)UdpSearchCommandType.ClientDeviceInfoQuery, ref m_WiseList);
                             }
                             if (bRet)
                             {
-                                bRet = GetAdamInformation(item, 0x20, ref m_WiseList);
+                                bRet = GetAdamInformation(item, (int)UdpSearchCommandType.GetPortConfiguration, ref m_WiseList);
                             }
                             
                             if (bRet && m_bWirelessFound)
                             {
-                                GetAdamInformation(item, 0x41, ref m_WiseList);
+                                GetAdamInformation(item, (int)UdpSearchCommandType.GetWiseWirelessConfiguration, ref m_WiseList);
                             }
                             break;
                         }
@@ -260,7 +260,7 @@ namespace WISEStudio
             ListViewItem selectedItem = null;
             string szIP, szGW, szSubnet, szVersion;
 
-            string Name = string.Empty;
+            string szName = string.Empty;
             
             listView1.BeginUpdate();
             for (int i = 0; i < m_WiseList.Count; i++)
@@ -305,20 +305,20 @@ namespace WISEStudio
                     // character and the rest in hex.
                     szVersion = String.Format("{0}{1:X}.{2:X2} B{3:X2}", Convert.ToChar(adamInfo.FwVer[0]), adamInfo.FwVer[1], adamInfo.FwVer[2], adamInfo.FwVer[3]);
 
-                    Name = adamInfo.DeviceName;
+                    szName = adamInfo.DeviceName;
                     if ((adamInfo.ModuleStatus[1] & 1) == 1)
                     {
-                        Name += " (*Init)";
+                        szName += " (*Init)";
                     }
                     else
                     {
                         if (adamInfo.ModuleStatus[1] == 2)
                         {
-                            Name += " (*Security)";
+                            szName += " (*Security)";
                         }
                     }
 
-                    item = new ListViewItem(new string[] { Name, szIP, szGW, szSubnet, BitConverter.ToString(adamInfo.Mac), szVersion ,"≡"});
+                    item = new ListViewItem(new string[] { szName, szIP, szGW, szSubnet, BitConverter.ToString(adamInfo.Mac), szVersion ,"≡"});
                     listView1.Items.Add(item);
                     if (m_szDeviceMac == BitConverter.ToString(adamInfo.Mac))
                     {
@@ -723,7 +723,7 @@ namespace WISEStudio
 
                 for (i = 0; i < list.Count; i++)
                 {
-                    tmpList.Add((AdamInformation)list[i]);
+                    tmpList.Add(list[i]);
                 }
 
                 ListIP = new ulong[list.Count];
@@ -763,7 +763,7 @@ namespace WISEStudio
 
                 for (i = 0; i < indexList.Count; i++)
                 {
-                    list.Add((AdamInformation)tmpList[(int)indexList[i]]);
+                    list.Add(tmpList[(int)indexList[i]]);
                 }
 
                 tmpList.Clear();
@@ -790,7 +790,6 @@ namespace WISEStudio
         {
             if (listView1.SelectedIndices.Count > 0)
             {
-                string szModuleName = listView1.Items[listView1.SelectedIndices[0]].SubItems[1].Text;
                 int index = listView1.SelectedItems[0].Index;
                 AdamInformation listAdamInfo = (AdamInformation)m_WiseList[index];
                 DialogResult Ret;
@@ -839,7 +838,6 @@ namespace WISEStudio
         {
             if (listView1.SelectedIndices.Count > 0)
             {
-                string szModuleName = listView1.Items[listView1.SelectedIndices[0]].SubItems[1].Text;
                 int index = listView1.SelectedItems[0].Index;
                 DialogResult Ret;
                 FormAdamRESTfulEmbedHtml fAW = new FormAdamRESTfulEmbedHtml((AdamInformation)m_WiseList[index], (AdamNetInfo)m_WiseNetList[index], index);

@@ -119,10 +119,10 @@ namespace WISEStudio
 			// them back shows them without further setup.
 			WirelessTabControl.TabPages.Remove(Monitor);
 			WirelessTabControl.TabPages.Remove(Config);
-			WirelessTabSelector.ForeColor = MaterialSkin.ColorExtension.ToColor(4545124);
-			ConfigTabSelector.ForeColor = MaterialSkin.ColorExtension.ToColor(5533306);
-			MonitorTabSelector.ForeColor = MaterialSkin.ColorExtension.ToColor(5533306);
-			NetSettingTabSelector.ForeColor = MaterialSkin.ColorExtension.ToColor(5533306);
+			WirelessTabSelector.ForeColor = MaterialSkin.ColorExtension.ToColor(0x455A64);
+			ConfigTabSelector.ForeColor = MaterialSkin.ColorExtension.ToColor(0x546E7A);
+			MonitorTabSelector.ForeColor = MaterialSkin.ColorExtension.ToColor(0x546E7A);
+			NetSettingTabSelector.ForeColor = MaterialSkin.ColorExtension.ToColor(0x546E7A);
 			// The designer selects index 0, which is the Setting page, so the access-point forms
 			// are built on first display.
 			ShowWirelessTab();
@@ -135,20 +135,19 @@ namespace WISEStudio
 		/// </summary>
 		public void CheckHostIP()
 		{
-			ArrayList etherlist = new ArrayList();
-			etherlist = MainF.EthernetList;
+			ArrayList etherlist = MainF.EthernetList;
 			for (int i = 0; i < etherlist.Count; i++)
 			{
-				CommonControl.EthInfo etherfinder = (CommonControl.EthInfo)etherlist[i];
-				if (etherfinder.MACAddress == MACAddress)
+				CommonControl.EthInfo eth = (CommonControl.EthInfo)etherlist[i];
+				if (eth.MACAddress == MACAddress)
 				{
 					// The loop stops only when the address already agrees. After an update it goes
 					// on, so a later entry with the same MAC can replace it.
-					if (HostAddr.ToString() == etherfinder.IPAddress)
+					if (HostAddr.ToString() == eth.IPAddress)
 					{
 						break;
 					}
-					HostAddr = IPAddress.Parse(etherfinder.IPAddress);
+					HostAddr = IPAddress.Parse(eth.IPAddress);
 				}
 			}
 		}
@@ -215,7 +214,7 @@ namespace WISEStudio
 		{
 			
 			// Indexes follow the designer order: 0 is EditMode and 1 is ViewMode.
-			if (MonitorTab.SelectedIndex == 0)
+			if (MonitorTab.SelectedIndex == (int)MonitorMode.EditMode)
 			{
 				EditMode.Controls.Clear();
 				WISEEditMonitor = new FormMonitorEditMode(HostAddr);
@@ -224,7 +223,7 @@ namespace WISEStudio
 				EditMode.Controls.Add(WISEEditMonitor);
 				WISEEditMonitor.Show();
 			}
-			else if (MonitorTab.SelectedIndex == 1)
+			else if (MonitorTab.SelectedIndex == (int)MonitorMode.ViewMode)
 			{
 				ViewMode.Controls.Clear();
 				WISEViewMonitor = new FormMonitorViewMode(HostAddr);
