@@ -188,14 +188,14 @@ namespace WISEStudio.Wise246xRawData
         public void AppendRawData(byte[] data, int axis_idx = 0)
         {
             byte rec_cnt = data[0];
-            int registers_per_sample = RawDataInfo.RegistersPerSample * 2;
-            for (int start_idx = 2; start_idx < data.Length; start_idx += registers_per_sample)
+            int bytes_per_sample = RawDataInfo.RegistersPerSample * 2;
+            for (int start_idx = 2; start_idx < data.Length; start_idx += bytes_per_sample)
             {
-                if (registers_per_sample == 4)
+                if (bytes_per_sample == 4)
                 {
                     m_raw_data[axis_idx].Add(ModbusRawToValue(new byte[4] { data[start_idx], data[start_idx + 1], data[start_idx + 2], data[start_idx + 3] }));
                 }
-                else if (registers_per_sample == 2)
+                else if (bytes_per_sample == 2)
                 {
                     m_raw_data[axis_idx].Add(ModbusRawToValue(new byte[2] { data[start_idx], data[start_idx + 1] }));
                 }
