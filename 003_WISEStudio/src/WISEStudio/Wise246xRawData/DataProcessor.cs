@@ -480,12 +480,10 @@ namespace WISEStudio.Wise246xRawData
         public RawDataContainer QueryRawData()
         {
             int transation_idx;
-            ushort record_number;
             ushort rec_len = 112;
             byte[] rec;
             Modbus.ReadFileSubRequest[] readFileRequestList;
             RawDataContainer raw_data;
-            byte[][] records;
             int axis_query_idx;
             ushort record_offset;
             int rec_sum;
@@ -533,7 +531,6 @@ namespace WISEStudio.Wise246xRawData
             }
 
             transation_idx = 0;
-            record_number = 0;
             // Registers per request, replacing the 112 set above.
             rec_len = 120;
             readFileRequestList = new Modbus.ReadFileSubRequest[1];
@@ -576,7 +573,7 @@ namespace WISEStudio.Wise246xRawData
                 {
                     readFileRequestList[0] = new Modbus.ReadFileSubRequest()
                     {
-                        FileNumber = (ushort)(1),
+                        FileNumber = 1,
                         RecordNumber = record_offset,
                         RecordLength = rec_len
                     };
@@ -651,7 +648,7 @@ namespace WISEStudio.Wise246xRawData
                 {
                     requestList[0] = new Modbus.ReadFileSubRequest()
                     {
-                        FileNumber = (ushort)(3),
+                        FileNumber = 3,
                         RecordNumber = (ushort)(record_number * record_len),
                         RecordLength = record_len
                     };
@@ -724,7 +721,7 @@ namespace WISEStudio.Wise246xRawData
 
                 requests[0] = new Modbus.WriteFileSubRequest()
                 {
-                    FileNumber = (ushort)(4),
+                    FileNumber = 4,
                     RecordNumber = 0,
                     RecordLength = 2,
                     RecordData = new byte[2 * 2]
@@ -743,7 +740,7 @@ namespace WISEStudio.Wise246xRawData
                 {
                     requests[0] = new Modbus.WriteFileSubRequest()
                     {
-                        FileNumber = (ushort)(3),
+                        FileNumber = 3,
                         RecordNumber = (ushort)(record_number * record_len),
                         RecordLength = record_len
                     };
@@ -753,7 +750,7 @@ namespace WISEStudio.Wise246xRawData
                         // For an odd length the last chunk copies one byte fewer, leaving a zero
                         // pad byte. E.g. 301 bytes: chunks of 112 and 39 registers, the last
                         // copying 77 of 78 bytes.
-                        copy_bytes_more = ((FileData.Length & 0x1) == 1) ? 2 - 1 : 0;
+                        copy_bytes_more = ((FileData.Length & 0x1) == 1) ? 1 : 0;
                     }
 
                     requests[0].RecordData = new byte[requests[0].RecordLength * 2];
