@@ -333,9 +333,9 @@ namespace WISEStudio.Wise246xRawData
         /// </summary>
         private void TimerCheckDataStatud(object status)
         {
-            byte[] tmp = null;
+            byte[] ready_coil = null;
             AutoResetEvent timer_event = (AutoResetEvent)status;
-            if (!m_modbus.ReadCoilStatus(ModbusRawDataReadyAddr + m_wise4051_addr_offset, 1, out tmp))
+            if (!m_modbus.ReadCoilStatus(ModbusRawDataReadyAddr + m_wise4051_addr_offset, 1, out ready_coil))
             {
                 EvtShowMessage?.Invoke("Modbus Error : " + m_modbus.LastError.ToString());
                 m_data_ready_progress = 0;
@@ -345,7 +345,7 @@ namespace WISEStudio.Wise246xRawData
             // Grows by 60 on each successful poll; a failed poll sets it back to 0.
             m_data_ready_progress = m_data_ready_progress + 60;
             EvtQueryProgressUpdatd?.Invoke(m_data_ready_progress);
-            if (Convert.ToBoolean(tmp[0]))
+            if (Convert.ToBoolean(ready_coil[0]))
             {
                 timer_event.Set();
             }
@@ -488,7 +488,7 @@ namespace WISEStudio.Wise246xRawData
             ushort record_offset;
             int rec_sum;
             AutoResetEvent data_ready_event;
-            int[] tmp;
+            int[] channel_mask;
 
             m_data_ready_progress = 0;
 
@@ -496,12 +496,12 @@ namespace WISEStudio.Wise246xRawData
 
             if (m_data_info.Module.Equals("WISE-2461"))
             {
-                if (!m_modbus.ReadHoldingRegs(ModbusChannelEnableMask, 1, out tmp))
+                if (!m_modbus.ReadHoldingRegs(ModbusChannelEnableMask, 1, out channel_mask))
                 {
                     throw new Exception("Modbus Error : " + m_modbus.LastError.ToString());
                 }
                 // Only the low three bits are kept, one per axis.
-                m_data_info.Axis = (byte)(tmp[0] & 0x7);
+                m_data_info.Axis = (byte)(channel_mask[0] & 0x7);
             }
             else if (m_data_info.Module.Equals("WISE-2460") || m_data_info.Module.Equals("WISE-2460P"))
             {
