@@ -185,13 +185,13 @@ namespace WISEStudio.Wise2460RawData
 
             // 0x4000 floats take 32768 registers, so this makes 274 requests of 120 registers,
             // with the last trimmed to the remaining 8.
-            for (int count = (int)MAX_RAW_DATA_COUNT * 2; count >= 0; count -= record_len)
+            for (int count = MAX_RAW_DATA_COUNT * 2; count >= 0; count -= record_len)
             {
                 requests[0] = new Adam.Modbus.ReadFileSubRequest
                 {
-                    FileNumber = (ushort)1,
+                    FileNumber = 1,
                     RecordNumber = (ushort)(index++ * record_len),
-                    RecordLength = (ushort)record_len
+                    RecordLength = record_len
                 };
 
                 if (count < record_len)
