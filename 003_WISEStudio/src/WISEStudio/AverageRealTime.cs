@@ -120,7 +120,7 @@ namespace WISEStudio
             VibrationLib.Vib_Init(VIB_SAMPLE_RATE);
             
             // Calculate values per window
-            Thread ThreadReceive2 = new Thread((ThreadStart)(() =>
+            Thread ThreadCalculate = new Thread(() =>
             {
                 VibrationRawData vibrationRawData = new VibrationRawData();
                 CalculateData calculateData = new CalculateData();
@@ -182,11 +182,11 @@ namespace WISEStudio
                     }
                     Thread.Sleep(10);
                 }
-            }));
-            ThreadReceive2.Start();
+            });
+            ThreadCalculate.Start();
 
             // Average
-            Thread ThreadReceive3 = new Thread((ThreadStart)(() =>
+            Thread ThreadAverage = new Thread(() =>
             {
                 CalculateData calculateDataAverage = new CalculateData();
 
@@ -301,8 +301,8 @@ namespace WISEStudio
                     }
                     Thread.Sleep(10);
                 }
-            }));
-            ThreadReceive3.Start();
+            });
+            ThreadAverage.Start();
         }
         public void Stop()
         {
