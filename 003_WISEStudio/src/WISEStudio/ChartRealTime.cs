@@ -116,7 +116,7 @@ namespace WISEStudio
 
             for (int i = 0; i < 3; i++)
             {
-                chart1.Series.Add(axname[i].ToString());
+                chart1.Series.Add(axname[i]);
                 chart1.ChartAreas.Add("ChartArea" + axname[i]);
 
                 chart1.Series[i].ChartArea = "ChartArea" + axname[i];
@@ -207,9 +207,9 @@ namespace WISEStudio
 
                         count++;
 
-                        byte[] a1 = FrontDivideTwoArrays(data, RemainderPosition);
-                        byte[] a2 = BackDivideTwoArrays(data, RemainderPosition + pattern.Length, data.Length - RemainderPosition - pattern.Length);
-                        AppendToByteTotal(a1);
+                        byte[] BufferOfLastPacket = FrontDivideTwoArrays(data, RemainderPosition);
+                        byte[] BufferOfNewPacket = BackDivideTwoArrays(data, RemainderPosition + pattern.Length, data.Length - RemainderPosition - pattern.Length);
+                        AppendToByteTotal(BufferOfLastPacket);
 
                         // The first completed frame is skipped because reception may have started
                         // part-way through it.
@@ -340,7 +340,7 @@ namespace WISEStudio
                         PositionOfLastByte = 0;
                         Array.Clear(ByteTotal, 0, ByteTotal.Length);
 
-                        AppendToByteTotal(a2);
+                        AppendToByteTotal(BufferOfNewPacket);
                     }
                     else//not find pattern
                     {
@@ -401,8 +401,7 @@ namespace WISEStudio
                         // This is the magnitude of the negative value. The next line turns it into
                         // -magnitude.
                         data1 = (ushort)((data1 ^ mask) + 1);
-                        short data2 = (short)(data1 - data1 * 2);
-                        iData[i] = data2;
+                        iData[i] = (short)(data1 - data1 * 2);
                     }
                     else
                         iData[i] = data1;
