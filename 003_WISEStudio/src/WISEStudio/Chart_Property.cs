@@ -105,7 +105,7 @@ namespace WISEStudio
                 // Tmf 1 means FFT data, with step Snl/Nm Hz; otherwise the step is the sample
                 // period, 1000/Snl ms. For example, Snl 1000 gives 1 ms per point for raw data.
                 // Snl or Nm equal to zero gives infinity or NaN here, not an exception.
-                axisUnit = (isFFT = (chartproperty.Tmf == 1) ? true : false) ? ((double)chartproperty.Snl / (double)chartproperty.Nm) : (1000.0 / (double)chartproperty.Snl);
+                axisUnit = (isFFT = chartproperty.Tmf == 1) ? ((double)chartproperty.Snl / (double)chartproperty.Nm) : (1000.0 / (double)chartproperty.Snl);
                 // FFT data shows Fltr points per axis and raw data shows Nm points per axis.
                 axisDataAmount = (isFFT) ? m_chartproperty.Fltr : m_chartproperty.Nm;
 
@@ -135,17 +135,17 @@ namespace WISEStudio
             string[] AxisX = new string[axisDataAmount];
             double[] AxisY = new double[axisDataAmount];
             string TitleX = (isFFT) ? "  Hz: " : "  ms: ";
-            double y = 0;
+            double xStep = 0;
 
             // An axisUnit of zero leaves every X label at 0.
             if (axisUnit != 0)
             {
-                y = axisUnit;
+                xStep = axisUnit;
             }
 
             for (int i = 0; i < axisDataAmount; i++)
             {
-                AxisX[i] = (i*y).ToString("0.0000");
+                AxisX[i] = (i*xStep).ToString("0.0000");
             }
 
            
@@ -184,16 +184,16 @@ namespace WISEStudio
 
                 for (int k = 0; k < axisDataAmount; k++)
                 {
-                    string newStr = AxisX[k].ToString();
-                    string newsStr = AxisY[k].ToString();
-                    chart1.Series[i].Points[k].ToolTip = TitleX + newStr + "  ,  mg: " + newsStr + "        ";
+                    string xText = AxisX[k];
+                    string yText = AxisY[k].ToString();
+                    chart1.Series[i].Points[k].ToolTip = TitleX + xText + "  ,  mg: " + yText + "        ";
                     chart1.Series[i].Points[k].LabelBorderWidth = 5;
                 }
 
                 chart1.ChartAreas[i].AxisY.Minimum = Minimum - 150;
                 chart1.ChartAreas[i].AxisY.Maximum = Maximum + 150;
                 chart1.ChartAreas[i].AxisX.Interval = X_Interval; //X_Interval間隔
-                chart1.ChartAreas[i].AxisX.Title = TimeName + " step with " + y.ToString() + TitleX;
+                chart1.ChartAreas[i].AxisX.Title = TimeName + " step with " + xStep.ToString() + TitleX;
                 chart1.ChartAreas[i].AxisY.Title = "mg"; // 座標標題
                 chart1.ChartAreas[i].AxisX.TitleFont = new Font("Arial", 10, FontStyle.Bold);
                 chart1.ChartAreas[i].AxisY.TitleFont = new Font("Arial", 10, FontStyle.Bold);
@@ -218,16 +218,16 @@ namespace WISEStudio
 
             string[] AxisX = new string[axisDataAmount];
             double[] AxisY = new double[axisDataAmount];
-            double y = 0;
+            double xStep = 0;
 
             if (axisUnit != 0)
             {
-                y = axisUnit;
+                xStep = axisUnit;
             }
 
             for (int i = 0; i < axisDataAmount; i++)
             {
-                AxisX[i] = Convert.ToString(i * y);
+                AxisX[i] = Convert.ToString(i * xStep);
             }
 
             chart1.Series.Clear();
@@ -258,12 +258,12 @@ namespace WISEStudio
                 
                 for (int k = 0; k < axisDataAmount; k++)
                 {
-                    string newStr = AxisX[k].ToString();
-                    string newsStr = AxisY[k].ToString();
+                    string xText = AxisX[k];
+                    string yText = AxisY[k].ToString();
                     if (!isFFT)
-                        chart1.Series[i].Points[k].ToolTip = "  ms: " + newStr + "  ,  mg: " + newsStr + "        ";
+                        chart1.Series[i].Points[k].ToolTip = "  ms: " + xText + "  ,  mg: " + yText + "        ";
                     else
-                        chart1.Series[i].Points[k].ToolTip = "  Hz: " + newStr + "  ,  mg: " + newsStr + "        ";
+                        chart1.Series[i].Points[k].ToolTip = "  Hz: " + xText + "  ,  mg: " + yText + "        ";
 
                     chart1.Series[i].Points[k].LabelBorderWidth = 5;
                 }
@@ -272,9 +272,9 @@ namespace WISEStudio
                 chart1.ChartAreas[i].AxisY.Maximum = Maximum + 150;
                 chart1.ChartAreas[i].AxisX.Interval = X_Interval; //X_Interval間隔
                 if (!isFFT)
-                    chart1.ChartAreas[i].AxisX.Title = TimeName + " step with " + y.ToString() + " ms";
+                    chart1.ChartAreas[i].AxisX.Title = TimeName + " step with " + xStep.ToString() + " ms";
                 else
-                    chart1.ChartAreas[i].AxisX.Title = TimeName + " step with " + y.ToString() + " Hz";
+                    chart1.ChartAreas[i].AxisX.Title = TimeName + " step with " + xStep.ToString() + " Hz";
 
                 chart1.ChartAreas[i].AxisY.Title = "mg"; // 座標標題
                 chart1.ChartAreas[i].AxisX.TitleFont = new Font("Arial", 10, FontStyle.Bold);
