@@ -36,9 +36,7 @@ namespace WISEStudio
         bool PatchDeviceFromRemoteUrl(string deviceIp, string userAccount, string userPassword, string restfulCmd, string restfulJson)
         {
             int portNumber = 80;
-            HttpWebRequest MyHttpWebRequest = null;
-
-            MyHttpWebRequest = (HttpWebRequest)WebRequest.Create(GetURL(deviceIp, portNumber, restfulCmd));
+            HttpWebRequest MyHttpWebRequest = (HttpWebRequest)WebRequest.Create(GetURL(deviceIp, portNumber, restfulCmd));
 
             string credentials = userAccount + ":" + userPassword;
             MyHttpWebRequest.Headers.Add("Authorization", "Basic " + Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(credentials)));
@@ -145,7 +143,7 @@ namespace WISEStudio
                 byte[] file_data;
                 List<byte> file_data_list = new List<byte>();
                 // remaining_length counts registers, so 151 registers are read as 124 then 27.
-                for(int remaining_length = cfg_page_total; remaining_length >= 0; (page_start)++, remaining_length -= page_size)
+                for(int remaining_length = cfg_page_total; remaining_length >= 0; page_start++, remaining_length -= page_size)
                 {
                     AdamModbus.ReadFileSubRequest request = new AdamModbus.ReadFileSubRequest();
                     request.FileNumber = 3;

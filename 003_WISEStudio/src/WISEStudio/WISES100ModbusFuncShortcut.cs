@@ -35,9 +35,7 @@ namespace WISEStudio
         bool PatchDeviceFromRemoteUrl(string deviceIp, string userAccount, string userPassword, string restfulCmd, string restfulJson)
         {
             int portNumber = 80;
-            HttpWebRequest MyHttpWebRequest = null;
-
-            MyHttpWebRequest = (HttpWebRequest)WebRequest.Create(GetURL(deviceIp, portNumber, restfulCmd));
+            HttpWebRequest MyHttpWebRequest = (HttpWebRequest)WebRequest.Create(GetURL(deviceIp, portNumber, restfulCmd));
 
             string credentials = userAccount + ":" + userPassword;
             MyHttpWebRequest.Headers.Add("Authorization", "Basic " + Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(credentials)));
@@ -129,7 +127,7 @@ namespace WISEStudio
 
                 byte[] file_data;
                 List<byte> file_data_list = new List<byte>();
-                for(int remaining_length = cfg_page_total; remaining_length >= 0; (page_start)++, remaining_length -= page_size)
+                for(int remaining_length = cfg_page_total; remaining_length >= 0; page_start++, remaining_length -= page_size)
                 {
                     AdamModbus.ReadFileSubRequest request = new AdamModbus.ReadFileSubRequest();
                     request.FileNumber = 1;
