@@ -235,10 +235,10 @@ namespace WISEStudio
                             {
                                 // The remaining count is how many more windows are needed before
                                 // the first full average is shown.
-                                int count = CALCULATE_DATA_WINDOW_SIZE - initCount;
-                                labXAvg.Text = "X average:\n" + "ARMS: Initialize..." + count.ToString() + "\n" + "VRMS: Initialize..." + count.ToString() + "\n" + "Dp-p:   Initialize..." + count.ToString();
-                                labYAvg.Text = "Y average:\n" + "ARMS: Initialize..." + count.ToString() + "\n" + "VRMS: Initialize..." + count.ToString() + "\n" + "Dp-p:   Initialize..." + count.ToString();
-                                labZAvg.Text = "Z average:\n" + "ARMS: Initialize..." + count.ToString() + "\n" + "VRMS: Initialize..." + count.ToString() + "\n" + "Dp-p:   Initialize..." + count.ToString();
+                                int remaining = CALCULATE_DATA_WINDOW_SIZE - initCount;
+                                labXAvg.Text = "X average:\n" + "ARMS: Initialize..." + remaining.ToString() + "\n" + "VRMS: Initialize..." + remaining.ToString() + "\n" + "Dp-p:   Initialize..." + remaining.ToString();
+                                labYAvg.Text = "Y average:\n" + "ARMS: Initialize..." + remaining.ToString() + "\n" + "VRMS: Initialize..." + remaining.ToString() + "\n" + "Dp-p:   Initialize..." + remaining.ToString();
+                                labZAvg.Text = "Z average:\n" + "ARMS: Initialize..." + remaining.ToString() + "\n" + "VRMS: Initialize..." + remaining.ToString() + "\n" + "Dp-p:   Initialize..." + remaining.ToString();
                             }));
 
                             // Only after the window has been filled is the sum a full average;
