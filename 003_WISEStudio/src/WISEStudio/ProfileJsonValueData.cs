@@ -63,12 +63,12 @@ namespace WISEStudio
                 // here.
                 if (Id.Length == ("WISE-2410-xx".Length))
                 {
-                    string temp = Id.Substring(Id.Length - 1, 1).ToUpper();
-                    if (temp == "A")
+                    string lastChar = Id.Substring(Id.Length - 1, 1).ToUpper();
+                    if (lastChar == "A")
                     {
                         m_SensorType = SensorType.ADXL346;
                     }
-                    else if(temp == "B")
+                    else if(lastChar == "B")
                     {
                         m_SensorType = SensorType.ISM330DLC;
                     }
