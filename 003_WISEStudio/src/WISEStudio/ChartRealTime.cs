@@ -183,8 +183,8 @@ namespace WISEStudio
                     int carry = Math.Min(pattern.Length - 1, PositionOfLastByte);
                     PositionOfLastByte -= carry;
                     data = CombineTwoArrays(BackDivideTwoArrays(ByteTotal, PositionOfLastByte, carry), data);
-                    int RemainderPosition = ByteSearch(data, pattern);
-                    if (RemainderPosition != NotFound)
+                    int DelimiterPosition = ByteSearch(data, pattern);
+                    if (DelimiterPosition != NotFound)
                     {
                         // Run once per delimiter, this check creates the next minute's file with
                         // its header as soon as the name rolls over.
@@ -207,8 +207,8 @@ namespace WISEStudio
 
                         count++;
 
-                        byte[] BufferOfLastPacket = FrontDivideTwoArrays(data, RemainderPosition);
-                        byte[] BufferOfNewPacket = BackDivideTwoArrays(data, RemainderPosition + pattern.Length, data.Length - RemainderPosition - pattern.Length);
+                        byte[] BufferOfLastPacket = FrontDivideTwoArrays(data, DelimiterPosition);
+                        byte[] BufferOfNewPacket = BackDivideTwoArrays(data, DelimiterPosition + pattern.Length, data.Length - DelimiterPosition - pattern.Length);
                         AppendToByteTotal(BufferOfLastPacket);
 
                         // The first completed frame is skipped because reception may have started
