@@ -120,7 +120,7 @@ namespace WISEStudio
             VibrationLib.Vib_Init(VIB_SAMPLE_RATE);
             
             // Calculate values per window
-            Thread ThreadReceive2 = new Thread((ThreadStart)(() =>
+            Thread ThreadCalculate = new Thread(() =>
             {
                 VibrationRawData vibrationRawData = new VibrationRawData();
                 CalculateData calculateData = new CalculateData();
@@ -182,11 +182,11 @@ namespace WISEStudio
                     }
                     Thread.Sleep(10);
                 }
-            }));
-            ThreadReceive2.Start();
+            });
+            ThreadCalculate.Start();
 
             // Average
-            Thread ThreadReceive3 = new Thread((ThreadStart)(() =>
+            Thread ThreadAverage = new Thread(() =>
             {
                 CalculateData calculateDataAverage = new CalculateData();
 
@@ -235,10 +235,10 @@ namespace WISEStudio
                             {
                                 // The remaining count is how many more windows are needed before
                                 // the first full average is shown.
-                                int count = CALCULATE_DATA_WINDOW_SIZE - initCount;
-                                labXAvg.Text = "X average:\n" + "ARMS: Initialize..." + count.ToString() + "\n" + "VRMS: Initialize..." + count.ToString() + "\n" + "Dp-p:   Initialize..." + count.ToString();
-                                labYAvg.Text = "Y average:\n" + "ARMS: Initialize..." + count.ToString() + "\n" + "VRMS: Initialize..." + count.ToString() + "\n" + "Dp-p:   Initialize..." + count.ToString();
-                                labZAvg.Text = "Z average:\n" + "ARMS: Initialize..." + count.ToString() + "\n" + "VRMS: Initialize..." + count.ToString() + "\n" + "Dp-p:   Initialize..." + count.ToString();
+                                int remaining = CALCULATE_DATA_WINDOW_SIZE - initCount;
+                                labXAvg.Text = "X average:\n" + "ARMS: Initialize..." + remaining.ToString() + "\n" + "VRMS: Initialize..." + remaining.ToString() + "\n" + "Dp-p:   Initialize..." + remaining.ToString();
+                                labYAvg.Text = "Y average:\n" + "ARMS: Initialize..." + remaining.ToString() + "\n" + "VRMS: Initialize..." + remaining.ToString() + "\n" + "Dp-p:   Initialize..." + remaining.ToString();
+                                labZAvg.Text = "Z average:\n" + "ARMS: Initialize..." + remaining.ToString() + "\n" + "VRMS: Initialize..." + remaining.ToString() + "\n" + "Dp-p:   Initialize..." + remaining.ToString();
                             }));
 
                             // Only after the window has been filled is the sum a full average;
@@ -301,8 +301,8 @@ namespace WISEStudio
                     }
                     Thread.Sleep(10);
                 }
-            }));
-            ThreadReceive3.Start();
+            });
+            ThreadAverage.Start();
         }
         public void Stop()
         {

@@ -188,14 +188,14 @@ namespace WISEStudio.Wise246xRawData
         public void AppendRawData(byte[] data, int axis_idx = 0)
         {
             byte rec_cnt = data[0];
-            int registers_per_sample = RawDataInfo.RegistersPerSample * 2;
-            for (int start_idx = 2; start_idx < data.Length; start_idx += registers_per_sample)
+            int bytes_per_sample = RawDataInfo.RegistersPerSample * 2;
+            for (int start_idx = 2; start_idx < data.Length; start_idx += bytes_per_sample)
             {
-                if (registers_per_sample == 4)
+                if (bytes_per_sample == 4)
                 {
                     m_raw_data[axis_idx].Add(ModbusRawToValue(new byte[4] { data[start_idx], data[start_idx + 1], data[start_idx + 2], data[start_idx + 3] }));
                 }
-                else if (registers_per_sample == 2)
+                else if (bytes_per_sample == 2)
                 {
                     m_raw_data[axis_idx].Add(ModbusRawToValue(new byte[2] { data[start_idx], data[start_idx + 1] }));
                 }
@@ -333,9 +333,9 @@ namespace WISEStudio.Wise246xRawData
         /// </summary>
         private void TimerCheckDataStatud(object status)
         {
-            byte[] tmp = null;
+            byte[] ready_coil = null;
             AutoResetEvent timer_event = (AutoResetEvent)status;
-            if (!m_modbus.ReadCoilStatus(ModbusRawDataReadyAddr + m_wise4051_addr_offset, 1, out tmp))
+            if (!m_modbus.ReadCoilStatus(ModbusRawDataReadyAddr + m_wise4051_addr_offset, 1, out ready_coil))
             {
                 EvtShowMessage?.Invoke("Modbus Error : " + m_modbus.LastError.ToString());
                 m_data_ready_progress = 0;
@@ -345,7 +345,7 @@ namespace WISEStudio.Wise246xRawData
             // Grows by 60 on each successful poll; a failed poll sets it back to 0.
             m_data_ready_progress = m_data_ready_progress + 60;
             EvtQueryProgressUpdatd?.Invoke(m_data_ready_progress);
-            if (Convert.ToBoolean(tmp[0]))
+            if (Convert.ToBoolean(ready_coil[0]))
             {
                 timer_event.Set();
             }
@@ -480,17 +480,15 @@ namespace WISEStudio.Wise246xRawData
         public RawDataContainer QueryRawData()
         {
             int transation_idx;
-            ushort record_number;
             ushort rec_len = 112;
             byte[] rec;
             Modbus.ReadFileSubRequest[] readFileRequestList;
             RawDataContainer raw_data;
-            byte[][] records;
             int axis_query_idx;
             ushort record_offset;
             int rec_sum;
             AutoResetEvent data_ready_event;
-            int[] tmp;
+            int[] channel_mask;
 
             m_data_ready_progress = 0;
 
@@ -498,12 +496,12 @@ namespace WISEStudio.Wise246xRawData
 
             if (m_data_info.Module.Equals("WISE-2461"))
             {
-                if (!m_modbus.ReadHoldingRegs(ModbusChannelEnableMask, 1, out tmp))
+                if (!m_modbus.ReadHoldingRegs(ModbusChannelEnableMask, 1, out channel_mask))
                 {
                     throw new Exception("Modbus Error : " + m_modbus.LastError.ToString());
                 }
                 // Only the low three bits are kept, one per axis.
-                m_data_info.Axis = (byte)(tmp[0] & 0x7);
+                m_data_info.Axis = (byte)(channel_mask[0] & 0x7);
             }
             else if (m_data_info.Module.Equals("WISE-2460") || m_data_info.Module.Equals("WISE-2460P"))
             {
@@ -533,7 +531,6 @@ namespace WISEStudio.Wise246xRawData
             }
 
             transation_idx = 0;
-            record_number = 0;
             // Registers per request, replacing the 112 set above.
             rec_len = 120;
             readFileRequestList = new Modbus.ReadFileSubRequest[1];
@@ -576,7 +573,7 @@ namespace WISEStudio.Wise246xRawData
                 {
                     readFileRequestList[0] = new Modbus.ReadFileSubRequest()
                     {
-                        FileNumber = (ushort)(1),
+                        FileNumber = 1,
                         RecordNumber = record_offset,
                         RecordLength = rec_len
                     };
@@ -651,7 +648,7 @@ namespace WISEStudio.Wise246xRawData
                 {
                     requestList[0] = new Modbus.ReadFileSubRequest()
                     {
-                        FileNumber = (ushort)(3),
+                        FileNumber = 3,
                         RecordNumber = (ushort)(record_number * record_len),
                         RecordLength = record_len
                     };
@@ -724,7 +721,7 @@ namespace WISEStudio.Wise246xRawData
 
                 requests[0] = new Modbus.WriteFileSubRequest()
                 {
-                    FileNumber = (ushort)(4),
+                    FileNumber = 4,
                     RecordNumber = 0,
                     RecordLength = 2,
                     RecordData = new byte[2 * 2]
@@ -743,7 +740,7 @@ namespace WISEStudio.Wise246xRawData
                 {
                     requests[0] = new Modbus.WriteFileSubRequest()
                     {
-                        FileNumber = (ushort)(3),
+                        FileNumber = 3,
                         RecordNumber = (ushort)(record_number * record_len),
                         RecordLength = record_len
                     };
@@ -753,7 +750,7 @@ namespace WISEStudio.Wise246xRawData
                         // For an odd length the last chunk copies one byte fewer, leaving a zero
                         // pad byte. E.g. 301 bytes: chunks of 112 and 39 registers, the last
                         // copying 77 of 78 bytes.
-                        copy_bytes_more = ((FileData.Length & 0x1) == 1) ? 2 - 1 : 0;
+                        copy_bytes_more = ((FileData.Length & 0x1) == 1) ? 1 : 0;
                     }
 
                     requests[0].RecordData = new byte[requests[0].RecordLength * 2];
